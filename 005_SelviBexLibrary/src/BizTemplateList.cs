@@ -1,0 +1,150 @@
+using System;
+using System.Data.SqlClient;
+using System.Linq;
+using Csla;
+using Csla.Data;
+
+namespace SelviBex.Library
+{
+    [Serializable()]
+    public class BizTemplateList : Csla.EditableRootListBase<BizTemplate>
+    {
+
+        #region Factory Methods
+
+        /// <summary>
+        /// The user's own templates followed by the templates linked from other owners.
+        /// </summary>
+        public static BizTemplateList GetBizTemplateList(string username)
+        {
+            if (!Csla.ApplicationContext.User.Identity.IsAuthenticated)
+            { return null; }
+            return Csla.DataPortal.Fetch<BizTemplateList>(new Csla.SingleCriteria<BizTemplateList, string>(username));
+        }
+
+        /// <summary>
+        /// A page of templates shared with the signed-in user. That user is taken from the
+        /// application context, not from a parameter.
+        /// </summary>
+        public static BizTemplateList GetBizTemplateList(int iPageIndex, int iPageSize)
+        {
+            if (!Csla.ApplicationContext.User.Identity.IsAuthenticated)
+            { return null; }
+            return Csla.DataPortal.Fetch<BizTemplateList>(new PageCriteria(iPageIndex, iPageSize));
+        }
+
+        #endregion
+
+        #region 结构函数
+
+        private BizTemplateList()
+        {
+            AllowEdit = true;
+            AllowNew = true;
+            AllowRemove = true;
+        }
+        #endregion
+
+        #region 修改操作
+        private int mCount;
+
+        /// <summary>
+        /// This hides the inherited Count. It holds the total row count reported by
+        /// GetShareTemplatePages, not the number of loaded items, and stays 0 after a fetch by user
+        /// name. Reading Count through a base or interface reference gives the item count instead.
+        /// </summary>
+        public int Count
+        {
+            get { return mCount; }
+            set { mCount = value; }
+        }
+        #endregion
+
+        #region 访问方法
+
+
+        private void DataPortal_Fetch(Csla.SingleCriteria<BizTemplateList, string> criteria)
+        {
+            Fetch(criteria.Value);
+        }
+
+        private void DataPortal_Fetch(PageCriteria criteria)
+        {
+            RaiseListChangedEvents = false;
+            using (var ctx = Csla.Data.ContextManager<DalLinq.SelviBexDataContext>.GetManager("SelviBex"))
+            {
+                // The procedure takes page size before page index, the reverse of the PageCriteria
+                // constructor.
+                var temps = ctx.DataContext.GetShareTemplate(Csla.ApplicationContext.User.Identity.Name, criteria.PageSize, criteria.PageIndex);
+                foreach (var temp in temps)
+                {
+                    this.Add(
+                        BizTemplate.NewBizTemplate(false, temp.UserName, temp.TemplateId,
+                    temp.Name, temp.Description, temp.Contents.Value, temp.UserName, temp.ShowSid ? temp.Sid.ToString() : temp.UserName,
+                    temp.ShareLevel, temp.Grade, temp.CreateDate, temp.LastModifiedDate)
+                );    
+                }
+                
+                // Single throws unless exactly one row comes back, and Value throws if the
+                // returned count is null.
+                this.Count = ctx.DataContext.GetShareTemplatePages(Csla.ApplicationContext.User.Identity.Name, criteria.PageSize).Single().RowCount.Value;
+            }
+            RaiseListChangedEvents = true;
+        }
+
+        private void Fetch(string userName)
+        {
+            RaiseListChangedEvents = false;
+            using (var ctx = Csla.Data.ContextManager<DalLinq.SelviBexDataContext>.GetManager("SelviBex"))
+            {
+                // The first NewBizTemplate argument marks links: false for own templates, true for
+                // linked ones. Links show the owner's name, or the owner's Sid when the owner
+                // allows it.
+                var temps = ctx.DataContext.GetMyTemplate(null, userName);
+                foreach (var temp in temps)
+                {
+                    this.Add(
+                    BizTemplate.NewBizTemplate(false, temp.UserName, temp.TemplateId,
+                    temp.Name, temp.Description, temp.Contents.Value, temp.UserName, temp.ShowSid ? temp.Sid.ToString() : temp.UserName,
+                    temp.ShareLevel, temp.Grade, temp.CreateDate, temp.LastModifiedDate));
+                }
+
+                var links = ctx.DataContext.GetMyLinkTemplate(null, userName);
+                foreach (var temp in links)
+                {
+                    this.Add(
+                    BizTemplate.NewBizTemplate(true, temp.UserName, temp.TemplateId,
+                    temp.Name, temp.Description, temp.Contents.Value, temp.OwnerName, temp.OwnerShowSid ? temp.OwnerSid.ToString() : temp.OwnerName,
+                    temp.ShareLevel, temp.Grade, temp.CreateDate, temp.LastModifiedDate));
+                }
+            }
+            RaiseListChangedEvents = true;
+        }
+
+        protected static void AddObjectAuthorizationRules()
+        {
+            // Create, edit and delete on the list are granted only to the Server role.
+            Csla.Security.AuthorizationRules.AllowCreate(typeof(BizTemplateList), SelviBex.Library.SystemRole.Server.ToString());
+            Csla.Security.AuthorizationRules.AllowEdit(typeof(BizTemplateList), SelviBex.Library.SystemRole.Server.ToString());
+            Csla.Security.AuthorizationRules.AllowDelete(typeof(BizTemplateList), SelviBex.Library.SystemRole.Server.ToString());
+        }
+        /// <summary>
+        /// Serializable so it can travel with the fetch request through the data portal.
+        /// </summary>
+        [Serializable()]
+        protected class PageCriteria
+        {
+            public int PageIndex { get; set; }
+
+            public int PageSize { get; set; }
+
+            public PageCriteria(int iPageIndex, int iPageSize)
+            {
+                this.PageIndex = iPageIndex;
+                this.PageSize = iPageSize;
+            }
+
+        }
+        #endregion
+    }
+}

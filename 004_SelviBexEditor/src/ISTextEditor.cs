@@ -279,15 +279,14 @@ namespace SelviBex.Editor {
 			}
 			// find end
 			int end;
-			// End stops one short of TextLength so that end + 1 stays a valid index.
-			for (end = offset; end < document.TextLength - 1; ++end) {
-				if (!IsWordPart (document.GetCharAt (end + 1))) {
+			for (end = offset; end < document.TextLength; ++end) {
+				if (!IsWordPart (document.GetCharAt (end))) {
 					break;
 				}
 			}
-			// Length is end - start, so the character at end is left out. With "ab.c" and the
-			// caret after 'b' (offset 2), start is 0, end stops at 2 before '.', and the result is
-			// "ab".
+			// Length is end - start, so the character at end is left out. With "ab.c d" and the
+			// caret after 'b' (offset 2), start is 0, end stops at 4 before ' ', and the result is
+			// "ab.c".
 			return document.GetText (start, end - start);
 		}
 

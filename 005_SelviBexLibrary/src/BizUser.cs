@@ -234,10 +234,6 @@ namespace SelviBex.Library
             }
         }
 
-        /// <summary>
-        /// Only insert is shown here, and no update override appears in this class. Saving an
-        /// existing object relies on whatever the base class does for an update.
-        /// </summary>
         [Transactional(TransactionalTypes.TransactionScope)]
         protected override void DataPortal_Insert()
         {
@@ -263,6 +259,29 @@ namespace SelviBex.Library
                 ctx.DataContext.Users.InsertOnSubmit(data);
                 // SubmitChanges runs inside the TransactionScope, so a failed insert leaves no
                 // partial row.
+                ctx.DataContext.SubmitChanges();
+            }
+        }
+
+        [Transactional(TransactionalTypes.TransactionScope)]
+        protected override void DataPortal_Update()
+        {
+            using (var ctx = ContextManager<SelviBexDataContext>.GetManager("SelviBex"))
+            {
+                var data = ctx.DataContext.Users.Single(p => p.UserName == ReadProperty<string>(NameProperty));
+                data.Sid = ReadProperty<int>(OwnerSidProperty);
+                data.ShowSid = ReadProperty<bool>(ShowSidProperty);
+                data.Referee = ReadProperty<string>(RefereeProperty);
+                data.LastActiveDate = ReadProperty<SmartDate>(LastActiveDateProperty);
+                data.ExpiredDate = ReadProperty<SmartDate>(ExpiredDateProperty);
+                data.CreateDate = ReadProperty<SmartDate>(CreateDateProperty);
+                data.PayDate = ReadProperty<SmartDate>(PayDateProperty);
+                data.IsRead = ReadProperty<bool>(IsReadProperty);
+                data.UserMsg = ReadProperty<string>(UserMsgProperty);
+                data.SysMsg = ReadProperty<string>(SysMsgProperty);
+                data.Comment = ReadProperty<string>(CommentProperty);
+                data.RefRate = ReadProperty<decimal>(RefRateProperty);
+                data.PayRef = ReadProperty<int>(PayRefProperty);
                 ctx.DataContext.SubmitChanges();
             }
         }

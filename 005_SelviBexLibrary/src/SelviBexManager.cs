@@ -621,6 +621,40 @@ namespace SelviBex.Library
 
         #endregion
 
+        #region  Data Access - Update
+
+        [Transactional(TransactionalTypes.TransactionScope)]
+        protected override void DataPortal_Update()
+        {
+            using (var ctx = ContextManager<SelviBexDataContext>.GetManager("SelviBex"))
+            {
+                if (ReadProperty(IsLinkProperty))
+                {
+                    var i = ctx.DataContext.LinkTemplates.Single(p => p.TemplateId == ReadProperty(IdProperty) && p.UserName == ReadProperty(UserNameProperty));
+
+                    i.Contents = new XElement("T", ReadProperty(ContentsProperty));
+                    i.OwnerName = ReadProperty(OwnerProperty);
+                    i.CreateDate = ReadProperty(CreateDateProperty);
+                    i.LastModifiedDate = ReadProperty(LastModifiedDateProperty);
+                }
+                else
+                {
+                    var i = ctx.DataContext.Templates.Single(p => p.TemplateId == ReadProperty(IdProperty) && p.UserName == ReadProperty(UserNameProperty));
+
+                    i.Name = ReadProperty(NameProperty);
+                    i.Description = ReadProperty(DesProperty);
+                    i.Contents = new XElement("T", ReadProperty(ContentsProperty));
+                    i.ShareLevel = ReadProperty(ShareLevelProperty);
+                    i.Grade = ReadProperty(GradeProperty);
+                    i.CreateDate = ReadProperty(CreateDateProperty);
+                    i.LastModifiedDate = ReadProperty(LastModifiedDateProperty);
+                }
+                ctx.DataContext.SubmitChanges();
+            }
+        }
+
+        #endregion
+
         #region Data Access - Delete
 
         [Transactional(TransactionalTypes.TransactionScope)]

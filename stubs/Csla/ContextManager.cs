@@ -19,7 +19,8 @@ namespace Csla.Data
 
         public static ContextManager<C> GetManager(string database)
         {
-            var setting = ConfigurationManager.ConnectionStrings[database];
+            // Read from the file: under Mono, System.Web swaps the configuration system of a non-default AppDomain.
+            var setting = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).ConnectionStrings.ConnectionStrings[database];
             if (setting == null)
                 throw new ConfigurationErrorsException("No connection string named " + database);
             return new ContextManager<C>((C)Activator.CreateInstance(typeof(C), setting.ConnectionString));

@@ -19,7 +19,9 @@ using SelviBex.Download.DynamicCtl;
 using System.Configuration;
 using SpriteBroweser;
 using SelviBex.Services;
+using SelviBex.Services.Core;
 using System.Management;
+using WST;
 using ApplicationContext = Csla.ApplicationContext;
 
 namespace SelviBex
@@ -64,6 +66,7 @@ namespace SelviBex
         private ToolStripSeparator toolStripSeparator3;
         private ToolStripMenuItem tsmValidation;
         private WebSiteEditor mActiveEditor;
+        private bool mExiting;
         static MDIParent _main = null;
 
         IdentityManager oIDMgr;
@@ -515,14 +518,15 @@ namespace SelviBex
         }
 
         /// <summary>
-        /// Opens a local template file passed at startup only for authenticated ProSubscriber
-        /// users. The pending path is cleared in every case, so it is tried at most once.
+        /// Opens a local template file passed at startup only for authenticated users with the
+        /// local-template role. The pending path is cleared in every case, so it is tried at most
+        /// once.
         /// </summary>
         private void OpenStartFile()
         {
             Core.CoreData[CoreDataType.DockPanel] = dockPanel;
             if (ApplicationContext.User.Identity.IsAuthenticated 
-                && ApplicationContext.User.IsInRole(SystemRole.ProSubscriber.ToString())
+                && ApplicationContext.User.IsInRole(SystemRole.Local.ToString())
                 && !string.IsNullOrEmpty(Core.CoreData[CoreDataType.LocalFileToOpen] as string))
             {
                 OpenTemplate(Template.CreateLocalTemplate(Core.CoreData[CoreDataType.LocalFileToOpen] as string));
@@ -589,10 +593,14 @@ namespace SelviBex
         /// <summary>
         /// Logs out before the application exits. The short sleep gives the logout a moment to
         /// finish before Application.Exit, and every error is swallowed so that closing cannot be
-        /// blocked.
+        /// blocked. Application.Exit raises the closing events of every open form again, this one
+        /// included (Mono's does not guard against that), so the second call returns at once.
         /// </summary>
         protected override void OnClosing(CancelEventArgs e)
         {
+            if (mExiting)
+                return;
+            mExiting = true;
             try
             {
                 LogOut();
@@ -656,6 +664,8 @@ namespace SelviBex
 
         protected override void OnLoad(EventArgs e)
         {
+            // The start-up tasks run in the background while the user signs in.
+            tsmTestWork_Click(this, e);
             Authenticate(true);
 
           
@@ -716,7 +726,7 @@ namespace SelviBex
         #region Show Template Editor
         public void ShowWebSiteEditor(Template t)
         {
-            if (WebSiteUtility.CanEditContent(t) != SetItemStatus.No)
+            if (WebSiteUtility.CanEditContent(t) != WebSiteUtility.EditType.None)
             {
                 ShowTemplateEditor(t, false);
             }
@@ -764,8 +774,8 @@ namespace SelviBex
                     tsi.Enabled = bStatus;
             }
             // Visibility is updated only on login. Trial users see Buy and hide Rewards and
-            // Settings, and shared templates show only for ISupporter. After logout, visibility
-            // stays as the last login left it.
+            // Settings, and shared templates show only for the Server role. After logout,
+            // visibility stays as the last login left it.
             if (bStatus)
             {
                 this.tsmBuy.Visible = ApplicationContext.User.IsInRole(SystemRole.Trial.ToString());
@@ -774,8 +784,8 @@ namespace SelviBex
                 this.tsbRewards.Visible = !ApplicationContext.User.IsInRole(SystemRole.Trial.ToString());
                 this.tsbSettings.Visible = !ApplicationContext.User.IsInRole(SystemRole.Trial.ToString());
                 this.tsmSettings.Visible = !ApplicationContext.User.IsInRole(SystemRole.Trial.ToString());
-                this.tsmSharedTemplate.Visible = ApplicationContext.User.IsInRole(SystemRole.ISupporter.ToString());
-                this.tsbContactTemplate.Visible = ApplicationContext.User.IsInRole(SystemRole.ISupporter.ToString());
+                this.tsmSharedTemplate.Visible = ApplicationContext.User.IsInRole(SystemRole.Server.ToString());
+                this.tsbContactTemplate.Visible = ApplicationContext.User.IsInRole(SystemRole.Server.ToString());
 
             }
         }
@@ -854,17 +864,18 @@ namespace SelviBex
         }
 
         /// <summary>
-        /// Signs in only when bLogIn is true and the identity is not yet authenticated; any other
-        /// call, including bLogIn false, runs ForceLogOut(false). IdentityChanged always runs
+        /// Signs in only when bLogIn is true and the application principal is not yet authenticated; any other
+        /// call, including bLogIn false, runs ForceLogOut(false). An identity already signed in
+        /// silently (the configured default user) is not asked again. IdentityChanged always runs
         /// afterwards so menus and reminders follow the final principal.
         /// </summary>
         public void Authenticate(bool bLogIn)
         {
-            if (bLogIn && !oID.IsAuthenticated)
+            if (bLogIn && !ApplicationContext.User.Identity.IsAuthenticated)
             {
                 try
                 {
-                    if (oID.Authenticate())
+                    if (oID.IsAuthenticated || oID.Authenticate())
                     {
                         currentUserName = oID.UserName;
                         // Clears any earlier principal before the new login, so a failed Login
@@ -875,7 +886,7 @@ namespace SelviBex
                         {
                             // Login failures are swallowed here; the outcome is read back from
                             // ApplicationContext.User on the next lines instead.
-                            SelviBexPrincipal.Login(oID.UserName, "YOUR-APP-ID", GetCupId(), Dns.GetHostName());
+                            SelviBexPrincipal.Login(oID.UserName, "{00000000-0000-0000-0000-000000000000}", GetCupId(), Dns.GetHostName());
                         }
                         catch (Exception)
                         {
@@ -1144,6 +1155,8 @@ namespace SelviBex
                 // Refreshes the section so that ConfigurationManager.AppSettings stops returning
                 // the removed value in this process.
                 ConfigurationManager.RefreshSection("appSettings");
+                // An identity without a user, so that Log In can still ask for a name.
+                oID = oIDMgr.CreateIdentity();
             }
         }
 
@@ -1187,7 +1200,7 @@ namespace SelviBex
             }
             link.WebSite.WebBrowser.SetRunNextPageVisible(false);
             link.WebSite.WebBrowser.Show();
-            if (link.Method == HttpVerb.Get)
+            if (link.Method == HttpVerb.GET)
             {
                 link.WebSite.WebBrowser.Navigate2(link.GetEncodeUrl());
             }

@@ -132,7 +132,12 @@ namespace WeifenLuo.WinFormsUI.Docking
             if (dockPanel == null) throw new ArgumentNullException("dockPanel");
             if (!IsAllowed(dockState)) throw new InvalidOperationException(dockState + " is not in DockAreas (" + DockAreas + ").");
             Form main = dockPanel.FindForm();
-            if (main != null && main.IsMdiContainer) MdiParent = main;
+            if (main != null && main.IsMdiContainer)
+            {
+                MdiParent = main;
+                // The MDI client sits under the panel, which fills the same area: bring it up.
+                main.Controls.OfType<MdiClient>().First().BringToFront();
+            }
             else if (Parent != dockPanel)
             {
                 TopLevel = false;

@@ -48,7 +48,7 @@ namespace SelviBex.User
 
             if (rdoRegNow.Checked)
             {
-                txtPayAccount.Text = "RegNow: " + Config.GetConfig(Configs.RegNowUrl.ToString());
+                txtPayAccount.Text = "RegNow: " + Config.GetConfig(Configs.RegNow.ToString());
                 return;
             }
 

@@ -70,11 +70,11 @@ namespace SelviBex.User
             // Stop before any role check if the template's header cannot be edited at all.
             if (!WebSiteUtility.CanEditHeader(mSelectedT))
                 return;
-            // A local template needs the ConnectServer role, and a server template needs
-            // CreateATemplate. Either path rebuilds the list only when the dialog returns OK.
+            // A local template needs the Local role, and a server template needs
+            // Server. Either path rebuilds the list only when the dialog returns OK.
             if (mSelectedT.IsLocal)
             {
-                if (Csla.ApplicationContext.User.IsInRole(SystemRole.ConnectServer.ToString()))
+                if (Csla.ApplicationContext.User.IsInRole(SystemRole.Local.ToString()))
                 {
                     frmNewLTemplate ftmp = new frmNewLTemplate();
                     ftmp.SetTemplate(mSelectedT);
@@ -89,7 +89,7 @@ namespace SelviBex.User
                 }
                 return;
             }
-            if (Csla.ApplicationContext.User.IsInRole(SystemRole.CreateATemplate.ToString()))
+            if (Csla.ApplicationContext.User.IsInRole(SystemRole.Server.ToString()))
             {
                 frmNewSTemplate fnstmp = new frmNewSTemplate();
                 fnstmp.SetTemplate(mSelectedT);
@@ -116,12 +116,12 @@ namespace SelviBex.User
         }
 
         /// <summary>
-        /// The selected row's group decides which items show. Import follows ConnectServer whether
+        /// The selected row's group decides which items show. Import follows Local whether
         /// or not a row is selected.
         /// </summary>
         private void TemplateMenuOpening(ListView lvT)
         {
-            tsmImport.Visible = Csla.ApplicationContext.User.IsInRole(SystemRole.ConnectServer.ToString());
+            tsmImport.Visible = Csla.ApplicationContext.User.IsInRole(SystemRole.Local.ToString());
             // With no selection only New, Refresh and Import stay usable. The separator before
             // Import follows the same role so it is never left without an item.
             if (lvTemplate.SelectedItems.Count < 1)
@@ -141,7 +141,7 @@ namespace SelviBex.User
                 tsmExport.Enabled = false;
                 tsmExport.Visible = false;
 
-                tss3.Visible = Csla.ApplicationContext.User.IsInRole(SystemRole.ConnectServer.ToString());
+                tss3.Visible = Csla.ApplicationContext.User.IsInRole(SystemRole.Local.ToString());
                 tsmCopy2Server.Visible = false;
                 tsmDelWithFile.Visible = false;
             }
@@ -171,13 +171,13 @@ namespace SelviBex.User
                         tss.Visible = false;
 
                         tsmExport.Enabled = true;
-                        tsmExport.Visible = Csla.ApplicationContext.User.IsInRole(SystemRole.ConnectServer.ToString());
+                        tsmExport.Visible = Csla.ApplicationContext.User.IsInRole(SystemRole.Local.ToString());
 
-                        tss3.Visible = Csla.ApplicationContext.User.IsInRole(SystemRole.ConnectServer.ToString());
+                        tss3.Visible = Csla.ApplicationContext.User.IsInRole(SystemRole.Local.ToString());
                         // Copy To Server is offered only for local rows, and only to users who may
                         // create server templates. Delete With File is local-only because only
                         // local templates have a file path.
-                        tsmCopy2Server.Visible = li.Group == lvTemplate.Groups["lvgLocal"] && Csla.ApplicationContext.User.IsInRole(SystemRole.CreateATemplate.ToString());
+                        tsmCopy2Server.Visible = li.Group == lvTemplate.Groups["lvgLocal"] && Csla.ApplicationContext.User.IsInRole(SystemRole.Server.ToString());
                         tsmDelWithFile.Visible = li.Group == lvTemplate.Groups["lvgLocal"];
                     }
                     else if (li.Group == lvTemplate.Groups["lvgLinked"])
@@ -198,9 +198,9 @@ namespace SelviBex.User
                         // For a linked template, Export is enabled exactly when its content can be
                         // edited.
                         tsmExport.Enabled = tsmEditContent.Enabled;
-                        tsmExport.Visible = Csla.ApplicationContext.User.IsInRole(SystemRole.ConnectServer.ToString());
+                        tsmExport.Visible = Csla.ApplicationContext.User.IsInRole(SystemRole.Local.ToString());
 
-                        tss3.Visible = Csla.ApplicationContext.User.IsInRole(SystemRole.ConnectServer.ToString());
+                        tss3.Visible = Csla.ApplicationContext.User.IsInRole(SystemRole.Local.ToString());
                         tsmCopy2Server.Visible = false;
                         tsmDelWithFile.Visible = false;
 
@@ -223,7 +223,7 @@ namespace SelviBex.User
                         tsmExport.Enabled = false;
                         tsmExport.Visible = false;
 
-                        tss3.Visible = Csla.ApplicationContext.User.IsInRole(SystemRole.ConnectServer.ToString());
+                        tss3.Visible = Csla.ApplicationContext.User.IsInRole(SystemRole.Local.ToString());
                         tsmCopy2Server.Visible = false;
                         tsmDelWithFile.Visible = false;
                     }
@@ -314,9 +314,9 @@ namespace SelviBex.User
         private void tsmtNew_Click(object sender, EventArgs e)
         {
             // The role combination picks the dialog: both roles use the general form,
-            // CreateATemplate alone the server form, and ConnectServer alone the local form. With
+            // Server alone the server form, and Local alone the local form. With
             // neither role nothing happens.
-            if (Csla.ApplicationContext.User.IsInRole(SystemRole.ConnectServer.ToString()) && Csla.ApplicationContext.User.IsInRole(SystemRole.CreateATemplate.ToString()))
+            if (Csla.ApplicationContext.User.IsInRole(SystemRole.Local.ToString()) && Csla.ApplicationContext.User.IsInRole(SystemRole.Server.ToString()))
             {
                 frmNewTemplate ft = new frmNewTemplate();
                 if (ft.ShowDialog() == DialogResult.OK)
@@ -324,7 +324,7 @@ namespace SelviBex.User
                     InitializeTemplate();
                 }
             }
-            else if (Csla.ApplicationContext.User.IsInRole(SystemRole.CreateATemplate.ToString()))
+            else if (Csla.ApplicationContext.User.IsInRole(SystemRole.Server.ToString()))
             {
                 frmNewSTemplate fst = new frmNewSTemplate();
                 if (fst.ShowDialog() == DialogResult.OK)
@@ -332,7 +332,7 @@ namespace SelviBex.User
                     InitializeTemplate();
                 }
             }
-            else if (Csla.ApplicationContext.User.IsInRole(SystemRole.ConnectServer.ToString()))
+            else if (Csla.ApplicationContext.User.IsInRole(SystemRole.Local.ToString()))
             {
                 frmNewLTemplate fl = new frmNewLTemplate();
                 if (fl.ShowDialog() == DialogResult.OK)

@@ -1,5 +1,4 @@
 using SelviBex.Download.WebSite;
-using SelviBex.Download.Url;
 using SelviBex.TStatus;
 namespace SelviBex.WebSite
 {
@@ -83,6 +82,7 @@ namespace SelviBex.WebSite
 			this.propertyGrid.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.propertyGrid.Location = new System.Drawing.Point(0, 0);
 			this.propertyGrid.Name = "propertyGrid";
+			this.propertyGrid.PropertySort = System.Windows.Forms.PropertySort.Categorized;
 			this.propertyGrid.Size = new System.Drawing.Size(272, 131);
 			this.propertyGrid.TabIndex = 0;
 			this.propertyGrid.PropertyValueChanged += new System.Windows.Forms.PropertyValueChangedEventHandler(this.propertyGrid_PropertyValueChanged);

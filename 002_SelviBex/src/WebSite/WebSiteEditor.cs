@@ -41,36 +41,36 @@ namespace SelviBex.WebSite
                 templateStatusStrip1.InfomationMessage = link.LifetimeStatus.ToString();
                 WebSiteUtility.SetRunStatus(link, ucRunStatus1);
 
-                // Each lifetime stage maps to a fixed progress value: Unload 0, BeforeSet 10,
-                // Credence 30, AfterContent 60, Analysis 80, AfterAnalysis 90, Complete 100. Any
-                // other stage shows 0.
+                // Each lifetime stage maps to a fixed progress value: TaskWaiting 0, TaskCreated 10,
+                // BeforeSendRequestEvent 30, PageDownloading 60, AfterReceiveResponseEvent 80,
+                // GetVerificationCode 90, TaskFinished 100. Any other stage shows 0.
                 switch (link.LifetimeStatus)
                 { 
-                    case LifetimePosition.Unload:
+                    case LifetimePosition.TaskWaiting:
                         templateStatusStrip1.Percentage = 0; 
                          
                         break;
-                    case LifetimePosition.BeforeSet:
+                    case LifetimePosition.TaskCreated:
                         templateStatusStrip1.Percentage = 10;
 
                         break;
-                    case LifetimePosition.Credence:
+                    case LifetimePosition.BeforeSendRequestEvent:
                         templateStatusStrip1.Percentage = 30;
                         break;
-                    case LifetimePosition.AfterContent:
+                    case LifetimePosition.PageDownloading:
                         templateStatusStrip1.Percentage = 60;
                         break;
-                    case LifetimePosition.Analysis:
+                    case LifetimePosition.AfterReceiveResponseEvent:
                         templateStatusStrip1.Percentage = 80;
                         break;
-                    case LifetimePosition.AfterAnalysis:
+                    case LifetimePosition.GetVerificationCode:
                         templateStatusStrip1.Percentage = 90;
                         break;
-                    case LifetimePosition.Complete:
+                    case LifetimePosition.TaskFinished:
                         templateStatusStrip1.Percentage = 100;
                         // The response window opens on its own only for native-browser links when
                         // they complete.
-                        if (link.BrowserType == WebSiteLink.BrowserObjectType.Native)
+                        if (link.BrowserType == WebSiteLink.BrowserObjectType.WebBrowser)
                         {
                             WebSiteUtility.ShowResponse(frmx, link, Template.Name);
                         }
@@ -190,11 +190,11 @@ namespace SelviBex.WebSite
         {
             lvTemplate.Items.Clear();
             System.Windows.Forms.ListViewItem s = new System.Windows.Forms.ListViewItem();
-            // The first column shows the role name that matches where the template lives: User for
+            // The first column shows the role name that matches where the template lives: Local for
             // local, Server otherwise.
             if (Template.IsLocal)
             {
-                s.SubItems[0].Text = SystemRole.User.ToString();
+                s.SubItems[0].Text = SystemRole.Local.ToString();
             }
             else
             {
@@ -496,7 +496,7 @@ namespace SelviBex.WebSite
 			Form frm = null ; 
 			// A user holding both roles gets frmNewTemplate. A single role picks the server-only
 			// or local-only form. With neither role frm stays null and nothing happens.
-			if (Csla.ApplicationContext.User.IsInRole(SelviBex.Library.SystemRole.User.ToString())
+			if (Csla.ApplicationContext.User.IsInRole(SelviBex.Library.SystemRole.Local.ToString())
 				&& Csla.ApplicationContext.User.IsInRole(SelviBex.Library.SystemRole.Server.ToString()))
 			{
 				frm = new SelviBex.User.frmNewTemplate();
@@ -505,7 +505,7 @@ namespace SelviBex.WebSite
 			{
 				frm =  new SelviBex.User.frmNewSTemplate();
 			}
-			else if (Csla.ApplicationContext.User.IsInRole(SelviBex.Library.SystemRole.User.ToString()))
+			else if (Csla.ApplicationContext.User.IsInRole(SelviBex.Library.SystemRole.Local.ToString()))
 			{
 				frm =  new SelviBex.User.frmNewLTemplate();
 			}
@@ -618,7 +618,7 @@ namespace SelviBex.WebSite
         	// Header editing needs the role that matches where the template lives. Without it the
         	// click does nothing.
         	if (Template.IsLocal
-        	    && Csla.ApplicationContext.User.IsInRole(SelviBex.Library.SystemRole.User.ToString()))
+        	    && Csla.ApplicationContext.User.IsInRole(SelviBex.Library.SystemRole.Local.ToString()))
 			{
 				SelviBex.User.frmNewLTemplate frm = new SelviBex.User.frmNewLTemplate();
 				frm.SetTemplate(Template);

@@ -75,30 +75,31 @@ namespace SelviBex.WebSite
 
                 WebSiteUtility.SetRunStatus(link, ucRunStatus1);
 
-                // Each lifetime stage maps to a fixed progress percentage: Asking 0, Clicking 10,
-                // Entering 30, UpLoading 60, Receiving 80, Rollbacking 90, Ended 100. Any other
+                // Each lifetime stage maps to a fixed progress percentage: TaskWaiting 0,
+                // TaskCreated 10, BeforeSendRequestEvent 30, PageDownloading 60,
+                // AfterReceiveResponseEvent 80, GetVerificationCode 90, TaskFinished 100. Any other
                 // stage falls back to 0.
                 switch (link.LifetimeStatus)
                 {
-                    case LifetimePosition.Asking:
+                    case LifetimePosition.TaskWaiting:
                         templateStatusStrip1.Percentage = 0;
                         break;
-                    case LifetimePosition.Clicking:
+                    case LifetimePosition.TaskCreated:
                         templateStatusStrip1.Percentage = 10;
                         break;
-                    case LifetimePosition.Entering:
+                    case LifetimePosition.BeforeSendRequestEvent:
                         templateStatusStrip1.Percentage = 30;
                         break;
-                    case LifetimePosition.UpLoading:
+                    case LifetimePosition.PageDownloading:
                         templateStatusStrip1.Percentage = 60;
                         break;
-                    case LifetimePosition.Receiving:
+                    case LifetimePosition.AfterReceiveResponseEvent:
                         templateStatusStrip1.Percentage = 80;
                         break;
-                    case LifetimePosition.Rollbacking:
+                    case LifetimePosition.GetVerificationCode:
                         templateStatusStrip1.Percentage = 90;
                         break;
-                    case LifetimePosition.Ended:
+                    case LifetimePosition.TaskFinished:
                         templateStatusStrip1.Percentage = 100;
 
                         // Content is shown only for a plain (non-silent) run and only for links
@@ -139,11 +140,11 @@ namespace SelviBex.WebSite
             ListViewItem lvi = new ListViewItem();
             if (Template.IsLocal)
             {
-                lvi.SubItems[0].Text = SystemRole.SelviBexLocalUser.ToString();
+                lvi.SubItems[0].Text = SystemRole.Local.ToString();
             }
             else
             {
-                lvi.SubItems[0].Text = SystemRole.SelviBexAdmin.ToString();
+                lvi.SubItems[0].Text = SystemRole.Server.ToString();
             }
             lvi.SubItems.Add(Template.Name);
             lvi.SubItems.Add(Template.Description);
@@ -417,8 +418,8 @@ namespace SelviBex.WebSite
         private void tsmHEdit_Click(object sender, EventArgs e)
         {
             // Header editing requires both a matching template location and the matching role: a
-            // local template needs the local user role, a server template needs the admin role.
-            if (this.Template.IsLocal && Csla.ApplicationContext.User.IsInRole(SystemRole.SelviBexLocalUser.ToString ()))
+            // local template needs the Local role, a server template needs the Server role.
+            if (this.Template.IsLocal && Csla.ApplicationContext.User.IsInRole(SystemRole.Local.ToString ()))
             {
                 SelviBex.User.frmNewLTemplate frm = new SelviBex.User.frmNewLTemplate();
                 frm.SetTemplate(this.Template);
@@ -427,7 +428,7 @@ namespace SelviBex.WebSite
                     SetTitle();
                 }
             }
-            else if (this.Template.IsServer && Csla.ApplicationContext.User.IsInRole(SystemRole.SelviBexAdmin.ToString ()))
+            else if (this.Template.IsServer && Csla.ApplicationContext.User.IsInRole(SystemRole.Server.ToString ()))
             {
                 SelviBex.User.frmNewSTemplate frm = new SelviBex.User.frmNewSTemplate();
                 frm.SetTemplate(this.Template);

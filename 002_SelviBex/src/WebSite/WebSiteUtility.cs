@@ -8,6 +8,9 @@ using SelviBex.Download.WebSite;
 using SelviBex.Browser;
 using SelviBex.Library;
 using Csla;
+using ApplicationContext = Csla.ApplicationContext;
+using CommandBase = SelviBex.Command.CommandBase;
+using WST;
 
 namespace SelviBex.WebSite
 {
@@ -155,9 +158,10 @@ namespace SelviBex.WebSite
                 // The site's link list is emptied the same way after its nodes are built.
                 wsd.Links.Clear();
             }
-            // The WebSiteList keeps no items after loading. Code that needs the sites must walk
-            // trRoot.Nodes and read their Tags.
+            // The loaded lists are emptied; from here on the list's Items reads the sites from
+            // trRoot.Nodes and their Tags.
             tbs.Items.Clear();
+            tbs.Node = trRoot;
         }
 
         private static void AddLinks(WebSiteLink pLink, TreeNode trLink, LinkStatusChangedEventHandler LinkStatusChanged)
@@ -423,7 +427,7 @@ namespace SelviBex.WebSite
         {
             // A link that uses HttpWebRequest clears the cookie of its site's HttpBrowser. Any
             // other type clears the site's WebBrowser, unless that browser is missing or disposed.
-            if (link.BrowserType == WebSiteLink.BrowserObjectType.HttpWebRequest)
+            if (link.BrowserType == WebSiteLink.BrowserObjectType.HttpRequest)
             {
                 link.WebSite.HttpBrowser.Cookie = null;
             }
@@ -493,9 +497,9 @@ namespace SelviBex.WebSite
             {
                 if (IsMySelf(t.Owner))
                     return EditType.Edit;
-                else if (t.ShareLevel == ShareLevel.ReadOnly)
+                else if (t.ShareLevel == ShareLevel.RunAndView)
                     return EditType.View;
-                else if (t.ShareLevel == ShareLevel.Edit)
+                else if (t.ShareLevel == ShareLevel.RunAndViewAndEdit)
                     return EditType.Edit;
                 else
                     return EditType.None;
@@ -538,7 +542,7 @@ namespace SelviBex.WebSite
         {
             if (t == null)
                 return "NULL Template!";
-            if (ApplicationContext.User.IsInRole(SystemRole.TrialUser.ToString()))
+            if (ApplicationContext.User.IsInRole(SystemRole.Trial.ToString()))
             {
                 // A trial user may not run a template they could edit. That covers local templates
                 // and their own server templates.
@@ -561,7 +565,7 @@ namespace SelviBex.WebSite
 
         public static string GetNickName()
         {
-            Security.SelviBexIdentity sbi = ApplicationContext.User.Identity as Security.SelviBexIdentity;
+            Library.Security.SelviBexIdentity sbi = ApplicationContext.User.Identity as Library.Security.SelviBexIdentity;
             // Shows the account name, or the Sid instead when the identity asks for it.
             if (!sbi.ShowSid)
                 return sbi.Name;
@@ -606,7 +610,7 @@ namespace SelviBex.WebSite
             // name are still filled in.
             switch (link.ContentType)
             {
-                case HttpContentType.Html:
+                case HttpContentType.Text:
                     frmx.Source = link.Text;
                     break;
                 case HttpContentType.Image:

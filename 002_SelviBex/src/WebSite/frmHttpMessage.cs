@@ -10,6 +10,8 @@ using System.Drawing;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
+using SpriteBroweser;
+using WST;
 
 namespace SelviBex.WebSite
 {
@@ -74,15 +76,17 @@ namespace SelviBex.WebSite
 
         /// <summary>
         /// Runs on the worker thread and drains the queue until it is empty, then the thread ends;
-        /// StartThread starts a new one for later items. Only the dequeue holds the lock, and every
+        /// StartThread starts a new one for later items. Only the dequeue and the thread's end hold
+        /// the lock (the end with StartThread's check, so no item is left in the queue), and every
         /// list change is posted through WebSiteData.async so it runs where the list lives.
         /// </summary>
         private void StartRequest()
         {
             //从Queue中读取请求数据
-            while (mRequestQueue.Count > 0)
+            while (true)
             {
                 Monitor.Enter(mRequestQueue);
+                if (mRequestQueue.Count == 0) { threadOne = null; Monitor.Exit(mRequestQueue); return; }
                 object tData = mRequestQueue.Dequeue();
                 Monitor.Exit(mRequestQueue);
                 //判断数据类型
@@ -198,6 +202,7 @@ namespace SelviBex.WebSite
         private void StartThread()
         {
             //单线程启动，如果线程为空或已经结束，则重新启动一个新线程
+            lock (mRequestQueue)
             if (threadOne == null || threadOne.IsAlive == false)
             {
                 threadOne = new System.Threading.Thread(new ThreadStart(StartRequest));
@@ -257,10 +262,10 @@ namespace SelviBex.WebSite
                                         // local file.
                                         AddSourceMessage(tRequestRsp.Request.Url, tRequestRsp.Request.Url);
                                         break;
-                                    case HttpContentType.Application:
+                                    case HttpContentType.File:
                                         AddSourceMessage(tRequestRsp.Request.Url, tRequestRsp.Request.Url);
                                         break;
-                                    case HttpContentType.Other:
+                                    case HttpContentType.UnKnown:
                                     default:
                                         break;
                                 }
@@ -269,7 +274,7 @@ namespace SelviBex.WebSite
                             {
                                 AddResponseMessage(String.Empty);
                                 AddSourceMessage(tRequestRsp.Request.Url, String.Empty);
-                                ContentType = HttpContentType.Other;
+                                ContentType = HttpContentType.UnKnown;
                             }
                         }
                     }
@@ -412,11 +417,11 @@ namespace SelviBex.WebSite
                         this.txtSource.Visible = false;
                         this.imgResponse.Visible = true;
                         break;
-                    case HttpContentType.Application:
+                    case HttpContentType.File:
                         this.txtSource.Visible = true;
                         this.imgResponse.Visible = false;
                         break;
-                    case HttpContentType.Other:
+                    case HttpContentType.UnKnown:
                         this.txtSource.Visible = true;
                         this.imgResponse.Visible = false;
                         break;

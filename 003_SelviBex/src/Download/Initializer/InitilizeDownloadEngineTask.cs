@@ -1,9 +1,7 @@
 using System.Windows.Forms;
 using SelviBex.Services;
-using SelviBex.Unit;
 using SelviBex.Download.WebSite;
 using System.IO.Compression;
-using SelviBex.Helper.Forms;
 using SelviBex.Services.Properties;
 
 namespace SelviBex.Download.Initializer

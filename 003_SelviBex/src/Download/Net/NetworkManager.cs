@@ -6,6 +6,7 @@ namespace SelviBex.Download.Net
     using System.Net;
 	using System.Net.Cache;
 	using System.Net.Security;
+	using WST;
 	
 	/// <summary>Simplifies proxy configuration.</summary>
     public class NetworkManager

@@ -178,7 +178,7 @@ namespace SelviBex.Download.WebSite
 		{
 			// Trial users never repeat: the flag is cleared, so the run stops without being set to
 			// Finished.
-			if (Csla.ApplicationContext.User.IsInRole(SystemRole.ApplicationTrialUser.ToString())) {
+			if (Csla.ApplicationContext.User.IsInRole(SystemRole.Trial.ToString())) {
 				//Reset repeatation.
 				IfRepeat = false;
 				return;
@@ -264,7 +264,7 @@ namespace SelviBex.Download.WebSite
             // cleared but one more run still happens before the loop ends.
             while (link.IfRepeat)
             {
-                if (Csla.ApplicationContext.User.IsInRole(SystemRole.ApplicationTrialUser.ToString()))
+                if (Csla.ApplicationContext.User.IsInRole(SystemRole.Trial.ToString()))
                 {
                     //Reset repeatation.
                     link.IfRepeat = false;

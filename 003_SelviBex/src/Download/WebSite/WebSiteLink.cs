@@ -18,6 +18,8 @@ using SelviBex.Analyzer;
 using SelviBex.Browser;
 using SelviBex.HTMLparserDotNet;
 using SelviBex.Services;
+using WST;
+using SpriteBroweser;
 namespace SelviBex.Download.WebSite
 {
     /*
@@ -80,7 +82,7 @@ namespace SelviBex.Download.WebSite
         }
         public BrowserObjectType mObjType = BrowserObjectType.HttpRequest;
 
-        VerificationType mVerificationType = VerificationType.CommonType;
+        VerificationType mVerificationType = VerificationType.None;
         #endregion
 
         #region Public Member
@@ -325,12 +327,12 @@ namespace SelviBex.Download.WebSite
                 switch (VerificationType)
                 {
                     //Don't need any verification,just to finish task.
-                    case VerificationType.CommonType:
+                    case VerificationType.None:
                         LifetimeStatus = LifetimePosition.GetVerificationCode;
                         break;
-                    case VerificationType.FormType:
+                    case VerificationType.InPopWindow:
                         SetMessage("Get Verification Code:" + Name);
-                        if (ContentType == HttpContentType.ImageType)
+                        if (ContentType == HttpContentType.Image)
                         {
                             WebSiteData.async.Post(new SendOrPostCallback(o =>
                             {
@@ -364,9 +366,9 @@ namespace SelviBex.Download.WebSite
                         Thread.Sleep(500);
 
                         break;
-                    case VerificationType.OtherFormType:
+                    case VerificationType.InListView:
                         SetMessage("Get Verification Code:" + Name);
-                        if (ContentType == HttpContentType.ImageType)
+                        if (ContentType == HttpContentType.Image)
                         {
                             WebSiteData.async.Post(new SendOrPostCallback(o =>
                             {
@@ -515,7 +517,7 @@ namespace SelviBex.Download.WebSite
                 Page.Links.Add(u.AbsoluteUri);
             }
             
-            ContentType = HttpContentType.TextType;
+            ContentType = HttpContentType.Text;
         }
 
         private void GetPageByHttpRequest()
@@ -559,13 +561,13 @@ namespace SelviBex.Download.WebSite
                 HttpContentType ct = Response.GetFileType(sContentType);
                 switch (ct)
                 {
-                    case HttpContentType.TextType:
+                    case HttpContentType.Text:
                         TextType();
                         break;
-                    case HttpContentType.ImageType:
+                    case HttpContentType.Image:
                         ImageType();
                         break;
-                    case HttpContentType.FileType:
+                    case HttpContentType.File:
                         FileType();
                         break;
                     default:
@@ -658,7 +660,7 @@ namespace SelviBex.Download.WebSite
             foreach (var u in UrlSpider.Parse(new Uri(Page.Url), Page.Text))
                 Page.Links.Add(u.AbsoluteUri);
 
-            ContentType = HttpContentType.TextType;
+            ContentType = HttpContentType.Text;
         }
 
         /// <summary>
@@ -669,7 +671,7 @@ namespace SelviBex.Download.WebSite
             //Get Image
             SetMessage("Get Image File.");
             Page.Text = Url;
-            ContentType = HttpContentType.ImageType;
+            ContentType = HttpContentType.Image;
             Page.Image = FileUtility.ByteArrayToImage(Page.BinaryData);
 
         }
@@ -679,7 +681,7 @@ namespace SelviBex.Download.WebSite
         /// </summary>
         private void FileType()
         {
-            ContentType = HttpContentType.FileType;
+            ContentType = HttpContentType.File;
             Page.Text = Url;
             SetMessage("Get Binary File.");
             Page.FilePath = FileUtility.GetFileName(Path.Combine(FileUtility.DownloadPath(), Path.GetFileName(Url)));

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using SelviBex.Download.Editor;
 
 namespace SelviBex.Download.WebSite
 {
@@ -25,17 +27,35 @@ namespace SelviBex.Download.WebSite
 		}
 		/// <summary>
 		/// Each item is serialized as its own repeated SiteList element, with no wrapping element.
+		/// Once in a tree the sites and pages live in the nodes (WebSiteUtility empties these
+		/// lists), so a list with a Node reads them back from its node's children.
 		/// </summary>
 		[Browsable(false)]
 		[XmlElement("SiteList")]
 		public List<WebSiteData> Items {
 			get {
+				if (Node != null) {
+					itemsField = Node.Nodes.Cast<TreeNode>().Where(n => n.Tag is WebSiteData).Select(n => {
+						WebSiteData site = (WebSiteData)n.Tag;
+						site.Links = Links(n);
+						return site;
+					}).ToList();
+				}
 				return itemsField;
 			}
 			set {
 				itemsField = value;
 			}
 		}
+		static List<WebSiteLink> Links(TreeNode node)
+		{
+			return node.Nodes.Cast<TreeNode>().Where(n => n.Tag is WebSiteLink).Select(n => {
+				WebSiteLink link = (WebSiteLink)n.Tag;
+				link.LinkList = Links(n);
+				return link;
+			}).ToList();
+		}
+
 		/// <summary>
 		/// Fixed label for the property grid; it has no setter and is never saved.
 		/// </summary>

@@ -9,6 +9,7 @@ using SelviBex.Editor;
 using SelviBex.Intellisense;
 using SelviBex.Services;
 using SelviBex.Download.Factory;
+using WST;
 
 namespace SelviBex.Download.Editor.CodeEditor {
 

@@ -1,0 +1,412 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Security.Principal;
+using System.Text;
+using System.Threading;
+using System.Web;
+using System.Windows.Forms;
+using SelviBex.Download.DynamicCtl;
+using SelviBex.Download.Factory;
+using SelviBex.Download.WebSite;
+using SelviBex.Services;
+using SelviBex.WebSite;
+using WST;
+using Xunit;
+
+namespace SelviBex.Tests
+{
+    /// <summary>
+    /// Templates run by the template panel against pages served on 127.0.0.1.
+    /// </summary>
+    public class RunTests
+    {
+        class Hit { public string Url, Method, Body, Referer, Accept, Cookie; }
+
+        sealed class Server : IDisposable
+        {
+            readonly HttpListener listener = new HttpListener();
+            readonly List<Hit> hits = new List<Hit>();
+            public readonly string Base;
+
+            public Server()
+            {
+                TcpListener tcp = new TcpListener(IPAddress.Loopback, 0);
+                tcp.Start();
+                Base = "http://127.0.0.1:" + ((IPEndPoint)tcp.LocalEndpoint).Port;
+                tcp.Stop();
+                listener.Prefixes.Add(Base + "/");
+                listener.Start();
+                new Thread(Serve) { IsBackground = true }.Start();
+            }
+
+            void Serve()
+            {
+                while (true)
+                {
+                    HttpListenerContext c;
+                    try { c = listener.GetContext(); } catch (Exception) { return; }
+                    HttpListenerRequest q = c.Request;
+                    lock (hits)
+                        hits.Add(new Hit { Url = q.RawUrl, Method = q.HttpMethod, Body = new StreamReader(q.InputStream).ReadToEnd(),
+                            Referer = q.Headers["Referer"], Accept = q.Headers["Accept"], Cookie = q.Headers["Cookie"] });
+                    string type = "text/html";
+                    byte[] data = Encoding.UTF8.GetBytes("<p>Home</p><a href=\"next\">next</a>");
+                    if (q.Url.AbsolutePath == "/a/login")
+                    {
+                        c.Response.AppendHeader("Set-Cookie", "sid=A; path=/");
+                        data = Encoding.UTF8.GetBytes("<html><body>Welcome <b>TAG1</b><script>var x;</script></body></html>");
+                    }
+                    else if (q.Url.AbsolutePath == "/code.png")
+                    {
+                        MemoryStream ms = new MemoryStream();
+                        new Bitmap(4, 2).Save(ms, ImageFormat.Png);
+                        type = "image/png";
+                        data = ms.ToArray();
+                    }
+                    else if (q.Url.AbsolutePath == "/b/data.bin")
+                    {
+                        type = "application/octet-stream";
+                        data = new byte[] { 1, 2, 3 };
+                    }
+                    c.Response.ContentType = type;
+                    c.Response.OutputStream.Write(data, 0, data.Length);
+                    c.Response.Close();
+                }
+            }
+
+            public Hit[] Hits(string path)
+            {
+                lock (hits) return hits.Where(h => h.Url.StartsWith(path)).ToArray();
+            }
+
+            public void Dispose() { listener.Close(); }
+        }
+
+        static WebSiteData Site(WebSiteList list, string name)
+        {
+            WebSiteData site = new WebSiteData(new TreeNode()) { Name = name };
+            list.Items.Add(site);
+            return site;
+        }
+
+        static WebSiteLink Link(WebSiteData site, string name, string url)
+        {
+            WebSiteLink link = new WebSiteLink(new TreeNode(name)) { Url = url };
+            site.Links.Add(link);
+            return link;
+        }
+
+        static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        static readonly List<WebSitePanel> opened = new List<WebSitePanel>();
+
+        /// <summary>Opens the template panel on list, loaded and with every node ticked.</summary>
+        static WebSitePanel Open(WebSiteList list, string canRun)
+        {
+            Template t = new Template { Name = "run-" + Guid.NewGuid(), Body = Template.GetContent(list) };
+            WebSitePanel p = new WebSitePanel(t, null, canRun);
+            typeof(WebSitePanel).GetMethod("OnLoad", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(p, new object[] { EventArgs.Empty });
+            p.CheckAll(true);
+            opened.Add(p);
+            return p;
+        }
+
+        static TreeNode Node(WebSitePanel p, params int[] path)
+        {
+            TreeNode n = Field<TreeView>(p, "treeWebSites").Nodes[0];
+            foreach (int i in path)
+                n = n.Nodes[i];
+            return n;
+        }
+
+        /// <summary>
+        /// Takes the runner's posts. Mono's WindowsFormsSynchronizationContext posts through one
+        /// control made on the first thread that used it, which may be another test's, now gone.
+        /// </summary>
+        sealed class Posts : SynchronizationContext
+        {
+            readonly Queue<Action> queue = new Queue<Action>();
+            public override void Post(SendOrPostCallback d, object state) { lock (queue) queue.Enqueue(() => d(state)); }
+            public void Run()
+            {
+                for (Action a; ; a())
+                    lock (queue)
+                    {
+                        if (queue.Count == 0) return;
+                        a = queue.Dequeue();
+                    }
+            }
+        }
+
+        static Posts posts;
+
+        /// <summary>Runs body on an STA thread whose context gets the runner's status posts, as a role.</summary>
+        static void Sta(string role, Action body)
+        {
+            Exception error = null;
+            Thread t = new Thread(() =>
+            {
+                IPrincipal user = Csla.ApplicationContext.User;
+                AsyncOperation async = WebSiteData.async;
+                try
+                {
+                    SynchronizationContext.SetSynchronizationContext(posts = new Posts());
+                    WebSiteData.async = AsyncOperationManager.CreateOperation(null);
+                    Csla.ApplicationContext.User = new GenericPrincipal(new GenericIdentity("runner-" + Guid.NewGuid()), new[] { role });
+                    body();
+                }
+                catch (Exception e) { error = e; }
+                finally
+                {
+                    foreach (WebSitePanel p in opened)
+                    {
+                        p.StopAll();
+                        p.Dispose();
+                    }
+                    opened.Clear();
+                    Csla.ApplicationContext.User = user;
+                    WebSiteData.async = async;
+                }
+            });
+            t.SetApartmentState(ApartmentState.STA);
+            t.Start();
+            t.Join();
+            if (error != null)
+                ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        static void WaitFor(Func<bool> done)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(sw.ElapsedMilliseconds < 30000, "timed out");
+                posts.Run();
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>The text of the message box that action shows, closed as it opens.</summary>
+        static string MessageOf(Action action)
+        {
+            string text = null;
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form f in Application.OpenForms)
+                        if (f.GetType().Name == "MessageBoxForm")
+                        {
+                            text = Field<string>(f, "msgbox_text");
+                            f.Close();
+                            return;
+                        }
+                };
+                timer.Start();
+                action();
+            }
+            return text;
+        }
+
+        [Fact]
+        public void PanelRunsTwoSitesOverHttp()
+        {
+            using (Server s = new Server())
+                Sta("Local", () =>
+                {
+                    WebSiteList list = new WebSiteList(null);
+                    WebSiteData shop = Site(list, "Shop");
+                    shop.Data = "siteA";
+                    shop.Settings.UserNameHint = "Login";
+                    shop.UserName = "alice";
+                    shop.Password = "s3cret";
+                    WebSiteLink login = Link(shop, "Login", s.Base + "/a/login");
+                    login.Method = HttpVerb.POST;
+                    login.PostData = "u=%3c%25Page.Site.UserName%25%3e&p=%3c%25Page.Site.Password%25%3e";
+                    login.Referer = s.Base + "/a/form";
+                    login.Accept = "text/html";
+                    login.AfterReceiveResponseEvent.Code = "Page.Tag = Page.GetMidString(Page.Text, \"<b>\", \"</b>\");\r\nreturn Page.PlainText;";
+                    WebSiteLink home = Link(shop, "Home", s.Base + "/a/home?t=%3c%25Page.PrePage.Tag%25%3e&d=%3c%25Page.Data%25%3e");
+                    home.BeforeSendRequestEvent.Function = "string Prev() { return \"-\" + Page.PrePage.Name; }";
+                    home.BeforeSendRequestEvent.Code = "Page.Data = Page.Site.Data + Prev();";
+                    Link(shop, "Code", s.Base + "/code.png");
+                    WebSiteData files = Site(list, "Files");
+                    Link(files, "File", s.Base + "/b/data.bin?x=1");
+                    Link(files, "Browse", s.Base + "/b/page").BrowserType = WebSiteLink.BrowserObjectType.WebBrowser;
+
+                    WebSitePanel p = Open(list, "");
+                    p.Run();
+                    WaitFor(() => Node(p, 0).ToolTipText == "Finished" && Node(p, 1).ToolTipText == "Finished");
+
+                    Hit[] a = s.Hits("/a/").Concat(s.Hits("/code")).ToArray();
+                    Assert.Equal(new[] { "POST /a/login", "GET /a/home?t=TAG1&d=siteA-Login", "GET /code.png" }, a.Select(h => h.Method + " " + h.Url));
+                    Assert.Equal(new[] { "u=alice&p=s3cret", s.Base + "/a/form", "text/html", null }, new[] { a[0].Body, a[0].Referer, a[0].Accept, a[0].Cookie });
+                    Assert.Equal(new[] { "sid=A", s.Base + "/a/login" }, new[] { a[1].Cookie, a[1].Referer });
+                    Assert.Null(s.Hits("/b/")[0].Cookie);
+
+                    WebSiteLink[] links = { (WebSiteLink)Node(p, 0, 0).Tag, (WebSiteLink)Node(p, 0, 1).Tag, (WebSiteLink)Node(p, 0, 2).Tag, (WebSiteLink)Node(p, 1, 0).Tag };
+                    Assert.Equal("Welcome TAG1", links[0].PlainText);
+                    Assert.Contains("After Send Request Event:Welcome TAG1", links[0].PageMessage);
+                    Assert.Contains(s.Base + "/a/next", links[1].Links);
+                    Assert.EndsWith("%3c%25Page.Data%25%3e", links[1].Url);
+                    Assert.Equal("Text,Text,Image,File", string.Join(",", links.Select(l => l.ContentType)));
+                    Assert.Equal(4, links[2].Image.Width);
+                    Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(links[3].FilePath));
+                    Assert.All(links, l => Assert.Equal(LifetimePosition.TaskFinished, l.LifetimeStatus));
+                    WaitFor(() => Node(p, 1, 1).ImageIndex == 6);
+                    Assert.Equal(WebSiteUtility.WebSiteDataImageStartPosition + 6, Node(p, 0).ImageIndex);
+                    frmReturnContent shown = Field<frmReturnContent>(p, "frmx");
+                    Assert.True(shown.Visible);
+                    Assert.Contains("Home", shown.Source);
+                    Assert.Contains("End run Page:", Field<ucRunStatus>(p, "ucRunStatus1").RunStatus);
+                    ((WebSiteData)Node(p, 1).Tag).WebBrowser.Dispose();
+                });
+        }
+
+        [Fact]
+        public void VerificationCodesComeFromThePopUpAndThePanel()
+        {
+            using (Server s = new Server())
+                Sta("Local", () =>
+                {
+                    WebSiteList list = new WebSiteList(null);
+                    WebSiteData site = Site(list, "Codes");
+                    Link(site, "Pop", s.Base + "/code.png").VerificationType = VerificationType.InPopWindow;
+                    Link(site, "Listed", s.Base + "/code.png?c=%3c%25Page.PrePage.VerificationCode%25%3e").VerificationType = VerificationType.InListView;
+                    Link(site, "Use", s.Base + "/v?c=%3c%25Page.PrePage.VerificationCode%25%3e");
+                    WebSitePanel p = Open(list, "");
+                    p.Run();
+                    frmValidate pop = null;
+                    WaitFor(() => (pop = Application.OpenForms.OfType<frmValidate>().FirstOrDefault()) != null);
+                    Assert.Equal("Pop", pop.Text);
+                    Field<TextBox>(pop, "txtCode").Text = "1234";
+                    Field<Button>(pop, "btnOK").PerformClick();
+                    frmValidatePanel panel = frmValidatePanel.Instances;
+                    WaitFor(() => panel.Visible && Field<ListBox>(panel, "lstCodes").Items.Count == 1);
+                    Field<TextBox>(panel, "txtCode").Text = "5678";
+                    Field<Button>(panel, "btnOK").PerformClick();
+                    WaitFor(() => Node(p, 0).ToolTipText == "Finished");
+                    panel.Dispose();
+                    Assert.Equal(new[] { "/code.png", "/code.png?c=1234", "/v?c=5678" }, s.Hits("/").Select(h => h.Url));
+                });
+        }
+
+        [Fact]
+        public void StopEndsARepeatingSite()
+        {
+            using (Server s = new Server())
+                Sta("Local", () =>
+                {
+                    WebSiteList list = new WebSiteList(null);
+                    WebSiteData site = Site(list, "Loop");
+                    site.IfRepeat = true;
+                    Link(site, "Page", s.Base + "/loop");
+                    WebSitePanel p = Open(list, "");
+                    p.Run();
+                    WaitFor(() => s.Hits("/loop").Length >= 2);
+                    p.StopAll();
+                    int n = s.Hits("/loop").Length;
+                    WaitFor(() => Node(p, 0).ToolTipText == "Waiting");
+                    Thread.Sleep(2500);
+                    Assert.Equal(n, s.Hits("/loop").Length);
+                    Assert.Null(((WebSiteData)Node(p, 0).Tag).DataThread);
+                });
+        }
+
+        [Fact]
+        public void TrialUserNeitherRunsEditableTemplatesNorRepeats()
+        {
+            using (Server s = new Server())
+                Sta("Trial", () =>
+                {
+                    WebSiteList list = new WebSiteList(null);
+                    WebSiteData site = Site(list, "Trial");
+                    site.IfRepeat = true;
+                    Link(site, "Page", s.Base + "/trial").IfRepeat = true;
+                    string refusal = WebSiteUtility.CanRunInPanel(new Template { Name = "mine" });
+                    Assert.NotEqual("", refusal);
+                    WebSitePanel refused = Open(list, refusal);
+                    Assert.Equal(refusal, MessageOf(refused.Run));
+
+                    WebSitePanel p = Open(list, "");
+                    p.Run();
+                    WaitFor(() => s.Hits("/trial").Length == 2 && !((WebSiteData)Node(p, 0).Tag).DataThread.IsAlive);
+                    Assert.False(((WebSiteData)Node(p, 0).Tag).IfRepeat);
+                    Assert.False(((WebSiteLink)Node(p, 0, 0).Tag).IfRepeat);
+                });
+        }
+
+        [Fact]
+        public void MissingPrivacyDataStopsTheRunUntilItIsFilledIn()
+        {
+            using (Server s = new Server())
+                Sta("Local", () =>
+                {
+                    WebSiteList list = new WebSiteList(null);
+                    Site(list, "Mail").Settings.PasswordHint = "Your mail password";
+                    Link(list.Items[0], "Inbox", s.Base + "/inbox?p=%3c%25Page.Site.Password%25%3e");
+                    WebSitePanel p = Open(list, "");
+                    ucWebSiteV view = Field<ucWebSiteV>(p, "ucWebSiteV1");
+                    Assert.Contains("Site:Mail Missing required data!", view.Note);
+                    Assert.Equal("Please set the required data!", MessageOf(p.Run));
+
+                    typeof(WebSitePanel).GetMethod("taskItemTree_AfterSelect", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(p, new object[] { null, new TreeViewEventArgs(Node(p, 0)) });
+                    Assert.Equal("Your mail password", Field<Label>(view, "lblPassword").Text);
+                    Field<TextBox>(view, "txtPassword").Text = "pw";
+                    Assert.True(Field<ToolStripButton>(p, "tsbSave").Enabled);
+                    p.Run();
+                    WaitFor(() => Node(p, 0).ToolTipText == "Finished");
+                    Assert.Equal("/inbox?p=pw", s.Hits("/")[0].Url);
+                });
+        }
+
+        [Fact]
+        public void EditorRunOfOnePageReportsCodeAndNetworkErrors()
+        {
+            using (Server s = new Server())
+                Sta("Local", () =>
+                {
+                    WebSiteList list = new WebSiteList(null);
+                    WebSiteData site = Site(list, "Errors");
+                    Link(site, "Bad code", s.Base + "/bad").BeforeSendRequestEvent.Code = "return Page.NoSuchMember;";
+                    Link(site, "No server", "127.0.0.1:1/none");
+                    WebSitePanel p = Open(list, "");
+                    WebSiteLink bad = (WebSiteLink)Node(p, 0, 0).Tag, none = (WebSiteLink)Node(p, 0, 1).Tag;
+                    WebSiteUtility.RunTreeNode(bad);
+                    WaitFor(() => bad.PageMessage != null && bad.PageMessage.Contains("End run Page"));
+                    WebSiteUtility.RunTreeNode(none);
+                    WaitFor(() => none.PageMessage != null && none.PageMessage.Contains("Send Request Error"));
+                    Assert.Matches(@"Before Send Request Event:Compile Error:\r\nCode\(1,\d+\): CS\d+", bad.PageMessage);
+                    Assert.Single(s.Hits("/bad"));
+                });
+        }
+
+        [Fact]
+        public void TagsMatchInAnyCaseAndResponsesDecodeByTheirCharset()
+        {
+            string tag = "a=%3C%25 Page.Data %25%3E&b=%3c%25Page.Data%25%3e";
+            Assert.Equal("a=x+y&b=x+y", ScriptParser.ReplaceASPTag(tag, HttpUtility.UrlEncode("<%"), HttpUtility.UrlEncode("%>"), "Page.Data", "x y", true));
+            Assert.Null(ScriptParser.ReplaceASPTag(null, "<%", "%>", "Page.Data", "x", false));
+
+            HttpClient client = new HttpClient();
+            byte[] cafe = { 0x63, 0x61, 0x66, 0xE9 };
+            Assert.Equal("caf\uFFFD", client.GetString(cafe));
+            client.ResponseHeaders["Content-Type"] = "text/html; charset=iso-8859-1";
+            Assert.Equal("café", client.GetString(cafe));
+        }
+    }
+}

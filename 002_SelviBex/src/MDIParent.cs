@@ -865,8 +865,7 @@ namespace SelviBex
 
         /// <summary>
         /// Signs in only when bLogIn is true and the application principal is not yet authenticated; any other
-        /// call, including bLogIn false, runs ForceLogOut(false). An identity already signed in
-        /// silently (the configured default user) is not asked again. IdentityChanged always runs
+        /// call, including bLogIn false, runs ForceLogOut(false). IdentityChanged always runs
         /// afterwards so menus and reminders follow the final principal.
         /// </summary>
         public void Authenticate(bool bLogIn)
@@ -875,7 +874,7 @@ namespace SelviBex
             {
                 try
                 {
-                    if (oID.IsAuthenticated || oID.Authenticate())
+                    if (oID.Authenticate())
                     {
                         currentUserName = oID.UserName;
                         // Clears any earlier principal before the new login, so a failed Login

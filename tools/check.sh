@@ -13,5 +13,5 @@ su postgres -c "psql -tAc \"select 1 from pg_roles where rolname='selvibex'\"" |
 su postgres -c "dropdb --if-exists selvibex && createdb -O selvibex selvibex"
 PGPASSWORD=selvibex psql -h 127.0.0.1 -U selvibex -d selvibex -q -v ON_ERROR_STOP=1 -f 005_SelviBexLibrary/sql/SelviBex.sql
 dotnet build SelviBex.sln
-MONO_IOMAP=all xvfb-run -a mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe \
+MONO_IOMAP=all MONO_URI_DOTNETRELATIVEORABSOLUTE=true xvfb-run -a mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe \
   tests/SelviBex.Tests/bin/Debug/net48/SelviBex.Tests.dll -noshadow -parallel none "$@"

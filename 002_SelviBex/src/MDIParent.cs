@@ -821,12 +821,11 @@ namespace SelviBex
         }
 
         /// <summary>
-        /// Requests are forwarded only while the recorder window is visible. This reads Instances
-        /// without a null check, so the recorder must have been created first.
+        /// Requests are forwarded only while the recorder window exists and is visible.
         /// </summary>
         void browser_SendTRequest(Request tRequest)
         {
-            if (frmHttpMessage.Instances.Visible)
+            if (frmHttpMessage.Instances != null && frmHttpMessage.Instances.Visible)
             {
                 frmHttpMessage.Instances.AddRequest(tRequest);
             }
@@ -834,7 +833,7 @@ namespace SelviBex
 
         void browser_SendTResponse(Response tResponse)
         {
-            if (frmHttpMessage.Instances.Visible)
+            if (frmHttpMessage.Instances != null && frmHttpMessage.Instances.Visible)
             {
                 frmHttpMessage.Instances.AddResponse(tResponse);
             }

@@ -100,7 +100,7 @@ namespace SelviBex.Tests
         [Fact]
         public void Buy_OK_SendsTheMessage_ThatTheNextBuyNowShows()
         {
-            string me = Dialogs.SignIn();
+            string me = Dialogs.SignIn(SystemRole.Server);
             string again = null;
             var texts = Dialogs.Run(() =>
             {
@@ -115,7 +115,25 @@ namespace SelviBex.Tests
             Assert.StartsWith("Your message has been sent to administrator, \r\nPlease go to bank", texts.Single());
             Assert.Equal("paid by card", Dialogs.UserRow(me).UserMsg);
             Assert.Equal("paid by card", again);
-            Assert.Contains(SystemRole.Trial.ToString(), BizUser.GetBizUser(me).Roles);
+        }
+
+        // BizUser's edit rule (Administrator, Server) holds for the message too: a trial user's
+        // OK is refused and his row stays as it was.
+        [Fact]
+        public void Buy_OK_OfATrialUser_IsRefusedByBizUsersEditRule()
+        {
+            string me = Dialogs.SignIn();
+            Exception error = null;
+            Dialogs.Run(() =>
+            {
+                var buy = new frmBuy();
+                buy.Show();
+                Dialogs.F<TextBox>(buy, "txtEmailContent").Text = "paid by card";
+                try { Dialogs.Click(buy, "OK_Click"); }
+                catch (System.Reflection.TargetInvocationException e) { error = e.InnerException; }
+            });
+            Assert.IsType<System.Security.SecurityException>(error);
+            Assert.Null(Dialogs.UserRow(me).UserMsg);
         }
 
         [Fact]

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -31,7 +30,8 @@ namespace SelviBex.Tests
     {
         const string AppId = "{00000000-0000-0000-0000-000000000000}";
 
-        public static SelviBexDataContext Db() => new SelviBexDataContext(ConfigurationManager.ConnectionStrings["SelviBex"].ConnectionString);
+        /// <summary>A data context as the library opens it (ConfigurationManager's own sections go once System.Web is loaded under Mono).</summary>
+        public static SelviBexDataContext Db() => Csla.Data.ContextManager<SelviBexDataContext>.GetManager("SelviBex").DataContext;
 
         /// <summary>Signs in a new user; given roles replace Trial.</summary>
         public static string SignIn(params SystemRole[] roles)

@@ -1,32 +1,21 @@
 using System;
 using System.Linq;
-using System.Security.Principal;
 using System.Windows.Forms;
-using Csla;
 using ApplicationContext = Csla.ApplicationContext;
 using SelviBex.Library;
 using SelviBex.Library.Security;
 using SelviBex.User;
-using SelviBex.WebSite;
 using Xunit;
+using static SelviBex.Tests.Reflect;
 
 namespace SelviBex.Tests
 {
-    /// <summary>Settings, Buy Now, Rewards and the system message (see Dialogs in TemplateTests).</summary>
-    public class AccountTests : IDisposable
+    /// <summary>Settings, Buy Now, Rewards and the system message (see Dialogs in TestSupport).</summary>
+    public class AccountTests : SignedIn
     {
-        readonly IPrincipal mUser = ApplicationContext.User;
-
-        public void Dispose()
-        {
-            ApplicationContext.User = mUser;
-            TemplateList.Clear();
-            frmSettings.User = null;
-        }
-
         static SelviBexIdentity Identity => (SelviBexIdentity)ApplicationContext.User.Identity;
 
-        static string Mail(frmBuy buy) => Dialogs.F<TextBox>(buy, "txtEmailContent").Text;
+        static string Mail(frmBuy buy) => Field<TextBox>(buy, "txtEmailContent").Text;
 
         [Fact]
         public void Settings_ShowsTheSid_SavesShowSid_AndMyTemplateOwnerFollows()
@@ -40,9 +29,9 @@ namespace SelviBex.Tests
                 var settings = new frmSettings();
                 settings.Show();
                 title = settings.Text;
-                Dialogs.F<CheckBox>(settings, "chkShowSid").Checked = true;
-                Dialogs.Click(settings, "OK_Click");
-                owner = Dialogs.F<ListView>(uc, "lvTemplate").Items[0].Text;
+                Field<CheckBox>(settings, "chkShowSid").Checked = true;
+                Click(settings, "OK_Click");
+                owner = Field<ListView>(uc, "lvTemplate").Items[0].Text;
             });
             Assert.Equal("Settings(Your Sid:" + Identity.Sid + ")", title);
             Assert.True(Dialogs.UserRow(me).ShowSid);
@@ -59,14 +48,14 @@ namespace SelviBex.Tests
                 buy.Show();
                 Assert.Equal("Buy Now ($299/Year)", buy.Text);
                 Assert.Contains("Register for 12 Months\r\nPayable:$279", Mail(buy));
-                var months = Dialogs.F<ComboBox>(buy, "cbxMonths");
+                var months = Field<ComboBox>(buy, "cbxMonths");
                 foreach (var c in new[] { Tuple.Create(0, "rdoCreditCard", "94", "http://127.0.0.1/pay/creditcard"), Tuple.Create(3, "rdoPaypal", "499", "pay@example.com"),
                     Tuple.Create(4, "rdoRegNow", "999", "RegNow: http://127.0.0.1/pay/regnow"), Tuple.Create(3, "rdoCreditCard", "459", "http://127.0.0.1/pay/creditcard") })
                 {
                     months.SelectedIndex = c.Item1;
-                    Dialogs.F<RadioButton>(buy, c.Item2).Checked = true;
+                    Field<RadioButton>(buy, c.Item2).Checked = true;
                     Assert.EndsWith("Payable:$" + c.Item3 + "\r\n\r\nAdd your additional information here(This will help us to confirm your payment.):", Mail(buy));
-                    Assert.Equal(c.Item4, Dialogs.F<RichTextBox>(buy, "txtPayAccount").Text);
+                    Assert.Equal(c.Item4, Field<RichTextBox>(buy, "txtPayAccount").Text);
                 }
             });
         }
@@ -82,11 +71,11 @@ namespace SelviBex.Tests
             {
                 var buy = new frmBuy();
                 buy.Show();
-                var box = Dialogs.F<MaskedTextBox>(buy, "txtReferee");
+                var box = Field<MaskedTextBox>(buy, "txtReferee");
                 foreach (string r in new[] { " ", me, Identity.Sid.ToString(), "nobody" + me, refereeSid.ToString() })
                 {
                     box.Text = r;
-                    Dialogs.Click(buy, "btnCheckReferee_Click");
+                    Click(buy, "btnCheckReferee_Click");
                 }
                 mail = Mail(buy);
             });
@@ -106,8 +95,8 @@ namespace SelviBex.Tests
             {
                 var buy = new frmBuy();
                 buy.Show();
-                Dialogs.F<TextBox>(buy, "txtEmailContent").Text = "paid by card";
-                Dialogs.Click(buy, "OK_Click");
+                Field<TextBox>(buy, "txtEmailContent").Text = "paid by card";
+                Click(buy, "OK_Click");
                 buy = new frmBuy();
                 buy.Show();
                 again = Mail(buy);
@@ -128,8 +117,8 @@ namespace SelviBex.Tests
             {
                 var buy = new frmBuy();
                 buy.Show();
-                Dialogs.F<TextBox>(buy, "txtEmailContent").Text = "paid by card";
-                try { Dialogs.Click(buy, "OK_Click"); }
+                Field<TextBox>(buy, "txtEmailContent").Text = "paid by card";
+                try { Click(buy, "OK_Click"); }
                 catch (System.Reflection.TargetInvocationException e) { error = e.InnerException; }
             });
             Assert.IsType<System.Security.SecurityException>(error);
@@ -147,9 +136,9 @@ namespace SelviBex.Tests
             {
                 var rewards = new frmRewards();
                 rewards.Show();
-                var row = Dialogs.F<ListView>(rewards, "lvPupils").Items.Cast<ListViewItem>().Single();
+                var row = Field<ListView>(rewards, "lvPupils").Items.Cast<ListViewItem>().Single();
                 Assert.Equal(new[] { pupil, "Trial", "0" }, row.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
-                Assert.Equal("Your reward rate: 10%", Dialogs.F<Label>(rewards, "lblRate").Text);
+                Assert.Equal("Your reward rate: 10%", Field<Label>(rewards, "lblRate").Text);
             });
         }
 
@@ -168,7 +157,7 @@ namespace SelviBex.Tests
             {
                 var message = new frmMessage();
                 message.Show();
-                shown = Dialogs.F<TextBox>(message, "txtMessage").Text;
+                shown = Field<TextBox>(message, "txtMessage").Text;
             });
             return shown;
         }

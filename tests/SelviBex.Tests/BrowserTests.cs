@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Runtime.ExceptionServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -21,6 +16,7 @@ using SpriteBroweser;
 using WeifenLuo.WinFormsUI.Docking;
 using WST;
 using Xunit;
+using static SelviBex.Tests.Reflect;
 
 namespace SelviBex.Tests
 {
@@ -29,95 +25,42 @@ namespace SelviBex.Tests
     /// </summary>
     public class BrowserTests
     {
-        class Hit { public string Url, Method, Body, Referer, Cookie; }
+        const string Page = "<html><body>Hello <a href=\"link\">next</a><img src=\"img.png\"></body></html>";
 
-        sealed class Server : IDisposable
+        /// <summary>A server: /page sets a cookie, /form redirects to /done, /missing is not found, the rest say Done.</summary>
+        static Server Serve() => new Server((q, r) =>
         {
-            readonly HttpListener listener = new HttpListener();
-            readonly List<Hit> hits = new List<Hit>();
-            public readonly string Base;
-            public const string Page = "<html><body>Hello <a href=\"link\">next</a><img src=\"img.png\"></body></html>";
-
-            public Server()
+            r.ContentType = "text/html; charset=utf-8";
+            byte[] data = Encoding.UTF8.GetBytes(q.RawUrl.StartsWith("/page") ? Page : "Done");
+            if (q.RawUrl == "/page")
+                r.AppendHeader("Set-Cookie", "sid=1; path=/");
+            else if (q.RawUrl == "/form")
+                r.Redirect("/done");
+            else if (q.RawUrl == "/img.png")
             {
-                TcpListener tcp = new TcpListener(IPAddress.Loopback, 0);
-                tcp.Start();
-                Base = "http://127.0.0.1:" + ((IPEndPoint)tcp.LocalEndpoint).Port;
-                tcp.Stop();
-                listener.Prefixes.Add(Base + "/");
-                listener.Start();
-                new Thread(Serve) { IsBackground = true }.Start();
+                MemoryStream ms = new MemoryStream();
+                new Bitmap(3, 2).Save(ms, ImageFormat.Png);
+                r.ContentType = "image/png";
+                data = ms.ToArray();
             }
-
-            void Serve()
+            else if (q.RawUrl == "/file.zip")
             {
-                while (true)
-                {
-                    HttpListenerContext c;
-                    try { c = listener.GetContext(); } catch (Exception) { return; }
-                    HttpListenerRequest q = c.Request;
-                    lock (hits)
-                        hits.Add(new Hit { Url = q.RawUrl, Method = q.HttpMethod, Body = new StreamReader(q.InputStream).ReadToEnd(), Referer = q.Headers["Referer"], Cookie = q.Headers["Cookie"] });
-                    c.Response.ContentType = "text/html; charset=utf-8";
-                    byte[] data = Encoding.UTF8.GetBytes(q.RawUrl.StartsWith("/page") ? Page : "Done");
-                    if (q.RawUrl == "/page")
-                        c.Response.AppendHeader("Set-Cookie", "sid=1; path=/");
-                    else if (q.RawUrl == "/form")
-                        c.Response.Redirect("/done");
-                    else if (q.RawUrl == "/img.png")
-                    {
-                        MemoryStream ms = new MemoryStream();
-                        new Bitmap(3, 2).Save(ms, ImageFormat.Png);
-                        c.Response.ContentType = "image/png";
-                        data = ms.ToArray();
-                    }
-                    else if (q.RawUrl == "/file.zip")
-                    {
-                        c.Response.ContentType = "application/zip";
-                        data = new byte[] { 1, 2, 3 };
-                    }
-                    else if (q.RawUrl == "/missing")
-                        c.Response.StatusCode = 404;
-                    c.Response.OutputStream.Write(data, 0, data.Length);
-                    c.Response.Close();
-                }
+                r.ContentType = "application/zip";
+                data = new byte[] { 1, 2, 3 };
             }
+            else if (q.RawUrl == "/missing")
+                r.StatusCode = 404;
+            return data;
+        });
 
-            public string[] Hits()
-            {
-                lock (hits) return hits.Select(h => h.Method + " " + h.Url + " " + h.Body + "|" + h.Referer + "|" + h.Cookie).ToArray();
-            }
-
-            public void Dispose() { listener.Close(); }
-        }
-
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        static void Call(object o, string name, params object[] args)
-        {
-            o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
-        }
-
-        static void WaitFor(Func<bool> done)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (!done())
-            {
-                Assert.True(sw.ElapsedMilliseconds < 20000, "timed out");
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-        }
+        static string[] Hits(Server s) => s.Hits().Select(h => h.Method + " " + h.Url + " " + h.Body + "|" + h.Referer + "|" + h.Cookie).ToArray();
 
         /// <summary>Navigates as a run does (NResetEvent reset after Navigate2) and waits for the page.</summary>
         static void Browse(frmBrowser b, Action navigate)
         {
             navigate();
             b.NResetEvent.Reset();
-            WaitFor(() => b.NResetEvent.WaitOne(0));
+            Dialogs.WaitFor(() => b.NResetEvent.WaitOne(0));
         }
 
         /// <summary>
@@ -135,63 +78,53 @@ namespace SelviBex.Tests
         /// Runs body on a UI thread of its own with a main window (not shown), a dock panel in a shown
         /// host form, the recorder opened from the main window's menu and no cookies; static state is restored.
         /// </summary>
-        static void Ui(Action<MDIParent, frmHttpMessage> body)
+        static void Ui(Action<MDIParent, frmHttpMessage> body) => Dialogs.Sta(() =>
         {
-            Exception error = null;
-            Thread t = new Thread(() =>
+            AsyncOperation async = WebSiteData.async;
+            object ui = Core.CoreData[CoreDataType.MainUI], panel = Core.CoreData[CoreDataType.DockPanel];
+            frmHttpMessage recorder = frmHttpMessage.Instances;
+            var user = Csla.ApplicationContext.User;
+            try
             {
-                AsyncOperation async = WebSiteData.async;
-                object ui = Core.CoreData[CoreDataType.MainUI], panel = Core.CoreData[CoreDataType.DockPanel];
-                frmHttpMessage recorder = frmHttpMessage.Instances;
-                var user = Csla.ApplicationContext.User;
-                try
+                using (Form host = new Form { Size = new Size(1000, 700) })
+                using (MDIParent main = new MDIParent())
                 {
-                    using (Form host = new Form { Size = new Size(1000, 700) })
-                    using (MDIParent main = new MDIParent())
+                    DockPanel dock = new DockPanel { Dock = DockStyle.Fill };
+                    host.Controls.Add(dock);
+                    host.Show();
+                    SynchronizationContext.SetSynchronizationContext(new UiContext(host));
+                    WebSiteData.async = AsyncOperationManager.CreateOperation(null);
+                    Core.CoreData[CoreDataType.DockPanel] = dock;
+                    frmHttpMessage.Instances = null;
+                    Call(main, "tsmViewHttp_Click", main, EventArgs.Empty);
+                    using (frmBrowser cookies = new frmBrowser())
                     {
-                        DockPanel dock = new DockPanel { Dock = DockStyle.Fill };
-                        host.Controls.Add(dock);
-                        host.Show();
-                        SynchronizationContext.SetSynchronizationContext(new UiContext(host));
-                        WebSiteData.async = AsyncOperationManager.CreateOperation(null);
-                        Core.CoreData[CoreDataType.DockPanel] = dock;
-                        frmHttpMessage.Instances = null;
-                        Call(main, "tsmViewHttp_Click", main, EventArgs.Empty);
-                        using (frmBrowser cookies = new frmBrowser())
-                        {
-                            cookies.ClearCookie();
-                            body(main, frmHttpMessage.Instances);
-                            cookies.ClearCookie();
-                        }
-                        frmHttpMessage.Instances.Dispose();
+                        cookies.ClearCookie();
+                        body(main, frmHttpMessage.Instances);
+                        cookies.ClearCookie();
                     }
+                    frmHttpMessage.Instances.Dispose();
                 }
-                catch (Exception e) { error = e; }
-                finally
-                {
-                    WebSiteData.async = async;
-                    Core.CoreData[CoreDataType.MainUI] = ui;
-                    Core.CoreData[CoreDataType.DockPanel] = panel;
-                    frmHttpMessage.Instances = recorder;
-                    Csla.ApplicationContext.User = user;
-                }
-            });
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            t.Join();
-            if (error != null)
-                ExceptionDispatchInfo.Capture(error).Throw();
-        }
+            }
+            finally
+            {
+                WebSiteData.async = async;
+                Core.CoreData[CoreDataType.MainUI] = ui;
+                Core.CoreData[CoreDataType.DockPanel] = panel;
+                frmHttpMessage.Instances = recorder;
+                Csla.ApplicationContext.User = user;
+            }
+        });
 
         /// <summary>Browses urls in a browser the main window opens, and waits for the list to hold rows complete rows.</summary>
         static ListView Record(MDIParent main, frmHttpMessage rec, int rows, params string[] urls)
         {
-            frmBrowser b = (frmBrowser)typeof(MDIParent).GetMethod("NewBrowser", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, null);
+            frmBrowser b = (frmBrowser)Call(main, "NewBrowser");
             foreach (string url in urls)
                 Browse(b, () => { if (url.EndsWith("/form")) b.Navigate2(url, "a=1&b=2"); else b.Navigate2(url); });
             b.Dispose();
             ListView lst = Field<ListView>(rec, "lstRequest");
-            WaitFor(() => lst.Items.Count == rows && lst.Items.Cast<ListViewItem>().All(i => i.SubItems.Count == 9));
+            Dialogs.WaitFor(() => lst.Items.Count == rows && lst.Items.Cast<ListViewItem>().All(i => i.SubItems.Count == 9));
             return lst;
         }
 
@@ -204,24 +137,14 @@ namespace SelviBex.Tests
         static string Dialog<T>(Action open, Func<T, string> read) where T : Form
         {
             string text = null;
-            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50, Enabled = true })
-            {
-                timer.Tick += delegate
-                {
-                    T f = Application.OpenForms.OfType<T>().FirstOrDefault();
-                    if (f == null) return;
-                    text = read(f);
-                    f.Close();
-                };
-                open();
-            }
+            Dialogs.Answer(open, new List<string>(), f => { text = read((T)f); f.Close(); });
             return text;
         }
 
         [Fact]
         public void BrowserFetchesAPageALinkAndAFormPost()
         {
-            using (Server s = new Server())
+            using (Server s = Serve())
                 Ui((main, rec) =>
                 {
                     using (frmBrowser b = new frmBrowser())
@@ -231,7 +154,7 @@ namespace SelviBex.Tests
                         b.SendTResponse += r => seen.Add(r.Status);
                         b.Show();
                         Browse(b, () => b.Navigate2(s.Base + "/page"));
-                        Assert.Equal(Server.Page, b.DocumentText);
+                        Assert.Equal(Page, b.DocumentText);
                         Browse(b, () => b.Navigate2(s.Base + "/link"));
                         frmBrowser.SetCookie(s.Base, "lang", "en");
                         Browse(b, () => b.Navigate2(s.Base + "/form", "a=1&b=2"));
@@ -239,7 +162,7 @@ namespace SelviBex.Tests
                         b.ClearCookie();
                         Browse(b, () => b.Navigate2(s.Base + "/missing"));
                         Assert.Equal(new[] { "GET /page ||", "GET /link |" + s.Base + "/page|sid=1", "POST /form a=1&b=2|" + s.Base + "/link|sid=1; lang=en",
-                            "GET /done |" + s.Base + "/link|sid=1; lang=en", "GET /missing |" + s.Base + "/done|" }, s.Hits());
+                            "GET /done |" + s.Base + "/link|sid=1; lang=en", "GET /missing |" + s.Base + "/done|" }, Hits(s));
                         Assert.Equal(new[] { "GET /page Text", "200 OK", "GET /link Text", "200 OK", "POST /form Text", "302 Found", "GET /done Text", "200 OK",
                             "GET /missing Text", "404 Not Found" }, seen);
 
@@ -253,7 +176,7 @@ namespace SelviBex.Tests
         [Fact]
         public void OpenInBrowserSendsThePagesUrlAndPostDataWithTagsReplaced()
         {
-            using (Server s = new Server())
+            using (Server s = Serve())
                 Ui((main, rec) =>
                 {
                     TreeNode node = new TreeNode();
@@ -263,7 +186,7 @@ namespace SelviBex.Tests
                     link.PostData = "n=%3c%25Page.Site.UserName%25%3e";
                     main.OpenInBrowser(link, false);
                     Browse(site.WebBrowser, () => { });
-                    Assert.StartsWith("POST /form?u=alice n=alice||", s.Hits()[0]);
+                    Assert.StartsWith("POST /form?u=alice n=alice||", Hits(s)[0]);
                     Assert.Equal("Done", site.WebBrowser.DocumentText);
                     site.WebBrowser.Dispose();
                 });
@@ -272,7 +195,7 @@ namespace SelviBex.Tests
         [Fact]
         public void RecorderListsEachRequestThenItsResponseOnlyWhileRecording()
         {
-            using (Server s = new Server())
+            using (Server s = Serve())
                 Ui((main, rec) =>
                 {
                     ListView lst = Record(main, rec, 2, s.Base + "/form");
@@ -297,7 +220,7 @@ namespace SelviBex.Tests
         [Fact]
         public void SelectedRowShowsRequestResponseAndContent()
         {
-            using (Server s = new Server())
+            using (Server s = Serve())
                 Ui((main, rec) =>
                 {
                     ListView lst = Record(main, rec, 3, s.Base + "/page", s.Base + "/img.png", s.Base + "/file.zip");
@@ -305,22 +228,22 @@ namespace SelviBex.Tests
                     PictureBox image = Field<PictureBox>(rec, "imgResponse");
                     Field<TabControl>(rec, "tabHttpMessages").SelectedIndex = 2;
                     lst.Items[0].Selected = true;
-                    WaitFor(() => source.Text == Server.Page);
+                    Dialogs.WaitFor(() => source.Text == Page);
                     Assert.StartsWith("GET " + s.Base + "/page\r\n", Field<RichTextBox>(rec, "txtRequest").Text);
                     Assert.StartsWith("HTTP 200 OK\r\n", Field<RichTextBox>(rec, "txtResponse").Text);
-                    Assert.Equal(s.Base + "/link\n" + s.Base + "/img.png", Dialog<frmLinks>(() => Call(rec, "tsmLinks_Click", null, EventArgs.Empty),
+                    Assert.Equal(s.Base + "/link\n" + s.Base + "/img.png", Dialog<frmLinks>(() => Click(rec, "tsmLinks_Click", EventArgs.Empty),
                         f => string.Join("\n", Field<ListBox>(f, "lstLinks").Items.Cast<string>())));
-                    Assert.Contains("Hello", Dialog<frmPlainText>(() => Call(rec, "tsmPlainText_Click", null, EventArgs.Empty), f => f.PlainText));
+                    Assert.Contains("Hello", Dialog<frmPlainText>(() => Click(rec, "tsmPlainText_Click", EventArgs.Empty), f => f.PlainText));
 
                     lst.Items[0].Selected = false;
                     lst.Items[1].Selected = true;
-                    WaitFor(() => image.Image != null);
+                    Dialogs.WaitFor(() => image.Image != null);
                     Assert.Equal(new[] { true, false }, new[] { image.Visible, source.Visible });
                     Assert.Equal(3, image.Image.Width);
 
                     lst.Items[1].Selected = false;
                     lst.Items[2].Selected = true;
-                    WaitFor(() => source.Text == s.Base + "/file.zip");
+                    Dialogs.WaitFor(() => source.Text == s.Base + "/file.zip");
                     Assert.Equal(new[] { false, true }, new[] { image.Visible, source.Visible });
                     Assert.Equal("file.zip", Path.GetFileName(IEClass.GetFilePath(source.Text)));
                     Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(IEClass.GetFilePath(source.Text)));
@@ -330,7 +253,7 @@ namespace SelviBex.Tests
         [Fact]
         public void DraggedRowsBecomePagesOfTheSiteTheyAreDroppedOn()
         {
-            using (Server s = new Server())
+            using (Server s = Serve())
                 Ui((main, rec) =>
                 {
                     ListView lst = Record(main, rec, 3, s.Base + "/page", s.Base + "/form");

@@ -2,7 +2,6 @@ using System.CodeDom.Compiler;
 using System.Collections;
 using System.Configuration.Install;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using Xunit;
 
@@ -25,8 +24,7 @@ namespace SelviBex.Tests
 
             var installer = new SelviBex.Install.Installer { Context = new InstallContext() };
             installer.Context.Parameters["targetdir"] = dir;
-            typeof(SelviBex.Install.Installer).GetMethod("OnAfterInstall", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(installer, new object[] { new Hashtable() });
+            Reflect.Call(installer, "OnAfterInstall", new Hashtable());
             for (int i = 0; i < 100 && !File.Exists(marker); i++) Thread.Sleep(100);
             Assert.True(File.Exists(marker));
         }

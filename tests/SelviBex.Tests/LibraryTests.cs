@@ -2,38 +2,17 @@ using System;
 using System.Linq;
 using System.Security;
 using Csla;
-using Csla.Data;
-using SelviBex.DalLinq;
 using SelviBex.Library;
 using SelviBex.Library.Security;
 using Xunit;
+using static SelviBex.Tests.Dialogs;
 
 namespace SelviBex.Tests
 {
     /// <summary>SelviBex.Library against the PostgreSQL database; every test signs in new users.</summary>
     public class LibraryTests
     {
-        const string AppId = "{00000000-0000-0000-0000-000000000000}";
-
-        static SelviBexDataContext Db() => ContextManager<SelviBexDataContext>.GetManager("SelviBex").DataContext;
-
         static SelviBexIdentity Identity => (SelviBexIdentity)ApplicationContext.User.Identity;
-
-        /// <summary>Signs in a new user from computer S1/PC1; given roles, they replace Trial.</summary>
-        static string SignIn(params SystemRole[] roles)
-        {
-            string name = "t" + Guid.NewGuid().ToString("N");
-            Assert.True(SelviBexPrincipal.Login(name, AppId, "S1", "PC1"));
-            if (roles.Length == 0) return name;
-            using (var ctx = Db())
-            {
-                ctx.UsersInRoles.DeleteOnSubmit(ctx.UsersInRoles.Single(r => r.UserName == name));
-                foreach (var r in roles) ctx.UsersInRoles.InsertOnSubmit(new UsersInRole { UserName = name, RoleName = r.ToString() });
-                ctx.SubmitChanges();
-            }
-            Assert.True(SelviBexPrincipal.Login(name, AppId, "S1", "PC1"));
-            return name;
-        }
 
         static BizTemplate SaveTemplate(string user, ShareLevel level)
         {

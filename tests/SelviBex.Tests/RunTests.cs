@@ -1,27 +1,22 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Runtime.ExceptionServices;
 using System.Security.Principal;
 using System.Text;
 using System.Threading;
 using System.Web;
 using System.Windows.Forms;
 using SelviBex.Download.DynamicCtl;
-using SelviBex.Download.Factory;
 using SelviBex.Download.WebSite;
 using SelviBex.Services;
 using SelviBex.WebSite;
 using WST;
 using Xunit;
+using static SelviBex.Tests.Reflect;
 
 namespace SelviBex.Tests
 {
@@ -30,67 +25,31 @@ namespace SelviBex.Tests
     /// </summary>
     public class RunTests
     {
-        class Hit { public string Url, Method, Body, Referer, Accept, Cookie; }
-
-        sealed class Server : IDisposable
+        /// <summary>A server: /a/login sets a cookie, /code.png is an image, /b/data.bin a file, the rest a page.</summary>
+        static Server Serve() => new Server((q, r) =>
         {
-            readonly HttpListener listener = new HttpListener();
-            readonly List<Hit> hits = new List<Hit>();
-            public readonly string Base;
-
-            public Server()
+            string type = "text/html";
+            byte[] data = Encoding.UTF8.GetBytes("<p>Home</p><a href=\"next\">next</a>");
+            if (q.Url.AbsolutePath == "/a/login")
             {
-                TcpListener tcp = new TcpListener(IPAddress.Loopback, 0);
-                tcp.Start();
-                Base = "http://127.0.0.1:" + ((IPEndPoint)tcp.LocalEndpoint).Port;
-                tcp.Stop();
-                listener.Prefixes.Add(Base + "/");
-                listener.Start();
-                new Thread(Serve) { IsBackground = true }.Start();
+                r.AppendHeader("Set-Cookie", "sid=A; path=/");
+                data = Encoding.UTF8.GetBytes("<html><body>Welcome <b>TAG1</b><script>var x;</script></body></html>");
             }
-
-            void Serve()
+            else if (q.Url.AbsolutePath == "/code.png")
             {
-                while (true)
-                {
-                    HttpListenerContext c;
-                    try { c = listener.GetContext(); } catch (Exception) { return; }
-                    HttpListenerRequest q = c.Request;
-                    lock (hits)
-                        hits.Add(new Hit { Url = q.RawUrl, Method = q.HttpMethod, Body = new StreamReader(q.InputStream).ReadToEnd(),
-                            Referer = q.Headers["Referer"], Accept = q.Headers["Accept"], Cookie = q.Headers["Cookie"] });
-                    string type = "text/html";
-                    byte[] data = Encoding.UTF8.GetBytes("<p>Home</p><a href=\"next\">next</a>");
-                    if (q.Url.AbsolutePath == "/a/login")
-                    {
-                        c.Response.AppendHeader("Set-Cookie", "sid=A; path=/");
-                        data = Encoding.UTF8.GetBytes("<html><body>Welcome <b>TAG1</b><script>var x;</script></body></html>");
-                    }
-                    else if (q.Url.AbsolutePath == "/code.png")
-                    {
-                        MemoryStream ms = new MemoryStream();
-                        new Bitmap(4, 2).Save(ms, ImageFormat.Png);
-                        type = "image/png";
-                        data = ms.ToArray();
-                    }
-                    else if (q.Url.AbsolutePath == "/b/data.bin")
-                    {
-                        type = "application/octet-stream";
-                        data = new byte[] { 1, 2, 3 };
-                    }
-                    c.Response.ContentType = type;
-                    c.Response.OutputStream.Write(data, 0, data.Length);
-                    c.Response.Close();
-                }
+                MemoryStream ms = new MemoryStream();
+                new Bitmap(4, 2).Save(ms, ImageFormat.Png);
+                type = "image/png";
+                data = ms.ToArray();
             }
-
-            public Hit[] Hits(string path)
+            else if (q.Url.AbsolutePath == "/b/data.bin")
             {
-                lock (hits) return hits.Where(h => h.Url.StartsWith(path)).ToArray();
+                type = "application/octet-stream";
+                data = new byte[] { 1, 2, 3 };
             }
-
-            public void Dispose() { listener.Close(); }
-        }
+            r.ContentType = type;
+            return data;
+        });
 
         static WebSiteData Site(WebSiteList list, string name)
         {
@@ -106,11 +65,6 @@ namespace SelviBex.Tests
             return link;
         }
 
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
         static readonly List<WebSitePanel> opened = new List<WebSitePanel>();
 
         /// <summary>Opens the template panel on list, loaded and with every node ticked.</summary>
@@ -118,7 +72,7 @@ namespace SelviBex.Tests
         {
             Template t = new Template { Name = "run-" + Guid.NewGuid(), Body = Template.GetContent(list) };
             WebSitePanel p = new WebSitePanel(t, null, canRun);
-            typeof(WebSitePanel).GetMethod("OnLoad", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(p, new object[] { EventArgs.Empty });
+            Call(p, "OnLoad", EventArgs.Empty);
             p.CheckAll(true);
             opened.Add(p);
             return p;
@@ -154,78 +108,44 @@ namespace SelviBex.Tests
         static Posts posts;
 
         /// <summary>Runs body on an STA thread whose context gets the runner's status posts, as a role.</summary>
-        static void Sta(string role, Action body)
+        static void Sta(string role, Action body) => Dialogs.Sta(() =>
         {
-            Exception error = null;
-            Thread t = new Thread(() =>
+            IPrincipal user = Csla.ApplicationContext.User;
+            AsyncOperation async = WebSiteData.async;
+            try
             {
-                IPrincipal user = Csla.ApplicationContext.User;
-                AsyncOperation async = WebSiteData.async;
-                try
-                {
-                    SynchronizationContext.SetSynchronizationContext(posts = new Posts());
-                    WebSiteData.async = AsyncOperationManager.CreateOperation(null);
-                    Csla.ApplicationContext.User = new GenericPrincipal(new GenericIdentity("runner-" + Guid.NewGuid()), new[] { role });
-                    body();
-                }
-                catch (Exception e) { error = e; }
-                finally
-                {
-                    foreach (WebSitePanel p in opened)
-                    {
-                        p.StopAll();
-                        p.Dispose();
-                    }
-                    opened.Clear();
-                    Csla.ApplicationContext.User = user;
-                    WebSiteData.async = async;
-                }
-            });
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            t.Join();
-            if (error != null)
-                ExceptionDispatchInfo.Capture(error).Throw();
-        }
-
-        static void WaitFor(Func<bool> done)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (!done())
-            {
-                Assert.True(sw.ElapsedMilliseconds < 30000, "timed out");
-                posts.Run();
-                Application.DoEvents();
-                Thread.Sleep(20);
+                SynchronizationContext.SetSynchronizationContext(posts = new Posts());
+                WebSiteData.async = AsyncOperationManager.CreateOperation(null);
+                Csla.ApplicationContext.User = new GenericPrincipal(new GenericIdentity("runner-" + Guid.NewGuid()), new[] { role });
+                body();
             }
-        }
+            finally
+            {
+                foreach (WebSitePanel p in opened)
+                {
+                    p.StopAll();
+                    p.Dispose();
+                }
+                opened.Clear();
+                Csla.ApplicationContext.User = user;
+                WebSiteData.async = async;
+            }
+        });
+
+        static void WaitFor(Func<bool> done) => Dialogs.WaitFor(done, () => posts.Run());
 
         /// <summary>The text of the message box that action shows, closed as it opens.</summary>
         static string MessageOf(Action action)
         {
-            string text = null;
-            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
-            {
-                timer.Tick += delegate
-                {
-                    foreach (Form f in Application.OpenForms)
-                        if (f.GetType().Name == "MessageBoxForm")
-                        {
-                            text = Field<string>(f, "msgbox_text");
-                            f.Close();
-                            return;
-                        }
-                };
-                timer.Start();
-                action();
-            }
-            return text;
+            var texts = new List<string>();
+            Dialogs.Answer(action, texts, f => f.Close());
+            return texts.LastOrDefault();
         }
 
         [Fact]
         public void PanelRunsTwoSitesOverHttp()
         {
-            using (Server s = new Server())
+            using (Server s = Serve())
                 Sta("Local", () =>
                 {
                     WebSiteList list = new WebSiteList(null);
@@ -280,7 +200,7 @@ namespace SelviBex.Tests
         [Fact]
         public void VerificationCodesComeFromThePopUpAndThePanel()
         {
-            using (Server s = new Server())
+            using (Server s = Serve())
                 Sta("Local", () =>
                 {
                     WebSiteList list = new WebSiteList(null);
@@ -308,7 +228,7 @@ namespace SelviBex.Tests
         [Fact]
         public void StopEndsARepeatingSite()
         {
-            using (Server s = new Server())
+            using (Server s = Serve())
                 Sta("Local", () =>
                 {
                     WebSiteList list = new WebSiteList(null);
@@ -330,7 +250,7 @@ namespace SelviBex.Tests
         [Fact]
         public void TrialUserNeitherRunsEditableTemplatesNorRepeats()
         {
-            using (Server s = new Server())
+            using (Server s = Serve())
                 Sta("Trial", () =>
                 {
                     WebSiteList list = new WebSiteList(null);
@@ -353,7 +273,7 @@ namespace SelviBex.Tests
         [Fact]
         public void MissingPrivacyDataStopsTheRunUntilItIsFilledIn()
         {
-            using (Server s = new Server())
+            using (Server s = Serve())
                 Sta("Local", () =>
                 {
                     WebSiteList list = new WebSiteList(null);
@@ -364,7 +284,7 @@ namespace SelviBex.Tests
                     Assert.Contains("Site:Mail Missing required data!", view.Note);
                     Assert.Equal("Please set the required data!", MessageOf(p.Run));
 
-                    typeof(WebSitePanel).GetMethod("taskItemTree_AfterSelect", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(p, new object[] { null, new TreeViewEventArgs(Node(p, 0)) });
+                    Click(p, "taskItemTree_AfterSelect", new TreeViewEventArgs(Node(p, 0)));
                     Assert.Equal("Your mail password", Field<Label>(view, "lblPassword").Text);
                     Field<TextBox>(view, "txtPassword").Text = "pw";
                     Assert.True(Field<ToolStripButton>(p, "tsbSave").Enabled);
@@ -377,7 +297,7 @@ namespace SelviBex.Tests
         [Fact]
         public void EditorRunOfOnePageReportsCodeAndNetworkErrors()
         {
-            using (Server s = new Server())
+            using (Server s = Serve())
                 Sta("Local", () =>
                 {
                     WebSiteList list = new WebSiteList(null);

@@ -1,16 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
-using Microsoft.WindowsLive.Id.Client;
-using SelviBex.DalLinq;
 using SelviBex.Download.Initializer;
 using SelviBex.Download.Net;
 using SelviBex.Library;
@@ -18,30 +12,26 @@ using SelviBex.Library.Security;
 using SelviBex.Services.Core;
 using SelviBex.Services.Properties;
 using SelviBex.Status;
-using SelviBex.User;
 using SelviBex.WebSite;
 using WST;
 using Xunit;
 using ApplicationContext = Csla.ApplicationContext;
+using static SelviBex.Tests.Reflect;
 
 namespace SelviBex.Tests
 {
     /// <summary>
     /// The start: Program.Main, MDIParent's sign-in and the start-up tasks. The main window runs in
     /// an application domain of its own whose config names the default user (see Configured); its
-    /// modal dialogs are answered by a timer (see Ui).
+    /// modal dialogs are answered by a timer (see Dialogs.Run).
     /// </summary>
     public class StartTests
     {
-        const string AppId = "{00000000-0000-0000-0000-000000000000}";
-
-        static T Get<T>(object o, string field) => (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-
         static string Name => ApplicationContext.User.Identity.Name;
 
         static string Menu(MDIParent main, string item)
         {
-            Get<ToolStripMenuItem>(main, item).PerformClick();
+            Field<ToolStripMenuItem>(main, item).PerformClick();
             return Name;
         }
 
@@ -50,13 +40,8 @@ namespace SelviBex.Tests
         /// <summary>A user signed in before from computer S1, then released; given roles replace Trial.</summary>
         static void NewUser(string name, params SystemRole[] roles)
         {
-            SelviBexPrincipal.Login(name, AppId, "S1", "PC1");
-            using (var ctx = new SelviBexDataContext(ConfigurationManager.ConnectionStrings["SelviBex"].ConnectionString))
-            {
-                ctx.UsersInRoles.DeleteOnSubmit(ctx.UsersInRoles.Single(r => r.UserName == name));
-                foreach (var r in roles) ctx.UsersInRoles.InsertOnSubmit(new UsersInRole { UserName = name, RoleName = r.ToString() });
-                ctx.SubmitChanges();
-            }
+            SelviBexPrincipal.Login(name, Dialogs.AppId, "S1", "PC1");
+            Dialogs.SetRoles(name, roles);
             SelviBexPrincipal.Logout(name);
         }
 
@@ -72,6 +57,8 @@ namespace SelviBex.Tests
         /// </summary>
         static string[] Configured(string user, CrossAppDomainDelegate scenario, params string[] args)
         {
+            // Mono aborts when a later domain loads Npgsql's type handlers, unless this one loaded them first.
+            Config.GetConfig("");
             var config = XDocument.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
             config.Root.Elements("appSettings").Remove();
             config.Root.Add(new XElement("appSettings", new XElement("add", new XAttribute("key", "defaultUserName"), new XAttribute("value", user))));
@@ -93,65 +80,24 @@ namespace SelviBex.Tests
             }
         }
 
-        /// <summary>
-        /// Runs body on a UI thread of its own. A timer records the modal dialogs (their message)
-        /// and closes them; the stand-in's sign-in dialog gets signIn first.
-        /// </summary>
-        static List<string> Ui(Action body, string signIn = null)
+        /// <summary>A server (see Server) answering with respond; its address is PathBase.</summary>
+        static Server Serve(Func<HttpListenerRequest, HttpListenerResponse, byte[]> respond)
         {
-            var dialogs = new List<string>();
-            Exception error = null;
-            var thread = new Thread(() =>
-            {
-                using (var timer = new System.Windows.Forms.Timer { Interval = 100, Enabled = true })
-                {
-                    timer.Tick += (s, e) =>
-                    {
-                        foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
-                        {
-                            if (f is SignInForm) f.Controls["txtSignInName"].Text = signIn;
-                            dialogs.Add((f as frmInformation)?.Information ?? f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string ?? f.Text);
-                            f.DialogResult = DialogResult.OK;
-                        }
-                    };
-                    try { body(); } catch (Exception ex) { error = ex; }
-                }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            if (error != null) throw new TargetInvocationException(error);
-            return dialogs;
-        }
-
-        /// <summary>An HTTP server on 127.0.0.1 answering every request with handle; its address is PathBase.</summary>
-        static HttpListener Serve(Action<HttpListenerContext> handle)
-        {
-            var tcp = new TcpListener(IPAddress.Loopback, 0);
-            tcp.Start();
-            int port = ((IPEndPoint)tcp.LocalEndpoint).Port;
-            tcp.Stop();
-            var listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
-            GlobalSettings.Default.PathBase = "http://127.0.0.1:" + port + "/";
-            new Thread(() =>
-            {
-                try { while (true) { var c = listener.GetContext(); handle(c); c.Response.Close(); } } catch { }
-            }) { IsBackground = true }.Start();
-            return listener;
+            var server = new Server(respond);
+            GlobalSettings.Default.PathBase = server.Base + "/";
+            return server;
         }
 
         /// <summary>A text/xml answer; a null body goes chunked, without Content-Length.</summary>
-        static void ServeXml(HttpListenerContext c, string body)
+        static byte[] Xml(HttpListenerResponse r, string body)
         {
-            c.Response.ContentType = "text/xml";
-            c.Response.AddHeader("Last-Modified", new DateTime(2001, 2, 3, 4, 5, 6, DateTimeKind.Utc).ToString("R"));
-            c.Response.SendChunked = body == null;
-            if (body == null) return;
+            r.ContentType = "text/xml";
+            r.AddHeader("Last-Modified", new DateTime(2001, 2, 3, 4, 5, 6, DateTimeKind.Utc).ToString("R"));
+            r.SendChunked = body == null;
+            if (body == null) return null;
             byte[] bytes = System.Text.Encoding.UTF8.GetBytes(body);
-            c.Response.ContentLength64 = bytes.Length;
-            c.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            r.ContentLength64 = bytes.Length;
+            return bytes;
         }
 
         [Fact]
@@ -159,7 +105,7 @@ namespace SelviBex.Tests
         {
             string user = "s" + Guid.NewGuid().ToString("N"), file = Path.GetFullPath("start" + user + ".xml");
             string[] r;
-            using (Serve(c => ServeXml(c, "<info>new</info>")))
+            using (Serve((q, a) => Xml(a, "<info>new</info>")))
                 r = Configured(user, () =>
                 {
                     NewUser(Arg[0], SystemRole.Local);
@@ -167,20 +113,20 @@ namespace SelviBex.Tests
                     var seen = new List<object>();
                     CoreData.PropertyChanged += (s, e) => seen.Add(Core.CoreData[CoreDataType.LocalFileToOpen]);
                     var result = new List<object>();
-                    var dialogs = Ui(() =>
+                    var dialogs = Dialogs.Run(() =>
                     {
                         var check = new System.Windows.Forms.Timer { Interval = 100, Enabled = true };
                         check.Tick += (s, e) =>
                         {
                             var main = (MDIParent)Core.CoreData[CoreDataType.MainUI];
-                            if (!main.Visible || !ApplicationContext.User.Identity.IsAuthenticated || Modal() || Get<SelviBexStatusStrip>(main, "statusMain").IsBusy) return;
+                            if (!main.Visible || !ApplicationContext.User.Identity.IsAuthenticated || Modal() || Field<SelviBexStatusStrip>(main, "statusMain").IsBusy) return;
                             check.Dispose();
                             result.AddRange(new object[] { Name, main.MdiChildren.OfType<WebSitePanel>().Count(), Menu(main, "tsmLogOut"), Menu(main, "tsmLogIn") });
                             result.Add(main.MdiChildren.OfType<WebSitePanel>().Count());
                             main.Close();
                         };
                         typeof(MDIParent).Assembly.EntryPoint.Invoke(null, new object[] { new[] { Arg[1] } });
-                    }, Arg[0]);
+                    }, Dialogs.SignInAs(Arg[0]));
                     result.AddRange(new object[] { seen.Contains(Arg[1]), Core.CoreData[CoreDataType.LocalFileToOpen], Name });
                     Out(result.Concat(dialogs));
                 }, file, GlobalSettings.Default.PathBase);
@@ -199,11 +145,11 @@ namespace SelviBex.Tests
             string[] r = Configured(user, () =>
             {
                 var result = new List<object>();
-                var dialogs = Ui(() =>
+                var dialogs = Dialogs.Run(() =>
                 {
                     var main = new MDIParent();
                     main.Show();
-                    result.AddRange(new object[] { Name, Get<ToolStripMenuItem>(main, "tsmBuy").Available, Get<ToolStripMenuItem>(main, "tsmSettings").Available });
+                    result.AddRange(new object[] { Name, Field<ToolStripMenuItem>(main, "tsmBuy").Available, Field<ToolStripMenuItem>(main, "tsmSettings").Available });
                     main.Close();
                 });
                 Out(result.Concat(dialogs));
@@ -218,13 +164,13 @@ namespace SelviBex.Tests
             string[] r = Configured("s" + Guid.NewGuid().ToString("N"), () =>
             {
                 NewUser(Arg[0]);
-                SelviBexPrincipal.Login(Arg[0], AppId, "OTHER", "OTHERPC");
+                SelviBexPrincipal.Login(Arg[0], Dialogs.AppId, "OTHER", "OTHERPC");
                 var result = new List<object>();
-                var dialogs = Ui(() =>
+                var dialogs = Dialogs.Run(() =>
                 {
                     var main = new MDIParent();
                     main.Show();
-                    result.AddRange(new object[] { ApplicationContext.User.Identity.IsAuthenticated, Get<ToolStripMenuItem>(main, "tsmLogIn").Enabled });
+                    result.AddRange(new object[] { ApplicationContext.User.Identity.IsAuthenticated, Field<ToolStripMenuItem>(main, "tsmLogIn").Enabled });
                     main.Close();
                 });
                 Out(result.Concat(dialogs));
@@ -240,11 +186,11 @@ namespace SelviBex.Tests
             var status = new SelviBexStatusStrip(new System.ComponentModel.Container());
             string since = null;
             var task = new CheckInfoXMLTask { InitManager = status };
-            using (Serve(c => { since = c.Request.Headers["If-Modified-Since"]; c.Response.StatusCode = 304; }))
+            using (Serve((q, a) => { since = q.Headers["If-Modified-Since"]; a.StatusCode = 304; return null; }))
                 task.Invoke();
             Assert.Equal("NotModified", task.ResultObject);
             Assert.Equal(File.GetLastWriteTimeUtc("info.xml").ToString("R"), since);
-            using (Serve(c => ServeXml(c, null)))
+            using (Serve((q, a) => Xml(a, null)))
                 new CheckInfoXMLTask { InitManager = status }.Invoke();
             Assert.StartsWith(GlobalResources.ERROR_GetInfoXML, status.Items[1].Text);
             Assert.Equal("<info>old</info>", File.ReadAllText("info.xml"));

@@ -1,180 +1,23 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.ExceptionServices;
-using System.Security.Principal;
-using System.Threading;
 using System.Windows.Forms;
-using Csla;
-using Microsoft.WindowsLive.Id.Client;
 using ApplicationContext = Csla.ApplicationContext;
-using SelviBex.DalLinq;
 using SelviBex.Download.WebSite;
 using SelviBex.Library;
 using SelviBex.Library.Security;
 using SelviBex.User;
 using SelviBex.WebSite;
 using Xunit;
-using Template = SelviBex.WebSite.Template;
+using static SelviBex.Tests.Reflect;
 
 namespace SelviBex.Tests
 {
-    /// <summary>
-    /// New users signed in, and WinForms code run on a UI thread of its own whose modal dialogs
-    /// (message boxes, file dialogs, the program's dialogs) a timer answers in turn.
-    /// </summary>
-    static class Dialogs
-    {
-        const string AppId = "{00000000-0000-0000-0000-000000000000}";
-
-        /// <summary>A data context as the library opens it (ConfigurationManager's own sections go once System.Web is loaded under Mono).</summary>
-        public static SelviBexDataContext Db() => Csla.Data.ContextManager<SelviBexDataContext>.GetManager("SelviBex").DataContext;
-
-        /// <summary>Signs in a new user; given roles replace Trial.</summary>
-        public static string SignIn(params SystemRole[] roles)
-        {
-            string name = "m" + Guid.NewGuid().ToString("N");
-            SignIn(name);
-            if (roles.Length == 0) return name;
-            using (var ctx = Db())
-            {
-                ctx.UsersInRoles.DeleteOnSubmit(ctx.UsersInRoles.Single(r => r.UserName == name));
-                foreach (var r in roles) ctx.UsersInRoles.InsertOnSubmit(new UsersInRole { UserName = name, RoleName = r.ToString() });
-                ctx.SubmitChanges();
-            }
-            SignIn(name);
-            return name;
-        }
-
-        /// <summary>Signs name in afresh: the template lists and the settings' user are read again.</summary>
-        public static void SignIn(string name)
-        {
-            Assert.True(SelviBexPrincipal.Login(name, AppId, "S1", "PC1"));
-            TemplateList.Clear();
-            frmSettings.User = null;
-        }
-
-        public static SelviBex.DalLinq.User UserRow(string name)
-        {
-            using (var ctx = Db()) return ctx.Users.Single(u => u.UserName == name);
-        }
-
-        public static T F<T>(object o, string name)
-        {
-            for (Type t = o.GetType(); ; t = t.BaseType)
-            {
-                var f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-                if (f != null) return (T)f.GetValue(o);
-            }
-        }
-
-        /// <summary>Calls the private event handler of o with e.</summary>
-        public static void Click(object o, string handler, EventArgs e = null) =>
-            o.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, e });
-
-        /// <summary>
-        /// Runs body on an STA thread; each modal window it opens gets the next answer (once they
-        /// are used up, OK). Returns the windows' texts (a message box's message). The thread's
-        /// forms are disposed at the end; a failing answer closes its window and fails the run,
-        /// and a run still open after a minute fails too.
-        /// </summary>
-        public static List<string> Run(Action body, params Action<Form>[] answers)
-        {
-            var texts = new List<string>();
-            var queue = new Queue<Action<Form>>(answers);
-            Exception error = null;
-            var thread = new Thread(() =>
-            {
-                var seen = new HashSet<Form>();
-                using (var timer = new System.Windows.Forms.Timer { Interval = 50, Enabled = true })
-                {
-                    timer.Tick += (s, e) =>
-                    {
-                        foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !f.InvokeRequired && seen.Add(f)).ToArray())
-                        {
-                            texts.Add(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string ?? f.Text);
-                            try { (queue.Count > 0 ? queue.Dequeue() : Press(DialogResult.OK))(f); }
-                            catch (Exception ex) { error = error ?? ex; f.DialogResult = DialogResult.Cancel; }
-                        }
-                    };
-                    try { body(); }
-                    catch (Exception ex) { error = error ?? (ex is TargetInvocationException ? ex.InnerException : ex); }
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired).ToArray()) f.Dispose();
-                }
-            }) { IsBackground = true };
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            if (!thread.Join(TimeSpan.FromMinutes(1))) throw new TimeoutException("Still open after: " + string.Join(" | ", texts));
-            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
-            return texts;
-        }
-
-        public static Action<Form> Press(DialogResult r) => f => f.DialogResult = r;
-
-        /// <summary>Answers Mono's open or save file dialog with path.</summary>
-        public static Action<Form> File(string path) => f =>
-        {
-            All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-            All(f).OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
-        };
-
-        /// <summary>Answers a template header dialog: the fields given, then OK.</summary>
-        public static Action<Form> Header(string name, string file = null, ShareLevel? level = null, bool server = false) => f =>
-        {
-            F<TextBox>(f, "txtName").Text = name;
-            if (file != null) F<TextBox>(f, "txtFile").Text = file;
-            if (server) F<RadioButton>(f, "rdoServer").Checked = true;
-            if (level != null) F<ComboBox>(f, "cbxShareLevel").SelectedItem = level.Value;
-            F<Button>(f, "btnOK").PerformClick();
-        };
-
-        static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(All(k)));
-
-        /// <summary>Selects the row of the template named name (in group, when given), only it, and returns it.</summary>
-        public static ListViewItem Select(ListView lv, string name, string group = null)
-        {
-            foreach (ListViewItem li in lv.Items) li.Selected = li.SubItems[1].Text == name && (group == null || li.Group.Name == group);
-            return lv.SelectedItems[0];
-        }
-
-        /// <summary>The signed-in user's My Template window (its ucMyTemplate) shown.</summary>
-        public static ucMyTemplate MyTemplate()
-        {
-            frmMyTemplate.Instance.Show(null);
-            return F<ucMyTemplate>(frmMyTemplate.Instance, "ucMyTemplate1");
-        }
-
-        public static string TempFile() => Path.Combine(Path.GetTempPath(), "t" + Guid.NewGuid().ToString("N") + ".xml");
-
-        /// <summary>A server template of the signed-in user, saved.</summary>
-        public static BizTemplate Share(string name, ShareLevel level, string body = "")
-        {
-            var t = BizTemplate.NewBizTemplate(ApplicationContext.User.Identity.Name, Guid.NewGuid(), false);
-            t.Name = name;
-            t.OwnerName = ApplicationContext.User.Identity.Name;
-            t.Contents = body;
-            t.ShareLevel = (short)level;
-            t.CreateDate = t.LastModifiedDate = new SmartDate(DateTime.Now);
-            return t.Save();
-        }
-    }
-
     /// <summary>My Template (ucMyTemplate), Others' Template (ucServerTemplate) and TemplateList.</summary>
-    public class TemplateTests : IDisposable
+    public class TemplateTests : SignedIn
     {
-        readonly IPrincipal mUser = ApplicationContext.User;
-
-        public void Dispose()
-        {
-            ApplicationContext.User = mUser;
-            TemplateList.Clear();
-            frmSettings.User = null;
-        }
-
-        static ListView Rows(Control uc) => Dialogs.F<ListView>(uc, "lvTemplate");
+        static ListView Rows(Control uc) => Field<ListView>(uc, "lvTemplate");
 
         /// <summary>The signed-in user's link to a template of someone else.</summary>
         static Template Link(ShareLevel level) => TemplateList.CreateTemplate(BizTemplate.NewBizTemplate(true, ApplicationContext.User.Identity.Name,
@@ -190,20 +33,20 @@ namespace SelviBex.Tests
             var texts = Dialogs.Run(() =>
             {
                 var uc = Dialogs.MyTemplate();
-                Dialogs.Click(uc, "tsmtNew_Click");
+                Click(uc, "tsmtNew_Click");
                 Assert.Equal("lvgLocal", Group(Rows(uc), "L1"));
                 Assert.Contains("<Name>L1</Name>", File.ReadAllText(file));
                 TemplateList.Clear();
                 Assert.Equal(new[] { "L1" }, TemplateList.LocalTemplates.Select(t => t.Name));
 
-                Dialogs.Click(uc, "tsmRefresh_Click");
+                Click(uc, "tsmRefresh_Click");
                 Dialogs.Select(Rows(uc), "L1");
-                Dialogs.Click(uc, "tsmtEdit_Click");
+                Click(uc, "tsmtEdit_Click");
                 Assert.Contains("<Name>L2</Name>", File.ReadAllText(file));
                 Assert.Equal("lvgLocal", Group(Rows(uc), "L2"));
 
                 Dialogs.Select(Rows(uc), "L2");
-                Dialogs.Click(uc, "tsmDelWithFile_Click");
+                Click(uc, "tsmDelWithFile_Click");
                 Assert.False(File.Exists(file));
                 Assert.Empty(Rows(uc).Items);
                 TemplateList.Clear();
@@ -220,23 +63,23 @@ namespace SelviBex.Tests
             Dialogs.Run(() =>
             {
                 var uc = Dialogs.MyTemplate();
-                Dialogs.Click(uc, "tsmtNew_Click");
+                Click(uc, "tsmtNew_Click");
                 Assert.Equal("lvgServer", Group(Rows(uc), "S1"));
                 using (var ctx = Dialogs.Db())
                     Assert.Equal((short)ShareLevel.RunAndView, ctx.Templates.Single(t => t.UserName == me && t.Name == "S1").ShareLevel);
 
                 Dialogs.Select(Rows(uc), "S1");
-                Dialogs.Click(uc, "tsmtEdit_Click");
+                Click(uc, "tsmtEdit_Click");
                 Dialogs.Select(Rows(uc), "S2");
-                Dialogs.Click(uc, "tsmExport_Click");
+                Click(uc, "tsmExport_Click");
                 Assert.Equal("S2", Template.GetWSD(File.ReadAllText(file)).Name);
 
                 Dialogs.Select(Rows(uc), "S2");
-                Dialogs.Click(uc, "tsmtDelete_Click");
+                Click(uc, "tsmtDelete_Click");
                 Assert.Empty(Rows(uc).Items);
             }, Dialogs.Header("S1", level: ShareLevel.RunAndView), Dialogs.Header("S2"), Dialogs.File(file), Dialogs.Press(DialogResult.Yes));
             using (var ctx = Dialogs.Db())
-                Assert.Empty(ctx.Templates.Where(t => t.UserName == me));
+                Assert.DoesNotContain(ctx.Templates, t => t.UserName == me);
             File.Delete(file);
         }
 
@@ -249,11 +92,11 @@ namespace SelviBex.Tests
             var texts = Dialogs.Run(() =>
             {
                 var uc = Dialogs.MyTemplate();
-                Dialogs.Click(uc, "tsmImport_Click");
+                Click(uc, "tsmImport_Click");
                 Assert.Equal("I1", Rows(uc).SelectedItems[0].SubItems[1].Text);
-                Dialogs.Click(uc, "tsmCopy2Server_Click");
+                Click(uc, "tsmCopy2Server_Click");
                 Assert.Equal(new[] { "lvgServer", "lvgLocal" }, Rows(uc).Items.Cast<ListViewItem>().Select(li => li.Group.Name));
-                Dialogs.Click(uc, "tsmtNew_Click");
+                Click(uc, "tsmtNew_Click");
             }, Dialogs.File(file), Dialogs.Header("N1", server: true));
             Assert.Equal("New Template", texts.Last());
             using (var ctx = Dialogs.Db())
@@ -279,26 +122,26 @@ namespace SelviBex.Tests
             var texts = Dialogs.Run(() =>
             {
                 frmOthersTemplate.Instance.Show();
-                var uc = Dialogs.F<ucServerTemplate>(frmOthersTemplate.Instance, "ucServerTemplate1");
-                var page = Dialogs.F<ucPage>(uc, "ucPage1");
+                var uc = Field<ucServerTemplate>(frmOthersTemplate.Instance, "ucServerTemplate1");
+                var page = Field<ucPage>(uc, "ucPage1");
                 Assert.Equal(others, page.Count);
                 Assert.DoesNotContain(Rows(uc).Items.Cast<ListViewItem>(), li => li.SubItems[1].Text == name + "c");
                 page.PageSize = 1;
-                Dialogs.Click(uc, "tsmRefresh_Click");
+                Click(uc, "tsmRefresh_Click");
                 string first = Rows(uc).Items.Cast<ListViewItem>().Single().SubItems[1].Text;
-                Dialogs.Click(page, "lkNext_LinkClicked");
+                Click(page, "lkNext_LinkClicked");
                 Assert.Equal(2, page.PageIndex);
                 Assert.NotEqual(first, Rows(uc).Items.Cast<ListViewItem>().Single().SubItems[1].Text);
                 page.PageSize = 20;
-                Dialogs.Click(page, "lkFirst_LinkClicked");
+                Click(page, "lkFirst_LinkClicked");
 
                 Dialogs.Select(Rows(uc), name);
-                Dialogs.Click(uc, "cmsTemplate_Opening", new CancelEventArgs());
-                Assert.False(Dialogs.F<ToolStripMenuItem>(uc, "tsmtDelete").Available);
-                Assert.True(Dialogs.F<ToolStripMenuItem>(uc, "tsmLink").Available);
-                Dialogs.Click(uc, "tsmLink_Click");
+                Click(uc, "cmsTemplate_Opening", new CancelEventArgs());
+                Assert.False(Field<ToolStripMenuItem>(uc, "tsmtDelete").Available);
+                Assert.True(Field<ToolStripMenuItem>(uc, "tsmLink").Available);
+                Click(uc, "tsmLink_Click");
                 Dialogs.Select(Rows(uc), name, "lvgFriend");
-                Dialogs.Click(uc, "tsmLink_Click");
+                Click(uc, "tsmLink_Click");
                 Assert.Equal(new[] { "lvgFriend", "lvgLinked" }, Rows(uc).Items.Cast<ListViewItem>().Where(li => li.SubItems[1].Text == name).Select(li => li.Group.Name).OrderBy(g => g));
             });
             Assert.Empty(texts);
@@ -317,14 +160,14 @@ namespace SelviBex.Tests
             {
                 var uc = Dialogs.MyTemplate();
                 Dialogs.Select(Rows(uc), name);
-                Dialogs.Click(uc, "tsmSync_Click");
+                Click(uc, "tsmSync_Click");
                 using (var ctx = Dialogs.Db())
                     Assert.Equal("v2", Template.GetWSD(ctx.LinkTemplates.Single(l => l.UserName == me).Contents.Value).Name);
                 Dialogs.Select(Rows(uc), name);
-                Dialogs.Click(uc, "tsmtDelete_Click");
+                Click(uc, "tsmtDelete_Click");
             }, Dialogs.Press(DialogResult.Yes), Dialogs.Press(DialogResult.Yes));
             using (var ctx = Dialogs.Db())
-                Assert.Empty(ctx.LinkTemplates.Where(l => l.UserName == me));
+                Assert.DoesNotContain(ctx.LinkTemplates, l => l.UserName == me);
         }
 
         [Fact]
@@ -338,7 +181,7 @@ namespace SelviBex.Tests
             {
                 var uc = Dialogs.MyTemplate();
                 Dialogs.Select(Rows(uc), "x");
-                Dialogs.Click(uc, "tsmSync_Click");
+                Click(uc, "tsmSync_Click");
             }, Dialogs.Press(DialogResult.Yes)).Last();
             Dialogs.SignIn(owner);
             shared.ShareLevel = 0;
@@ -360,9 +203,9 @@ namespace SelviBex.Tests
             var texts = Dialogs.Run(() =>
             {
                 var uc = Dialogs.MyTemplate();
-                Dialogs.Click(uc, "tsmtNew_Click");
-                Dialogs.Click(uc, "cmsTemplate_Opening", new CancelEventArgs());
-                Assert.False(Dialogs.F<ToolStripMenuItem>(uc, "tsmImport").Available);
+                Click(uc, "tsmtNew_Click");
+                Click(uc, "cmsTemplate_Opening", new CancelEventArgs());
+                Assert.False(Field<ToolStripMenuItem>(uc, "tsmImport").Available);
                 var lv = new ListView();
                 uc.Controls.Add(lv);
                 lv.Groups.Add("lvgLinked", "");
@@ -376,11 +219,11 @@ namespace SelviBex.Tests
             Dialogs.Run(() =>
             {
                 var uc = Dialogs.MyTemplate();
-                Dialogs.Click(uc, "tsmtNew_Click");
+                Click(uc, "tsmtNew_Click");
                 Dialogs.Select(Rows(uc), "L");
-                Dialogs.Click(uc, "cmsTemplate_Opening", new CancelEventArgs());
-                Assert.True(Dialogs.F<ToolStripMenuItem>(uc, "tsmExport").Available);
-                Assert.False(Dialogs.F<ToolStripMenuItem>(uc, "tsmCopy2Server").Available);
+                Click(uc, "cmsTemplate_Opening", new CancelEventArgs());
+                Assert.True(Field<ToolStripMenuItem>(uc, "tsmExport").Available);
+                Assert.False(Field<ToolStripMenuItem>(uc, "tsmCopy2Server").Available);
             }, Dialogs.Header("L", file));
             File.Delete(file);
 
@@ -399,14 +242,16 @@ namespace SelviBex.Tests
             {
                 var main = new MDIParent();
                 main.Show();
-                Dialogs.Click(main, "tsmScheduleTemplate_Click");
-                var uc = Dialogs.F<ucMyTemplate>(frmMyTemplate.Instance, "ucMyTemplate1");
+                Click(main, "tsmScheduleTemplate_Click");
+                var uc = Field<ucMyTemplate>(frmMyTemplate.Instance, "ucMyTemplate1");
                 Dialogs.Select(Rows(uc), "o");
-                Dialogs.Click(uc, "tsmOpen_Click");
-                Dialogs.Click(uc, "tsmEditContent_Click");
-                Assert.Equal("o", Dialogs.F<TreeView>(main.MdiChildren.OfType<WebSitePanel>().Single(), "treeWebSites").Nodes[0].Text);
-                Assert.Equal("o", Dialogs.F<TreeView>(main.MdiChildren.OfType<WebSiteEditor>().Single(), "treeWebSites").Nodes[0].Text);
-            }, f => { if (f is SignInForm) f.Controls["txtSignInName"].Text = me; f.DialogResult = DialogResult.OK; });
+                Click(uc, "tsmOpen_Click");
+                Click(uc, "tsmEditContent_Click");
+                Assert.Equal("o", Field<TreeView>(main.MdiChildren.OfType<WebSitePanel>().Single(), "treeWebSites").Nodes[0].Text);
+                Assert.Equal("o", Field<TreeView>(main.MdiChildren.OfType<WebSiteEditor>().Single(), "treeWebSites").Nodes[0].Text);
+                // Disposed unclosed, main would leave its reminder on Application.Idle, which Mono raises on any thread.
+                Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "Application_Idle");
+            }, Dialogs.SignInAs(me));
         }
 
         [Fact]
@@ -417,13 +262,13 @@ namespace SelviBex.Tests
             Dialogs.Run(() =>
             {
                 var uc = Dialogs.MyTemplate();
-                Dialogs.Click(uc, "tsmtNew_Click");
-                Dialogs.Click(uc, "tsmtNew_Click");
+                Click(uc, "tsmtNew_Click");
+                Click(uc, "tsmtNew_Click");
                 var lv = Rows(uc);
                 Func<string> names = () => string.Join(",", lv.Items.Cast<ListViewItem>().Select(li => li.SubItems[1].Text));
-                Dialogs.Click(uc, "lvTemplate_ColumnClick", new ColumnClickEventArgs(1));
+                Click(uc, "lvTemplate_ColumnClick", new ColumnClickEventArgs(1));
                 Assert.Equal("A,B", names());
-                Dialogs.Click(uc, "lvTemplate_ColumnClick", new ColumnClickEventArgs(1));
+                Click(uc, "lvTemplate_ColumnClick", new ColumnClickEventArgs(1));
                 Assert.Equal("B,A", names());
             }, Dialogs.Header("B", b), Dialogs.Header("A", a));
             File.Delete(a);

@@ -11,6 +11,7 @@ using System.Threading;
 using System.Web;
 using System.Windows.Forms;
 using SelviBex.Download.DynamicCtl;
+using SelviBex.Download.Factory;
 using SelviBex.Download.WebSite;
 using SelviBex.Services;
 using SelviBex.WebSite;
@@ -327,6 +328,16 @@ namespace SelviBex.Tests
             Assert.Equal("caf\uFFFD", client.GetString(cafe));
             client.ResponseHeaders["Content-Type"] = "text/html; charset=iso-8859-1";
             Assert.Equal("café", client.GetString(cafe));
+        }
+
+        [Fact]
+        public void VbEventCompilesAndRuns()
+        {
+            var link = new WebSiteLink(new TreeNode("P")) { Url = "http://127.0.0.1/vb" };
+            var ev = new Event { Language = EnumLanguage.VB, Code = "Return Page.Url & Len(Page.Url)" };
+            Assert.Equal("http://127.0.0.1/vb19", DataFactoryInstance.ExecProcessCode(ev, false, link));
+            ev.Code = "Return Page.NoSuchMember";
+            Assert.Matches(@"^Compile Error:\r\n\(\d+,\d+\): BC30456 ", DataFactoryInstance.ExecProcessCode(ev, false, link));
         }
     }
 }

@@ -3,15 +3,20 @@ using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text;
+using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.Emit;
+using Microsoft.CodeAnalysis.Text;
+using Microsoft.CodeAnalysis.VisualBasic;
 using Microsoft.CSharp;
-using Microsoft.VisualBasic;
 
 namespace SelviBex.Download.CodeDom
 {
     /// <summary>
-    /// Compiles source in memory with the framework's CodeDom providers (under Mono, C# is
-    /// compiled by mcs and VB by vbnc). An assembly compiled once is kept for the same source.
+    /// Compiles source in memory: C# with the framework's CodeDom provider (mcs under Mono), VB
+    /// with Roslyn in process (Mono's VB provider needs vbnc, which Debian lacks). An assembly
+    /// compiled once is kept for the same source.
     /// </summary>
     public static class CodeCompiler
     {
@@ -42,12 +47,15 @@ namespace SelviBex.Download.CodeDom
                 CompilerResults results;
                 try
                 {
-                    using (CodeDomProvider provider = vb ? (CodeDomProvider)new VBCodeProvider() : new CSharpCodeProvider())
-                        results = provider.CompileAssemblyFromSource(parameters, source);
+                    if (vb)
+                        results = CompileVB(refs, source, debug);
+                    else
+                        using (CodeDomProvider provider = new CSharpCodeProvider())
+                            results = provider.CompileAssemblyFromSource(parameters, source);
                 }
                 catch (SystemException e)
                 {
-                    // Mono throws when the compiler itself (vbnc, mcs) can't be run.
+                    // Mono throws when mcs can't be run; Roslyn when a reference can't be read.
                     errors = e.Message;
                     return null;
                 }
@@ -64,6 +72,34 @@ namespace SelviBex.Download.CodeDom
                 }
                 return mCache[key] = results.CompiledAssembly;
             }
+        }
+
+        /// <summary>
+        /// The VB compile as a CodeDom provider's results. mscorlib and the VB runtime are always
+        /// referenced and, as by vbc.rsp, System, Microsoft.VisualBasic and System.Linq imported; a
+        /// reference that isn't a file is looked for in the framework's folder.
+        /// </summary>
+        static CompilerResults CompileVB(List<string> refs, string source, bool debug)
+        {
+            List<MetadataReference> metadata = new List<MetadataReference>();
+            foreach (string r in new List<string>(refs) { "mscorlib.dll", "Microsoft.VisualBasic.dll" })
+                metadata.Add(MetadataReference.CreateFromFile(File.Exists(r) ? r : Path.Combine(RuntimeEnvironment.GetRuntimeDirectory(), r)));
+            VisualBasicCompilation compilation = VisualBasicCompilation.Create("SelviBexVB" + Guid.NewGuid().ToString("N"),
+                new[] { VisualBasicSyntaxTree.ParseText(source) }, metadata, new VisualBasicCompilationOptions(OutputKind.DynamicallyLinkedLibrary,
+                globalImports: GlobalImport.Parse("System", "Microsoft.VisualBasic", "System.Linq"), optimizationLevel: debug ? OptimizationLevel.Debug : OptimizationLevel.Release));
+            CompilerResults results = new CompilerResults(new TempFileCollection());
+            using (MemoryStream dll = new MemoryStream(), pdb = new MemoryStream())
+            {
+                EmitResult emit = compilation.Emit(dll, debug ? pdb : null);
+                foreach (Diagnostic d in emit.Diagnostics)
+                {
+                    LinePosition at = d.Location.GetLineSpan().StartLinePosition;
+                    results.Errors.Add(new CompilerError(null, at.Line + 1, at.Character + 1, d.Id, d.GetMessage()) { IsWarning = d.Severity != DiagnosticSeverity.Error });
+                }
+                if (emit.Success)
+                    results.CompiledAssembly = debug ? Assembly.Load(dll.ToArray(), pdb.ToArray()) : Assembly.Load(dll.ToArray());
+            }
+            return results;
         }
 
         /// <summary>

@@ -15,16 +15,8 @@ namespace SelviBex.Download.Editor
 
 		public SourceCodeViewer()
 		{
-			Button ok = new Button(), cancel = new Button();
-			ok.Text = "&OK";
-			ok.DialogResult = DialogResult.OK;
-			cancel.Text = "&Cancel";
-			cancel.DialogResult = DialogResult.Cancel;
-			FlowLayoutPanel buttons = new FlowLayoutPanel();
-			buttons.Dock = DockStyle.Bottom;
-			buttons.FlowDirection = FlowDirection.RightToLeft;
-			buttons.Height = 32;
-			buttons.Controls.AddRange(new Control[] { cancel, ok });
+			Button ok, cancel;
+			FlowLayoutPanel buttons = ButtonBar(out ok, out cancel);
 			txtSource.Multiline = true;
 			txtSource.ScrollBars = ScrollBars.Both;
 			txtSource.WordWrap = false;
@@ -39,6 +31,25 @@ namespace SelviBex.Download.Editor
 			ClientSize = new Size(600, 400);
 			StartPosition = FormStartPosition.CenterScreen;
 			Text = "Source Viewer";
+		}
+
+		/// <summary>
+		/// An OK / Cancel bar at the bottom of a dialog, as the editors' dialogs use it.
+		/// </summary>
+		internal static FlowLayoutPanel ButtonBar(out Button ok, out Button cancel)
+		{
+			ok = new Button();
+			cancel = new Button();
+			ok.Text = "&OK";
+			ok.DialogResult = DialogResult.OK;
+			cancel.Text = "&Cancel";
+			cancel.DialogResult = DialogResult.Cancel;
+			FlowLayoutPanel buttons = new FlowLayoutPanel();
+			buttons.Dock = DockStyle.Bottom;
+			buttons.FlowDirection = FlowDirection.RightToLeft;
+			buttons.Height = 32;
+			buttons.Controls.AddRange(new Control[] { cancel, ok });
+			return buttons;
 		}
 
 		public string Source

@@ -42,16 +42,8 @@ namespace SelviBex.Download.Editor
 
 			using (Form dlg = new Form())
 			{
-				Button ok = new Button(), cancel = new Button();
-				ok.Text = "&OK";
-				ok.DialogResult = DialogResult.OK;
-				cancel.Text = "&Cancel";
-				cancel.DialogResult = DialogResult.Cancel;
-				FlowLayoutPanel buttons = new FlowLayoutPanel();
-				buttons.Dock = DockStyle.Bottom;
-				buttons.FlowDirection = FlowDirection.RightToLeft;
-				buttons.Height = 32;
-				buttons.Controls.AddRange(new Control[] { cancel, ok });
+				Button ok, cancel;
+				FlowLayoutPanel buttons = SourceCodeViewer.ButtonBar(out ok, out cancel);
 				dlg.Controls.Add(code);
 				dlg.Controls.Add(buttons);
 				dlg.CancelButton = cancel;

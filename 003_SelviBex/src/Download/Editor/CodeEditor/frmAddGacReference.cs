@@ -17,7 +17,8 @@ namespace SelviBex.Download.Editor.CodeEditor
 
 		public frmAddGacReference()
 		{
-			Button ok = new Button(), cancel = new Button();
+			Button ok, cancel;
+			FlowLayoutPanel buttons = SourceCodeViewer.ButtonBar(out ok, out cancel);
 			lvGac.View = View.Details;
 			lvGac.FullRowSelect = true;
 			lvGac.MultiSelect = false;
@@ -28,17 +29,8 @@ namespace SelviBex.Download.Editor.CodeEditor
 			lvGac.Columns.Add("Detail", 300);
 			lvGac.ColumnClick += delegate(object s, ColumnClickEventArgs e) { SelviBex.Services.Controls.ListViewSorter.SortListView(lvGac, e); };
 			lvGac.DoubleClick += delegate { if (SelectedAsm != null) { DialogResult = DialogResult.OK; } };
-			ok.Text = "&OK";
-			ok.DialogResult = DialogResult.OK;
 			ok.Enabled = false;
 			lvGac.SelectedIndexChanged += delegate { ok.Enabled = SelectedAsm != null; };
-			cancel.Text = "&Cancel";
-			cancel.DialogResult = DialogResult.Cancel;
-			FlowLayoutPanel buttons = new FlowLayoutPanel();
-			buttons.Dock = DockStyle.Bottom;
-			buttons.FlowDirection = FlowDirection.RightToLeft;
-			buttons.Height = 32;
-			buttons.Controls.AddRange(new Control[] { cancel, ok });
 			Controls.Add(lvGac);
 			Controls.Add(buttons);
 			AcceptButton = ok;

@@ -192,15 +192,7 @@ namespace SelviBex.Browser
                 req.ServicePoint.Expect100Continue = false;
                 if (referer.Length > 0)
                     req.Referer = referer;
-                if (postData != null)
-                {
-                    byte[] body = Encoding.UTF8.GetBytes(postData);
-                    req.Method = "POST";
-                    req.ContentType = "application/x-www-form-urlencoded";
-                    req.ContentLength = body.Length;
-                    using (Stream s = req.GetRequestStream())
-                        s.Write(body, 0, body.Length);
-                }
+                Services.HttpClient.WritePost(req, postData);
                 HttpWebResponse resp;
                 try
                 {

@@ -59,6 +59,19 @@ namespace SelviBex.Services
             return Send(url, postData ?? string.Empty);
         }
 
+        /// <summary>Sends postData, when there is some, as a form POST (the browser's too).</summary>
+        internal static void WritePost(HttpWebRequest request, string postData)
+        {
+            if (postData == null)
+                return;
+            byte[] body = Encoding.UTF8.GetBytes(postData);
+            request.Method = "POST";
+            request.ContentType = "application/x-www-form-urlencoded";
+            request.ContentLength = body.Length;
+            using (Stream s = request.GetRequestStream())
+                s.Write(body, 0, body.Length);
+        }
+
         private byte[] Send(string url, string postData)
         {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
@@ -69,15 +82,7 @@ namespace SelviBex.Services
                 request.Referer = Referer;
             if (!String.IsNullOrEmpty(Accept))
                 request.Accept = Accept;
-            if (postData != null)
-            {
-                byte[] body = Encoding.UTF8.GetBytes(postData);
-                request.Method = "POST";
-                request.ContentType = "application/x-www-form-urlencoded";
-                request.ContentLength = body.Length;
-                using (Stream s = request.GetRequestStream())
-                    s.Write(body, 0, body.Length);
-            }
+            WritePost(request, postData);
             using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
             using (Stream s = response.GetResponseStream())
             using (MemoryStream ms = new MemoryStream())

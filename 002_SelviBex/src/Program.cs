@@ -15,6 +15,7 @@ namespace SelviBex
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            Application.ThreadException += (sender, e) => MessageBox.Show(e.Exception.Message);
             if (args.Length > 0)
             {
                 Core.CoreData[CoreDataType.LocalFileToOpen] = args[0];

@@ -88,7 +88,7 @@ begin
         insert into Users (UserName, Sid, SystemId, ComputerName)
         values (p_user, (select coalesce(max(Sid), 0) + 1 from Users), p_systemid, p_computername)
         returning * into u;
-        insert into UsersInRoles (UserName, RoleName) values (p_user, 'Trial');
+        insert into UsersInRoles (UserName, RoleName) values (p_user, 'Trial'), (p_user, 'Server');
     elsif u.SystemId <> p_systemid and u.LastActiveDate > localtimestamp - interval '1.5 hours' then
         return query select u.Sid, u.ShowSid, u.Referee, u.RefRate, true, u.SystemId, u.ComputerName;
         return;

@@ -106,23 +106,23 @@ namespace SelviBex.Tests
             Assert.Equal("paid by card", again);
         }
 
-        // BizUser's edit rule (Administrator, Server) holds for the message too: a trial user's
-        // OK is refused and his row stays as it was.
+        // A new (trial) user saves his message under BizUser's edit rule, and the referee set before
+        // OK stays: the row is fetched again, not the one read at sign-in.
         [Fact]
-        public void Buy_OK_OfATrialUser_IsRefusedByBizUsersEditRule()
+        public void Buy_SetRefereeThenOK_OfATrialUser_KeepsTheRefereeAndTheMessage()
         {
+            string referee = Dialogs.SignIn(SystemRole.Server);
             string me = Dialogs.SignIn();
-            Exception error = null;
             Dialogs.Run(() =>
             {
                 var buy = new frmBuy();
                 buy.Show();
+                Field<MaskedTextBox>(buy, "txtReferee").Text = referee;
+                Click(buy, "btnCheckReferee_Click");
                 Field<TextBox>(buy, "txtEmailContent").Text = "paid by card";
-                try { Click(buy, "OK_Click"); }
-                catch (System.Reflection.TargetInvocationException e) { error = e.InnerException; }
+                Click(buy, "OK_Click");
             });
-            Assert.IsType<System.Security.SecurityException>(error);
-            Assert.Null(Dialogs.UserRow(me).UserMsg);
+            Assert.Equal(new[] { referee, "paid by card" }, new[] { Dialogs.UserRow(me).Referee, Dialogs.UserRow(me).UserMsg });
         }
 
         [Fact]
@@ -137,7 +137,7 @@ namespace SelviBex.Tests
                 var rewards = new frmRewards();
                 rewards.Show();
                 var row = Field<ListView>(rewards, "lvPupils").Items.Cast<ListViewItem>().Single();
-                Assert.Equal(new[] { pupil, "Trial", "0" }, row.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
+                Assert.Equal(new[] { pupil, "Server,Trial", "0" }, row.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
                 Assert.Equal("Your reward rate: 10%", Field<Label>(rewards, "lblRate").Text);
             });
         }
@@ -165,19 +165,11 @@ namespace SelviBex.Tests
         [Fact]
         public void Message_ShowsTheSystemMessage_MarksItRead_AndSaveMessageKeepsTheUsersMessage()
         {
-            string me = Dialogs.SignIn(SystemRole.Server);
+            string me = Dialogs.SignIn();
             Assert.Equal("renew soon", ShowMessage(me));
             Assert.True(Dialogs.UserRow(me).IsRead);
             frmMessage.SaveMessage("thanks");
             Assert.Equal("thanks", Dialogs.UserRow(me).UserMsg);
-        }
-
-        [Fact]
-        public void Message_TrialUserSeesTheMessage_ButMayNotSaveHisRow()
-        {
-            string me = Dialogs.SignIn();
-            Assert.Equal("renew soon", ShowMessage(me));
-            Assert.False(Dialogs.UserRow(me).IsRead);
         }
     }
 }

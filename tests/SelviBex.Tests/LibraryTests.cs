@@ -28,7 +28,7 @@ namespace SelviBex.Tests
         public void SignInMakesTrialUserLocksOtherComputersAndLogoutReleases()
         {
             string name = SignIn();
-            Assert.True(ApplicationContext.User.IsInRole(SystemRole.Trial.ToString()) && Identity.Sid > 0);
+            Assert.True(ApplicationContext.User.IsInRole(SystemRole.Trial.ToString()) && ApplicationContext.User.IsInRole(SystemRole.Server.ToString()) && Identity.Sid > 0);
 
             Assert.False(SelviBexPrincipal.Login(name, AppId, "S2", "PC2"));
             Assert.True(Identity.Locked);
@@ -146,7 +146,7 @@ namespace SelviBex.Tests
             Assert.StartsWith("1", new SetRefereeCommand(pupil, "x" + pupil).ExecuteServerCode().Referee);
             Assert.StartsWith("0", new SetRefereeCommand(pupil, sid.ToString()).ExecuteServerCode().Referee);
             var p = BizReadOnlyPupilList.GetPupils(referee).Single();
-            Assert.Equal(new[] { pupil, "Trial" }, new[] { p.UserName, p.Role });
+            Assert.Equal(new[] { pupil, "Server,Trial" }, new[] { p.UserName, p.Role });
         }
     }
 }

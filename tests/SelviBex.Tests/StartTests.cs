@@ -37,7 +37,7 @@ namespace SelviBex.Tests
 
         static bool Modal() => Application.OpenForms.Cast<Form>().Any(f => f.Modal);
 
-        /// <summary>A user signed in before from computer S1, then released; given roles replace Trial.</summary>
+        /// <summary>A user signed in before from computer S1, then released; given roles replace Trial and Server.</summary>
         static void NewUser(string name, params SystemRole[] roles)
         {
             SelviBexPrincipal.Login(name, Dialogs.AppId, "S1", "PC1");
@@ -149,12 +149,13 @@ namespace SelviBex.Tests
                 {
                     var main = new MDIParent();
                     main.Show();
-                    result.AddRange(new object[] { Name, Field<ToolStripMenuItem>(main, "tsmBuy").Available, Field<ToolStripMenuItem>(main, "tsmSettings").Available });
+                    result.AddRange(new object[] { Name, Field<ToolStripMenuItem>(main, "tsmBuy").Available, Field<ToolStripMenuItem>(main, "tsmSettings").Available,
+                        Field<ToolStripMenuItem>(main, "tsmSharedTemplate").Available });
                     main.Close();
                 });
                 Out(result.Concat(dialogs));
             });
-            Assert.Equal(new[] { user, "True", "False" }, r.Take(3));
+            Assert.Equal(new[] { user, "True", "False", "True" }, r.Take(4));
             Assert.Contains(r, d => d.Contains("You are trial user now!"));
         }
 

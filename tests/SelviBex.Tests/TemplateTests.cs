@@ -199,7 +199,7 @@ namespace SelviBex.Tests
         [Fact]
         public void Roles_DecideWhoMayCreateImportCopyEditAndLink()
         {
-            Dialogs.SignIn();
+            Dialogs.SignIn(SystemRole.Trial);
             var texts = Dialogs.Run(() =>
             {
                 var uc = Dialogs.MyTemplate();

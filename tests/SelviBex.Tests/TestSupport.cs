@@ -131,7 +131,7 @@ namespace SelviBex.Tests
         {
             using (var ctx = Db())
             {
-                ctx.UsersInRoles.DeleteOnSubmit(ctx.UsersInRoles.Single(r => r.UserName == name));
+                foreach (var r in ctx.UsersInRoles.Where(r => r.UserName == name).ToList()) ctx.UsersInRoles.DeleteOnSubmit(r);
                 foreach (var r in roles) ctx.UsersInRoles.InsertOnSubmit(new UsersInRole { UserName = name, RoleName = r.ToString() });
                 ctx.SubmitChanges();
             }

@@ -39,6 +39,7 @@ namespace SelviBex.User
 
         public static void SaveMessage(string text)
         {
+            frmSettings.User = null; // fetched again: the row may have changed since sign-in (a referee set)
             frmSettings.User.UserMsg = text;
             frmSettings.User = frmSettings.User.Save();
         }

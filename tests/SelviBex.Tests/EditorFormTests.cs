@@ -234,21 +234,21 @@ namespace SelviBex.Tests
                 {
                     tree.SelectedNode = n;
                     Click(ed, "cMenuLink_Opening", new CancelEventArgs());
-                    return string.Join(",", new[] { "tsmAdd", "tsmDelete", "tsmMoveUp", "tsmRun", "tsmViewRC" }.Where(m => Field<ToolStripItem>(ed, m).Available));
+                    return string.Join(",", new[] { "tsmAdd", "tsmDelete", "tsmCut", "tsmPaste", "tsmMoveUp", "tsmRun", "tsmViewRC" }.Where(m => Field<ToolStripItem>(ed, m).Available));
                 };
                 Assert.Equal("tsmAdd", menu(root));
-                Assert.Equal("tsmAdd,tsmDelete,tsmMoveUp", menu(site));
-                Assert.Equal("tsmAdd,tsmDelete,tsmMoveUp,tsmRun,tsmViewRC", menu(p1));
+                Assert.Equal("tsmAdd,tsmDelete,tsmPaste,tsmMoveUp", menu(site));
+                Assert.Equal("tsmAdd,tsmDelete,tsmCut,tsmMoveUp,tsmRun,tsmViewRC", menu(p1));
                 Assert.StartsWith("[Record Request]", Field<ucRunStatus>(ed, "ucRunStatus1").RecordRequest);
 
                 ((WebSiteLink)p1.Tag).Name = p1.Text = "Login";
-                Click(ed, "tsmCopy_Click", EventArgs.Empty);
+                Field<ToolStripMenuItem>(ed, "tsmCopy").PerformClick();
                 Assert.Contains("<Name>Login</Name>", Clipboard.GetText());
-                tree.SelectedNode = site;
-                Click(ed, "tsmPaste_Click", EventArgs.Empty);
+                menu(site);
+                Field<ToolStripMenuItem>(ed, "tsmPaste").PerformClick();
                 var pasted = (WebSiteLink)site.LastNode.Tag;
-                tree.SelectedNode = p2;
-                Click(ed, "tsmCut_Click", EventArgs.Empty);
+                menu(p2);
+                Field<ToolStripMenuItem>(ed, "tsmCut").PerformClick();
                 tree.SelectedNode = site.Nodes[1];
                 Click(ed, "tsmMoveUp_Click", EventArgs.Empty);
                 Assert.Equal("Login,Login", string.Join(",", site.Nodes.Cast<TreeNode>().Select(n => n.Text)));

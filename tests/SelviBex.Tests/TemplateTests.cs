@@ -73,6 +73,7 @@ namespace SelviBex.Tests
                 Dialogs.Select(Rows(uc), "S2");
                 Click(uc, "tsmExport_Click");
                 Assert.Equal("S2", Template.GetWSD(File.ReadAllText(file)).Name);
+                new System.Xml.XmlDocument().Load(file); // its declared encoding is the one of its bytes
 
                 Dialogs.Select(Rows(uc), "S2");
                 Click(uc, "tsmtDelete_Click");
@@ -115,7 +116,7 @@ namespace SelviBex.Tests
             var shared = Dialogs.Share(name, ShareLevel.RunAndView, Template.GetContent(body));
             Dialogs.Share(name + "b", ShareLevel.RunOnly);
             Dialogs.Share(name + "c", ShareLevel.None);
-            string me = Dialogs.SignIn(SystemRole.Server);
+            string me = Dialogs.SignIn(); // a new name: a trial user, who links and runs formal users' templates
             int others;
             using (var ctx = Dialogs.Db())
                 others = ctx.Templates.Count(t => t.UserName != me && t.ShareLevel != 0);
@@ -160,6 +161,7 @@ namespace SelviBex.Tests
             {
                 var uc = Dialogs.MyTemplate();
                 Dialogs.Select(Rows(uc), name);
+                Assert.Equal("", WebSiteUtility.CanRunInPanel((Template)Rows(uc).SelectedItems[0].Tag));
                 Click(uc, "tsmSync_Click");
                 using (var ctx = Dialogs.Db())
                     Assert.Equal("v2", Template.GetWSD(ctx.LinkTemplates.Single(l => l.UserName == me).Contents.Value).Name);
@@ -233,8 +235,10 @@ namespace SelviBex.Tests
         }
 
         [Fact]
-        public void Open_And_EditContent_FromTheMainWindowsMyTemplate()
+        public void Open_And_EditContent_FromTheMainWindowsMyTemplate_AndLogOutClosesTheTemplateWindows()
         {
+            string next = Dialogs.SignIn(SystemRole.Server);
+            SelviBexPrincipal.Logout(next);
             string me = Dialogs.SignIn(SystemRole.Server);
             Dialogs.Share("o", ShareLevel.None);
             SelviBexPrincipal.Logout(me);
@@ -249,9 +253,16 @@ namespace SelviBex.Tests
                 Click(uc, "tsmEditContent_Click");
                 Assert.Equal("o", Field<TreeView>(main.MdiChildren.OfType<WebSitePanel>().Single(), "treeWebSites").Nodes[0].Text);
                 Assert.Equal("o", Field<TreeView>(main.MdiChildren.OfType<WebSiteEditor>().Single(), "treeWebSites").Nodes[0].Text);
+                Click(main, "tsmSharedTemplate_Click");
+                var others = frmOthersTemplate.Instance;
+                Click(main, "tsmLogOut_Click");
+                Assert.True(uc.IsDisposed && others.IsDisposed);
+                Click(main, "tsmLogIn_Click");
+                Click(main, "tsmScheduleTemplate_Click");
+                Assert.Empty(Rows(Field<ucMyTemplate>(frmMyTemplate.Instance, "ucMyTemplate1")).Items);
                 // Disposed unclosed, main would leave its reminder on Application.Idle, which Mono raises on any thread.
                 Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "Application_Idle");
-            }, Dialogs.SignInAs(me));
+            }, Dialogs.SignInAs(me), Dialogs.SignInAs(next));
         }
 
         [Fact]

@@ -3,8 +3,11 @@ using System.Windows.Forms;
 
 namespace SelviBex.User
 {
-    /// <summary>The one My Template window, hosting ucMyTemplate; a closed window is made anew.</summary>
-    public class frmMyTemplate : Form
+    /// <summary>
+    /// The one My Template window, hosting ucMyTemplate; a closed window is made anew. Log Out
+    /// closes it with the docked windows (ISelviBexDockContent.CloseAllInstance).
+    /// </summary>
+    public class frmMyTemplate : ISelviBexDockContent
     {
         private static frmMyTemplate mInstance;
         private readonly ucMyTemplate ucMyTemplate1 = new ucMyTemplate { Dock = DockStyle.Fill };

@@ -3,8 +3,11 @@ using System.Windows.Forms;
 
 namespace SelviBex.User
 {
-    /// <summary>The one Others' Template window, hosting ucServerTemplate; a closed window is made anew.</summary>
-    public class frmOthersTemplate : Form
+    /// <summary>
+    /// The one Others' Template window, hosting ucServerTemplate; a closed window is made anew. Log
+    /// Out closes it with the docked windows (ISelviBexDockContent.CloseAllInstance).
+    /// </summary>
+    public class frmOthersTemplate : ISelviBexDockContent
     {
         private static frmOthersTemplate mInstance;
         private readonly ucServerTemplate ucServerTemplate1 = new ucServerTemplate { Dock = DockStyle.Fill };
@@ -35,7 +38,7 @@ namespace SelviBex.User
                 Activate();
             }
             else
-                base.Show();
+                base.Show((IWin32Window)null); // a window of its own, not docked
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Csla;
@@ -109,11 +110,17 @@ namespace SelviBex.WebSite
 
         public static string GetContent(WebSiteList list)
         {
-            using (StringWriter writer = new StringWriter())
+            using (StringWriter writer = new Utf8StringWriter())
             {
                 mSerializer.Serialize(writer, list);
                 return writer.ToString();
             }
+        }
+
+        /// <summary>Declares utf-8, the encoding in which File.WriteAllText writes the body.</summary>
+        private class Utf8StringWriter : StringWriter
+        {
+            public override Encoding Encoding { get { return Encoding.UTF8; } }
         }
 
         /// <summary>Asks for a template file and adds it to the local list; null when cancelled.</summary>

@@ -47,6 +47,9 @@ namespace SelviBex.WebSite
 			this.tssSRR = new System.Windows.Forms.ToolStripSeparator();
 			this.tsmAdd = new System.Windows.Forms.ToolStripMenuItem();
 			this.tsmDelete = new System.Windows.Forms.ToolStripMenuItem();
+			this.tsmCut = new System.Windows.Forms.ToolStripMenuItem();
+			this.tsmCopy = new System.Windows.Forms.ToolStripMenuItem();
+			this.tsmPaste = new System.Windows.Forms.ToolStripMenuItem();
 			this.tssMove = new System.Windows.Forms.ToolStripSeparator();
 			this.tsmMoveUp = new System.Windows.Forms.ToolStripMenuItem();
 			this.tsmMoveDown = new System.Windows.Forms.ToolStripMenuItem();
@@ -134,6 +137,9 @@ namespace SelviBex.WebSite
 									this.tssSRR,
 									this.tsmAdd,
 									this.tsmDelete,
+									this.tsmCut,
+									this.tsmCopy,
+									this.tsmPaste,
 									this.tssMove,
 									this.tsmMoveUp,
 									this.tsmMoveDown,
@@ -141,7 +147,7 @@ namespace SelviBex.WebSite
 									this.tsmViewRC,
 									this.tsmOpenInBrowser});
 			this.cMenuLink.Name = "contextMenuStripTreeView";
-			this.cMenuLink.Size = new System.Drawing.Size(175, 248);
+			this.cMenuLink.Size = new System.Drawing.Size(175, 314);
 			this.cMenuLink.Opening += new System.ComponentModel.CancelEventHandler(this.cMenuLink_Opening);
 			// 
 			// tsmRun
@@ -193,6 +199,30 @@ namespace SelviBex.WebSite
 			this.tsmDelete.Size = new System.Drawing.Size(174, 22);
 			this.tsmDelete.Text = "Delete";
 			this.tsmDelete.Click += new System.EventHandler(this.tsmDeleteNode_Click);
+			// 
+			// tsmCut
+			// 
+			this.tsmCut.Image = ((System.Drawing.Image)(SelviBex.Properties.Resources.cut));
+			this.tsmCut.Name = "tsmCut";
+			this.tsmCut.Size = new System.Drawing.Size(174, 22);
+			this.tsmCut.Text = "Cut";
+			this.tsmCut.Click += new System.EventHandler(this.tsmCut_Click);
+			// 
+			// tsmCopy
+			// 
+			this.tsmCopy.Image = ((System.Drawing.Image)(SelviBex.Properties.Resources.copy));
+			this.tsmCopy.Name = "tsmCopy";
+			this.tsmCopy.Size = new System.Drawing.Size(174, 22);
+			this.tsmCopy.Text = "Copy";
+			this.tsmCopy.Click += new System.EventHandler(this.tsmCopy_Click);
+			// 
+			// tsmPaste
+			// 
+			this.tsmPaste.Image = ((System.Drawing.Image)(SelviBex.Properties.Resources.paste));
+			this.tsmPaste.Name = "tsmPaste";
+			this.tsmPaste.Size = new System.Drawing.Size(174, 22);
+			this.tsmPaste.Text = "Paste";
+			this.tsmPaste.Click += new System.EventHandler(this.tsmPaste_Click);
 			// 
 			// tssMove
 			// 
@@ -457,6 +487,9 @@ namespace SelviBex.WebSite
 		private System.Windows.Forms.ToolStripMenuItem tsmMoveUp;
 		private System.Windows.Forms.ToolStripMenuItem tsmMoveDown;
 		private System.Windows.Forms.ToolStripMenuItem tsmViewRC;
+		private System.Windows.Forms.ToolStripMenuItem tsmCut;
+		private System.Windows.Forms.ToolStripMenuItem tsmCopy;
+		private System.Windows.Forms.ToolStripMenuItem tsmPaste;
 		
 	}
 }

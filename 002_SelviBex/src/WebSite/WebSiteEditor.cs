@@ -539,7 +539,10 @@ namespace SelviBex.WebSite
                 return;
             }
             // Lists allow only Add. Site data also allows Delete and Move. Links additionally
-            // allow Run, Stop, Open In Browser and View Return Content.
+            // allow Run, Stop, Open In Browser and View Return Content. Pages are cut or copied,
+            // and pasted into a site.
+            tsmCut.Visible = tsmCopy.Visible = tn1.Tag is WebSiteLink;
+            tsmPaste.Visible = tn1.Tag is WebSiteData;
             if (tn1.Tag is WebSiteList)
             {
                 tsmRun.Visible = false;

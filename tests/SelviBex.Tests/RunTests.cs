@@ -183,6 +183,7 @@ namespace SelviBex.Tests
                     Assert.Equal("Welcome TAG1", links[0].PlainText);
                     Assert.Contains("After Send Request Event:Welcome TAG1", links[0].PageMessage);
                     Assert.Contains(s.Base + "/a/next", links[1].Links);
+                    Assert.Equal("Home\r\nnext", links[1].PlainText);
                     Assert.EndsWith("%3c%25Page.Data%25%3e", links[1].Url);
                     Assert.Equal("Text,Text,Image,File", string.Join(",", links.Select(l => l.ContentType)));
                     Assert.Equal(4, links[2].Image.Width);
@@ -199,6 +200,31 @@ namespace SelviBex.Tests
         }
 
         [Fact]
+        public void CheckTicksASite_ResetReturnsItsStatus_ReloadShowsTheSavedTemplate()
+        {
+            using (Server s = Serve())
+                Sta("Local", () =>
+                {
+                    WebSiteList list = new WebSiteList(null);
+                    Link(Site(list, "One"), "A", s.Base + "/one");
+                    Link(Site(list, "Two"), "B", s.Base + "/two");
+                    WebSitePanel p = Open(list, "");
+                    p.CheckAll(false);
+                    Field<TreeView>(p, "treeWebSites").SelectedNode = Node(p, 0);
+                    Field<ToolStripMenuItem>(p, "checkToolStripMenuItem").PerformClick();
+                    Assert.True(Node(p, 0, 0).Checked);
+                    p.Run();
+                    WaitFor(() => Node(p, 0).ToolTipText == "Finished");
+                    Assert.Equal(new[] { "/one" }, s.Hits("/").Select(h => h.Url));
+                    Field<ToolStripButton>(p, "tsbRefresh").PerformClick();
+                    WaitFor(() => Node(p, 0).ToolTipText == "Waiting");
+                    Node(p, 1).Text = "renamed";
+                    Field<ToolStripMenuItem>(p, "tsmReload").PerformClick();
+                    Assert.Equal("Two", Node(p, 1).Text);
+                });
+        }
+
+        [Fact]
         public void VerificationCodesComeFromThePopUpAndThePanel()
         {
             using (Server s = Serve())
@@ -209,6 +235,11 @@ namespace SelviBex.Tests
                     Link(site, "Pop", s.Base + "/code.png").VerificationType = VerificationType.InPopWindow;
                     Link(site, "Listed", s.Base + "/code.png?c=%3c%25Page.PrePage.VerificationCode%25%3e").VerificationType = VerificationType.InListView;
                     Link(site, "Use", s.Base + "/v?c=%3c%25Page.PrePage.VerificationCode%25%3e");
+                    frmValidatePanel panel = frmValidatePanel.Instances;
+                    panel.Show();
+                    Field<TextBox>(panel, "txtCode").Text = "9999";
+                    Field<Button>(panel, "btnOK").PerformClick();
+                    Assert.Equal("", Field<TextBox>(panel, "txtCode").Text);
                     WebSitePanel p = Open(list, "");
                     p.Run();
                     frmValidate pop = null;
@@ -216,7 +247,6 @@ namespace SelviBex.Tests
                     Assert.Equal("Pop", pop.Text);
                     Field<TextBox>(pop, "txtCode").Text = "1234";
                     Field<Button>(pop, "btnOK").PerformClick();
-                    frmValidatePanel panel = frmValidatePanel.Instances;
                     WaitFor(() => panel.Visible && Field<ListBox>(panel, "lstCodes").Items.Count == 1);
                     Field<TextBox>(panel, "txtCode").Text = "5678";
                     Field<Button>(panel, "btnOK").PerformClick();
@@ -337,7 +367,7 @@ namespace SelviBex.Tests
             var ev = new Event { Language = EnumLanguage.VB, Code = "Return Page.Url & Len(Page.Url)" };
             Assert.Equal("http://127.0.0.1/vb19", DataFactoryInstance.ExecProcessCode(ev, false, link));
             ev.Code = "Return Page.NoSuchMember";
-            Assert.Matches(@"^Compile Error:\r\n\(\d+,\d+\): BC30456 ", DataFactoryInstance.ExecProcessCode(ev, false, link));
+            Assert.StartsWith("Compile Error:\r\nCode(1,8): BC30456 ", DataFactoryInstance.ExecProcessCode(ev, false, link));
         }
     }
 }

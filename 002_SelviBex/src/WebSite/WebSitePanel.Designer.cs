@@ -37,6 +37,9 @@ namespace SelviBex.WebSite
             this.tsmRunSilent = new System.Windows.Forms.ToolStripMenuItem();
             this.tsbtStop = new System.Windows.Forms.ToolStripMenuItem();
             this.tsmOpenInBrowser = new System.Windows.Forms.ToolStripMenuItem();
+            this.checkToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.tsmReload = new System.Windows.Forms.ToolStripMenuItem();
+            this.tsbRefresh = new System.Windows.Forms.ToolStripButton();
             this.label1 = new System.Windows.Forms.Label();
             this.tsTemplate = new System.Windows.Forms.ToolStrip();
             this.toolStripSeparator8 = new System.Windows.Forms.ToolStripSeparator();
@@ -104,9 +107,11 @@ namespace SelviBex.WebSite
             this.tsmRunSilent,
             this.tsbtStop,
             this.tsmViewRC,
-            this.tsmOpenInBrowser});
+            this.tsmOpenInBrowser,
+            this.checkToolStripMenuItem,
+            this.tsmReload});
             this.cMenuTree.Name = "contextMenuStrip1";
-            this.cMenuTree.Size = new System.Drawing.Size(175, 136);
+            this.cMenuTree.Size = new System.Drawing.Size(175, 180);
             this.cMenuTree.Opening += new System.ComponentModel.CancelEventHandler(this.cMenuTree_Opening);
             // 
             // tsbtRun
@@ -141,6 +146,22 @@ namespace SelviBex.WebSite
             this.tsmOpenInBrowser.Text = "Open In Browser";
             this.tsmOpenInBrowser.Click += new System.EventHandler(this.tsmOpenInBrowser_Click);
             // 
+            // checkToolStripMenuItem
+            // 
+            this.checkToolStripMenuItem.Image = global::SelviBex.Properties.Resources.checks;
+            this.checkToolStripMenuItem.Name = "checkToolStripMenuItem";
+            this.checkToolStripMenuItem.Size = new System.Drawing.Size(174, 22);
+            this.checkToolStripMenuItem.Text = "Check";
+            this.checkToolStripMenuItem.Click += new System.EventHandler(this.checkToolStripMenuItem_Click);
+            // 
+            // tsmReload
+            // 
+            this.tsmReload.Image = global::SelviBex.Properties.Resources.refresh;
+            this.tsmReload.Name = "tsmReload";
+            this.tsmReload.Size = new System.Drawing.Size(174, 22);
+            this.tsmReload.Text = "Reload";
+            this.tsmReload.Click += new System.EventHandler(this.tsmReload_Click);
+            // 
             // label1
             // 
             this.label1.Dock = System.Windows.Forms.DockStyle.Top;
@@ -157,7 +178,8 @@ namespace SelviBex.WebSite
             this.tsTemplate.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolStripSeparator8,
             this.tsbEdit,
-            this.tsbSave});
+            this.tsbSave,
+            this.tsbRefresh});
             this.tsTemplate.Location = new System.Drawing.Point(0, 0);
             this.tsTemplate.Name = "tsTemplate";
             this.tsTemplate.Size = new System.Drawing.Size(254, 25);
@@ -190,6 +212,16 @@ namespace SelviBex.WebSite
             this.tsbSave.Text = "Save Private Information";
             this.tsbSave.Visible = false;
             this.tsbSave.Click += new System.EventHandler(this.tsbSave_Click);
+            // 
+            // tsbRefresh
+            // 
+            this.tsbRefresh.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.tsbRefresh.Image = global::SelviBex.Properties.Resources.media_rewind;
+            this.tsbRefresh.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.tsbRefresh.Name = "tsbRefresh";
+            this.tsbRefresh.Size = new System.Drawing.Size(23, 22);
+            this.tsbRefresh.Text = "Reset";
+            this.tsbRefresh.Click += new System.EventHandler(this.tsbRefresh_Click);
             // 
             // ucWebSiteV1
             // 
@@ -347,6 +379,9 @@ namespace SelviBex.WebSite
         private System.Windows.Forms.SplitContainer splitContainer1;
         private WebSiteTreeView treeWebSites;
         private System.Windows.Forms.ToolStripMenuItem tsmViewRC;
+        private System.Windows.Forms.ToolStripMenuItem checkToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem tsmReload;
+        private System.Windows.Forms.ToolStripButton tsbRefresh;
 
 
     }

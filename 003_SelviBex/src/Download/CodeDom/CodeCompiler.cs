@@ -93,8 +93,10 @@ namespace SelviBex.Download.CodeDom
                 EmitResult emit = compilation.Emit(dll, debug ? pdb : null);
                 foreach (Diagnostic d in emit.Diagnostics)
                 {
-                    LinePosition at = d.Location.GetLineSpan().StartLinePosition;
-                    results.Errors.Add(new CompilerError(null, at.Line + 1, at.Character + 1, d.Id, d.GetMessage()) { IsWarning = d.Severity != DiagnosticSeverity.Error });
+                    // The line in the user's Function or Code (#ExternalSource), as for C#'s #line.
+                    FileLinePositionSpan span = d.Location.GetMappedLineSpan();
+                    LinePosition at = span.StartLinePosition;
+                    results.Errors.Add(new CompilerError(span.Path, at.Line + 1, at.Character + 1, d.Id, d.GetMessage()) { IsWarning = d.Severity != DiagnosticSeverity.Error });
                 }
                 if (emit.Success)
                     results.CompiledAssembly = debug ? Assembly.Load(dll.ToArray(), pdb.ToArray()) : Assembly.Load(dll.ToArray());

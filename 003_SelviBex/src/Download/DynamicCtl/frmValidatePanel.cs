@@ -73,7 +73,10 @@ namespace SelviBex.Download.DynamicCtl
         private void btnOK_Click(object sender, EventArgs e)
         {
             if (lstCodes.Items.Count == 0)
+            {
+                txtCode.Clear(); // typed while no page waits: for no later page
                 return;
+            }
             VCode code = lstCodes.Items[0] as VCode;
             lstCodes.Items.RemoveAt(0);
             if (code.GetCode != null)

@@ -13,7 +13,7 @@ namespace SelviBex.Download.Factory
     public static class DataFactoryInstance
     {
         const string CSharpSource = "{0}\r\npublic class SelviBexEvent\r\n{{\r\npublic WST.Page Page;\r\n#line 1 \"Function\"\r\n{1}\r\n#line default\r\npublic object Run()\r\n{{\r\n#line 1 \"Code\"\r\n{2}\r\n#line default\r\nreturn null;\r\n}}\r\n}}\r\n";
-        const string VBSource = "{0}\r\nPublic Class SelviBexEvent\r\nPublic Page As WST.Page\r\n{1}\r\nPublic Function Run() As Object\r\n{2}\r\nReturn Nothing\r\nEnd Function\r\nEnd Class\r\n";
+        const string VBSource = "{0}\r\nPublic Class SelviBexEvent\r\nPublic Page As WST.Page\r\n#ExternalSource(\"Function\", 1)\r\n{1}\r\n#End ExternalSource\r\nPublic Function Run() As Object\r\n#ExternalSource(\"Code\", 1)\r\n{2}\r\n#End ExternalSource\r\nReturn Nothing\r\nEnd Function\r\nEnd Class\r\n";
 
         /// <summary>
         /// Compiles ev (debug: with debug information) and runs it with link's page. Returns the

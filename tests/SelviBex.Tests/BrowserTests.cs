@@ -226,6 +226,12 @@ namespace SelviBex.Tests
                     ListView lst = Record(main, rec, 3, s.Base + "/page", s.Base + "/img.png", s.Base + "/file.zip");
                     RichTextBox source = Field<RichTextBox>(rec, "txtSource");
                     PictureBox image = Field<PictureBox>(rec, "imgResponse");
+                    Func<Control, bool> fileMenu = c =>
+                    {
+                        var opening = new CancelEventArgs();
+                        Call(c.ContextMenuStrip, "OnOpening", opening);
+                        return c.ContextMenuStrip.Items.ContainsKey("tsmSaveAs") && !opening.Cancel;
+                    };
                     Field<TabControl>(rec, "tabHttpMessages").SelectedIndex = 2;
                     lst.Items[0].Selected = true;
                     Dialogs.WaitFor(() => source.Text == Page);
@@ -234,12 +240,14 @@ namespace SelviBex.Tests
                     Assert.Equal(s.Base + "/link\n" + s.Base + "/img.png", Dialog<frmLinks>(() => Click(rec, "tsmLinks_Click", EventArgs.Empty),
                         f => string.Join("\n", Field<ListBox>(f, "lstLinks").Items.Cast<string>())));
                     Assert.Contains("Hello", Dialog<frmPlainText>(() => Click(rec, "tsmPlainText_Click", EventArgs.Empty), f => f.PlainText));
+                    Assert.False(fileMenu(source));
 
                     lst.Items[0].Selected = false;
                     lst.Items[1].Selected = true;
                     Dialogs.WaitFor(() => image.Image != null);
                     Assert.Equal(new[] { true, false }, new[] { image.Visible, source.Visible });
                     Assert.Equal(3, image.Image.Width);
+                    Assert.True(fileMenu(image));
 
                     lst.Items[1].Selected = false;
                     lst.Items[2].Selected = true;
@@ -247,6 +255,7 @@ namespace SelviBex.Tests
                     Assert.Equal(new[] { false, true }, new[] { image.Visible, source.Visible });
                     Assert.Equal("file.zip", Path.GetFileName(IEClass.GetFilePath(source.Text)));
                     Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(IEClass.GetFilePath(source.Text)));
+                    Assert.True(fileMenu(source));
                 });
         }
 

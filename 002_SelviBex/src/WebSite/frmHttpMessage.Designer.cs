@@ -41,7 +41,7 @@ namespace SelviBex.WebSite
             this.tsmViewInBrowser = new System.Windows.Forms.ToolStripMenuItem();
             this.tsmLinks = new System.Windows.Forms.ToolStripMenuItem();
             this.tsmPlainText = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
+            this.cmsFile = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.tsmSaveAs = new System.Windows.Forms.ToolStripMenuItem();
             this.tsmOpen = new System.Windows.Forms.ToolStripMenuItem();
             this.imgResponse = new System.Windows.Forms.PictureBox();
@@ -52,6 +52,7 @@ namespace SelviBex.WebSite
             this.tabResponse.SuspendLayout();
             this.tabHtmlText.SuspendLayout();
             this.cmsHtmlText.SuspendLayout();
+            this.cmsFile.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.imgResponse)).BeginInit();
             this.SuspendLayout();
             // 
@@ -337,12 +338,18 @@ namespace SelviBex.WebSite
             this.cmsHtmlText.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.tsmViewInBrowser,
             this.tsmLinks,
-            this.tsmPlainText,
-            this.toolStripSeparator2,
+            this.tsmPlainText});
+            this.cmsHtmlText.Name = "cmsHtmlText";
+            this.cmsHtmlText.Size = new System.Drawing.Size(145, 70);
+            // 
+            // cmsFile
+            // 
+            this.cmsFile.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.tsmSaveAs,
             this.tsmOpen});
-            this.cmsHtmlText.Name = "cmsHtmlText";
-            this.cmsHtmlText.Size = new System.Drawing.Size(145, 120);
+            this.cmsFile.Name = "cmsFile";
+            this.cmsFile.Size = new System.Drawing.Size(145, 48);
+            this.cmsFile.Opening += new System.ComponentModel.CancelEventHandler(this.cmsFile_Opening);
             // 
             // tsmViewInBrowser
             // 
@@ -368,11 +375,6 @@ namespace SelviBex.WebSite
             this.tsmPlainText.Text = "Plain Text";
             this.tsmPlainText.Click += new System.EventHandler(this.tsmPlainText_Click);
             // 
-            // toolStripSeparator2
-            // 
-            this.toolStripSeparator2.Name = "toolStripSeparator2";
-            this.toolStripSeparator2.Size = new System.Drawing.Size(141, 6);
-            // 
             // tsmSaveAs
             // 
             this.tsmSaveAs.Image = global::SelviBex.Properties.Resources.save_as;
@@ -391,6 +393,7 @@ namespace SelviBex.WebSite
             // 
             // imgResponse
             // 
+            this.imgResponse.ContextMenuStrip = this.cmsFile;
             this.imgResponse.Dock = System.Windows.Forms.DockStyle.Fill;
             this.imgResponse.Location = new System.Drawing.Point(3, 3);
             this.imgResponse.Name = "imgResponse";
@@ -428,6 +431,7 @@ namespace SelviBex.WebSite
             this.tabResponse.ResumeLayout(false);
             this.tabHtmlText.ResumeLayout(false);
             this.cmsHtmlText.ResumeLayout(false);
+            this.cmsFile.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.imgResponse)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -466,7 +470,7 @@ namespace SelviBex.WebSite
         private System.Windows.Forms.ToolStripMenuItem tsmViewInBrowser;
         private System.Windows.Forms.ToolStripMenuItem tsmLinks;
         private System.Windows.Forms.ToolStripMenuItem tsmPlainText;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
+        private System.Windows.Forms.ContextMenuStrip cmsFile;
         private System.Windows.Forms.ToolStripMenuItem tsmSaveAs;
         private System.Windows.Forms.ToolStripMenuItem tsmOpen;
         private System.Windows.Forms.ToolStripMenuItem tsmDelete;

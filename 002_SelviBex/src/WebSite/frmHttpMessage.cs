@@ -430,6 +430,8 @@ namespace SelviBex.WebSite
                         this.imgResponse.Visible = false;
                         break;
                 }
+                // A file is shown by its address, whose kept copy the file menu saves or opens.
+                this.txtSource.ContextMenuStrip = value == HttpContentType.File ? this.cmsFile : this.cmsHtmlText;
                 mContentType = value;
             }
         }

@@ -159,6 +159,9 @@ namespace SelviBex.Tests
                         frmBrowser.SetCookie(s.Base, "lang", "en");
                         Browse(b, () => b.Navigate2(s.Base + "/form", "a=1&b=2"));
                         Assert.Equal("Done", b.DocumentText);
+                        // The address box shows the redirect's target at its set width.
+                        ToolStripTextBox address = Field<ToolStripTextBox>(b, "txtAddress");
+                        Assert.Equal(new object[] { s.Base + "/done", 700 }, new object[] { address.Text, address.TextBox.Width });
                         b.ClearCookie();
                         Browse(b, () => b.Navigate2(s.Base + "/missing"));
                         Assert.Equal(new[] { "GET /page ||", "GET /link |" + s.Base + "/page|sid=1", "POST /form a=1&b=2|" + s.Base + "/link|sid=1; lang=en",

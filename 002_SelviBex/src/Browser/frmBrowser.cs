@@ -50,6 +50,9 @@ namespace SelviBex.Browser
             ToolStripButton tsbGo = new ToolStripButton("Go");
             txtAddress.AutoSize = false;
             txtAddress.Width = 700;
+            // Mono lays a ToolStripTextBox out at its text's width, ignoring Width (1 px while empty,
+            // where editing loops in TextBoxBase.CaretMoved); the box's own size limits hold it at 700.
+            txtAddress.TextBox.MinimumSize = txtAddress.TextBox.MaximumSize = new Size(txtAddress.Width, 0);
             txtAddress.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) Go(); };
             tsbGo.Click += (s, e) => Go();
             // Lets a run go on to its next page without waiting for this one any longer.

@@ -15,7 +15,10 @@ namespace ICSharpCode.TextEditor.Document {
 		TextLocation OffsetToPosition(int offset);
 	}
 
-	/// <summary>The text of one text area; offsets index its Text, lines end at '\n'.</summary>
+	/// <summary>
+	/// The text of one text area; offsets index its Text, lines end at '\n'. While the area shows
+	/// folds collapsed to their fold text, text keeps the whole text.
+	/// </summary>
 	sealed class TextDocument : IDocument {
 		readonly TextArea area;
 		string text;
@@ -23,7 +26,7 @@ namespace ICSharpCode.TextEditor.Document {
 
 		internal TextDocument(TextArea area) {
 			this.area = area;
-			FoldingManager = new FoldingManager(this, area.TextEditorProperties);
+			FoldingManager = new FoldingManager(this, area);
 		}
 
 		internal void Changed() {
@@ -146,21 +149,22 @@ namespace ICSharpCode.TextEditor.Document {
 
 	public class FoldingManager {
 		readonly IDocument document;
-		readonly TextEditorProperties properties;
+		readonly TextArea area;
 
-		internal FoldingManager(IDocument document, TextEditorProperties properties) {
+		internal FoldingManager(IDocument document, TextArea area) {
 			this.document = document;
-			this.properties = properties;
+			this.area = area;
 		}
 
 		public IFoldingStrategy FoldingStrategy { get; set; }
 		public List<FoldMarker> FoldMarker { get; private set; } = new List<FoldMarker>();
 
-		/// <summary>Replaces the markers with the strategy's; none while folding is off or without a strategy.</summary>
+		/// <summary>Replaces the markers with the strategy's (none while folding is off or without a strategy) and shows the folded ones.</summary>
 		public void UpdateFoldings(string fileName, object parseInformation) {
-			FoldMarker = properties.EnableFolding && FoldingStrategy != null
+			FoldMarker = area.TextEditorProperties.EnableFolding && FoldingStrategy != null
 				? FoldingStrategy.GenerateFoldMarkers(document, fileName, parseInformation)
 				: new List<FoldMarker>();
+			area.ShowFolds();
 		}
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for ICSharpCode.TextEditor (not served here), written from its callers in SelviBex.Editor
 // and CodeForm: the editor control, its text area (a RichTextBox), caret and selection.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using ICSharpCode.TextEditor.Document;
@@ -71,8 +72,9 @@ namespace ICSharpCode.TextEditor {
 	/// <summary>The text area: the RichTextBox the user types into; it raises the key events.</summary>
 	public class TextArea : RichTextBox {
 		internal readonly TextDocument doc;
+		// The folds shown collapsed, by the offset of their fold text in the area's text.
+		readonly Dictionary<int, FoldMarker> folds = new Dictionary<int, FoldMarker>();
 		bool painting;
-		Font bold;
 
 		public TextArea() {
 			Dock = DockStyle.Fill;
@@ -96,33 +98,76 @@ namespace ICSharpCode.TextEditor {
 				return;
 			}
 			doc?.Changed();
+			folds.Clear();
 			Highlight();
 			base.OnTextChanged(e);
 		}
 
-		protected override void OnFontChanged(EventArgs e) {
-			base.OnFontChanged(e);
-			bold = null;
+		// Mono formats the whole text afresh in Font and ForeColor when the handle is made.
+		protected override void OnHandleCreated(EventArgs e) {
+			base.OnHandleCreated(e);
 			Highlight();
 		}
 
-		/// <summary>Colours the whole text by the document's highlighting strategy, keeping the selection.</summary>
+		/// <summary>A click on a collapsed fold's text (the caret lands in or beside it) opens the fold.</summary>
+		protected override void OnMouseDown(MouseEventArgs e) {
+			base.OnMouseDown(e);
+			foreach(KeyValuePair<int, FoldMarker> fold in folds) {
+				if(SelectionStart >= fold.Key && SelectionStart <= fold.Key + fold.Value.FoldText.Length) {
+					fold.Value.IsFolded = false;
+					ShowFolds();
+					Select(fold.Key, 0);
+					ScrollToCaret();
+					return;
+				}
+			}
+		}
+
+		/// <summary>Shows the document's text with each folded marker's region replaced by its fold text.</summary>
+		internal void ShowFolds() {
+			string t = doc.TextContent;
+			System.Text.StringBuilder shown = new System.Text.StringBuilder();
+			int at = 0;
+			folds.Clear();
+			foreach(FoldMarker m in doc.FoldingManager.FoldMarker) {
+				int start = doc.PositionToOffset(new TextLocation(m.StartColumn, m.StartLine));
+				if(m.IsFolded && start >= at) {
+					shown.Append(t, at, start - at);
+					folds[shown.Length] = m;
+					shown.Append(m.FoldText);
+					at = doc.PositionToOffset(new TextLocation(m.EndColumn, m.EndLine));
+				}
+			}
+			painting = true;
+			Text = shown.Append(t, at, t.Length - at).ToString();
+			painting = false;
+			Highlight();
+		}
+
+		protected override void OnFontChanged(EventArgs e) {
+			base.OnFontChanged(e);
+			Highlight();
+		}
+
+		/// <summary>Colours the shown text by the document's highlighting strategy and collapsed folds grey, keeping the selection.</summary>
 		internal void Highlight() {
 			if(painting || doc == null) {
 				return;
 			}
 			painting = true;
 			int start = SelectionStart, length = SelectionLength;
-			// The bold font is kept, not disposed: the formatted text goes on using it.
-			bold = bold ?? new Font(Font, FontStyle.Bold);
 			SelectAll();
 			SelectionColor = ForeColor;
-			SelectionFont = Font;
-			doc.HighlightingStrategy.MarkTokens(doc.TextContent, (offset, count, color, isBold) => {
+			// Colour only: once a font kerns, Mono places each run by measuring the line up to it in
+			// the run's own font, so bold runs after regular ones overlap the text before them.
+			doc.HighlightingStrategy.MarkTokens(Text, (offset, count, color, isBold) => {
 				Select(offset, count);
 				SelectionColor = color;
-				SelectionFont = isBold ? bold : Font;
 			});
+			foreach(KeyValuePair<int, FoldMarker> fold in folds) {
+				Select(fold.Key, fold.Value.FoldText.Length);
+				SelectionColor = Color.Gray;
+			}
 			Select(start, length);
 			painting = false;
 		}

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Drawing;
 using ICSharpCode.TextEditor;
 using ICSharpCode.TextEditor.Document;
 using SelviBex.Editor;
@@ -11,7 +12,8 @@ namespace SelviBex.Tests {
 			using(ISTextEditor ed = new ISTextEditor()) {
 				ed.InitMessageEditor();
 				string longTail = new string('x', 250);
-				ed.EditText = "[SourceFile]: a.cs\n[Request]: " + longTail + "\n[/SourceFile]\n[Response]: " + longTail + "\n[Info]: short";
+				string text = "[SourceFile]: a.cs\n[Request]: " + longTail + "\n[/SourceFile]\n[Response]: " + longTail + "\n[Info]: short";
+				ed.EditText = text;
 				ed.UpdateFoldings();
 
 				Assert.Equal("Emsg", ed.Document.HighlightingStrategy.Name);
@@ -20,6 +22,14 @@ namespace SelviBex.Tests {
 				Assert.Equal(new[] { 0, 13, 2, 0 }, new[] { m[0].StartLine, m[0].StartColumn, m[0].EndLine, m[0].EndColumn });
 				Assert.Equal(new[] { 3, 11, 3, 262 }, new[] { m[1].StartLine, m[1].StartColumn, m[1].EndLine, m[1].EndColumn });
 				Assert.True(m[0].IsFolded && m[1].IsFolded);
+
+				// Once the text area is made, both folds show collapsed and the text stays coloured.
+				ed.CreateControl();
+				TextArea area = ed.ActiveTextAreaControlTextAreaKeyUp;
+				Assert.Equal("[SourceFile]:...[/SourceFile]\n[Response]:...\n[Info]: short", area.Text);
+				Assert.Equal(text, ed.EditText);
+				area.Select(1, 3);
+				Assert.Equal(Color.Blue, area.SelectionColor);
 			}
 		}
 

@@ -193,6 +193,8 @@ namespace SelviBex.Tests
                     Click(code, "TextArea_KeyPress", new KeyPressEventArgs(key));
                     return list.Items.Cast<object>().Select(o => o.ToString()).ToList();
                 };
+                // The editor takes the keys inside its dialog (Mono's ShowDialog disables every open form).
+                Assert.True(editor.ActiveTextAreaControlTextAreaKeyUp.Focus());
                 members = type("Page", '.');
                 siteMembers = type("Page.Site", '.');
                 type("Page.UrlEncode", '(');

@@ -51,6 +51,8 @@ namespace SelviBex.Download.Editor
 				dlg.StartPosition = FormStartPosition.CenterScreen;
 				dlg.Text = code.Text;
 				code.Visible = true;
+				// Mono's ShowDialog disables every open form, CodeForm among them: enable it again once shown.
+				dlg.Load += delegate { code.Enabled = true; };
 				if (dlg.ShowDialog() == DialogResult.OK)
 				{
 					ev.NameSpace = code.NameSpace;

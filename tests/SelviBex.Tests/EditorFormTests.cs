@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.Drawing.Design;
 using System.IO;
 using System.Linq;
@@ -166,14 +167,20 @@ namespace SelviBex.Tests
                 if (f is PostDataEditor)
                 {
                     // The parameter view splits the raw text; a value is edited in place from the tag list.
-                    Click(f, "tabPretty_Enter", EventArgs.Empty);
+                    Field<TabControl>(f, "tabControl").SelectedTab = Field<TabPage>(f, "tabPretty");
                     var lst = Field<MELRANOR_EditListView>(f, "lstPostData");
+                    lst.Focus();
                     rows = lst.Items.Cast<ListViewItem>().Select(i => i.Text + "=" + i.SubItems[1].Text).ToList();
                     Call(lst, "StartEdit", lst.Items[1], 1);
                     var combo = Field<ComboBox>(lst, "mCombo");
+                    // The box is seen over the cell (its light blue is on the screen).
+                    Point p = combo.PointToScreen(new Point(combo.Width - 30, combo.Height / 2));
+                    Dialogs.WaitFor(() => { using (var shot = new Bitmap(1, 1)) { using (var g = Graphics.FromImage(shot)) g.CopyFromScreen(p, Point.Empty, shot.Size); return shot.GetPixel(0, 0).ToArgb() == Color.LightBlue.ToArgb(); } });
                     combo.Text = (string)combo.Items[0];
-                    Call(lst, "EndEdit", true);
-                    Field<TabControl>(f, "tabControl").SelectedTab = Field<TabPage>(f, "tabPretty");
+                    // Enter, as the message loop hands it over, is the box's own: it ends the edit and does not press OK.
+                    Message enter = Message.Create(combo.Handle, 0x100, (IntPtr)Keys.Enter, IntPtr.Zero);
+                    Assert.Equal(PreProcessControlState.MessageNeeded, combo.PreProcessControlMessage(ref enter));
+                    Call(combo, "OnKeyDown", new KeyEventArgs(Keys.Enter));
                     Field<Button>(f, "OK").PerformClick();
                     return null;
                 }

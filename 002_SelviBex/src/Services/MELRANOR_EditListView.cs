@@ -56,7 +56,8 @@ namespace SelviBex.Services
 				c.Visible = false;
 				c.KeyDown += Editor_KeyDown;
 				c.Leave += delegate { EndEdit(true); };
-				Controls.Add(c);
+				// Enter and Escape end the edit only, not the dialog's OK or Cancel.
+				c.PreviewKeyDown += delegate(object s, PreviewKeyDownEventArgs e) { e.IsInputKey = e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape; };
 			}
 			mEdit.BorderStyle = BorderStyle.FixedSingle;
 			mCombo.DropDownStyle = ComboBoxStyle.DropDown;
@@ -121,7 +122,9 @@ namespace SelviBex.Services
 				mEditor = mEdit;
 			mItem = item;
 			mColumn = column;
-			mEditor.Bounds = new Rectangle(left, item.Bounds.Top, Columns[column].Width, Math.Max(item.Bounds.Height, mEditor.Height));
+			// The editor sits over the list in its parent: Mono keeps a list's own child controls under its items.
+			Parent.Controls.Add(mEditor);
+			mEditor.Bounds = new Rectangle(Parent.PointToClient(PointToScreen(new Point(left, item.Bounds.Top))), new Size(Columns[column].Width, Math.Max(item.Bounds.Height, mEditor.Height)));
 			mEditor.Text = item.SubItems[column].Text;
 			mEditor.Visible = true;
 			mEditor.BringToFront();

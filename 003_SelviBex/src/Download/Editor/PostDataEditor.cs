@@ -356,7 +356,7 @@ namespace SelviBex.Download.Editor
                     if (item2.Length == 2)
                     {
                         ListViewItem itemG = new ListViewItem(item2[0]);
-                        // This pairs with SetRawData, which writes a space as %2B. Turning %2B
+                        // SetRawData once wrote a space as %2B. Turning %2B
                         // into '+' first makes UrlDecode give the space back. A literal '+' is
                         // encoded as lowercase %2b, which this case-sensitive replace leaves
                         // alone.
@@ -409,8 +409,8 @@ namespace SelviBex.Download.Editor
                     txtEncodeData.Text = txtEncodeData.Text + item.Text + "=";
                     txtDecodeData.Text = txtEncodeData.Text + item.Text + "=";
                     // The value is decoded before it is encoded, so "a b" and "a%20b" are both
-                    // written as "a%2Bb".
-                    txtEncodeData.Text = txtEncodeData.Text + HttpUtility.UrlEncode(HttpUtility.UrlDecode(item.SubItems[1].Text)).Replace("+", "%2B");
+                    // written as "a+b"; a '+' typed in the table stays a plus ("a%2bb").
+                    txtEncodeData.Text = txtEncodeData.Text + HttpUtility.UrlEncode(HttpUtility.UrlDecode(item.SubItems[1].Text.Replace("+", "%2B")));
                     txtDecodeData.Text = txtEncodeData.Text + item.SubItems[1].Text;
                 }
             }

@@ -2,7 +2,9 @@
 // shows no content under Mono. Written from its callers (MDIParent and the designers of
 // WebSiteEditor, WebSitePanel, frmHttpMessage, CodeForm): a DockContent shown in a DockPanel becomes
 // an MDI child of the panel's form when that form is an MDI container, else a child form inside the
-// panel; either way the panel lays it out on the side its DockState names.
+// panel; either way the panel lays it out on the side its DockState names. As DockPanelSuite's tabs,
+// one content of a side is in front: showing one hides the others of its DockState, and when the
+// one in front closes or hides, the last shown of them comes back.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -60,7 +62,7 @@ namespace WeifenLuo.WinFormsUI.Docking
             DocumentStyle = DocumentStyle.DockingMdi;
         }
 
-        /// <summary>The contents shown in this panel and not yet disposed, in the order first shown.</summary>
+        /// <summary>The contents shown in this panel and not yet disposed, in the order last shown.</summary>
         public IReadOnlyList<IDockContent> Contents => mContents;
         public IDockContent ActiveAutoHideContent { get; set; }
         /// <summary>Height of the bottom side: a fraction of the area (up to 1) or pixels.</summary>
@@ -71,9 +73,15 @@ namespace WeifenLuo.WinFormsUI.Docking
         internal void Add(DockContent content)
         {
             if (mAreas.Add(content.Parent)) content.Parent.Resize += (s, e) => LayoutContents();
-            if (mContents.Contains(content)) return;
+            bool known = mContents.Remove(content);
             mContents.Add(content);
-            content.VisibleChanged += (s, e) => LayoutContents();
+            if (known) return;
+            content.VisibleChanged += (s, e) =>
+            {
+                if (!content.Visible && !content.Behind)
+                    mContents.LastOrDefault(c => c.Behind && c.DockState == content.DockState && c.Parent == content.Parent)?.Show(this, content.DockState);
+                LayoutContents();
+            };
             content.Disposed += (s, e) => mContents.Remove(content);
         }
 
@@ -101,6 +109,9 @@ namespace WeifenLuo.WinFormsUI.Docking
     /// <summary>A window that docks in a DockPanel.</summary>
     public class DockContent : Form, IDockContent
     {
+        /// <summary>Hidden while another content of its DockState is in front.</summary>
+        internal bool Behind;
+
         public DockContent()
         {
             DockAreas = DockAreas.Float | DockAreas.DockLeft | DockAreas.DockRight | DockAreas.DockTop | DockAreas.DockBottom | DockAreas.Document;
@@ -146,6 +157,12 @@ namespace WeifenLuo.WinFormsUI.Docking
             }
             DockPanel = dockPanel;
             DockState = dockState;
+            Behind = false;
+            foreach (DockContent c in dockPanel.Contents.OfType<DockContent>().Where(c => c != this && c.DockState == dockState && dockState != DockState.Float && c.Visible && c.Parent == Parent).ToList())
+            {
+                c.Behind = true;
+                c.Hide();
+            }
             dockPanel.Add(this);
             Show();
             Activate();
@@ -156,6 +173,13 @@ namespace WeifenLuo.WinFormsUI.Docking
         {
             DockAreas area;
             return Enum.TryParse(state.ToString(), out area) && (DockAreas & area) != 0;
+        }
+
+        /// <summary>A shown content disposed on its own leaves its panel hidden, so its VisibleChanged handlers run.</summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && Visible && Parent != null && !Parent.Disposing) Hide();
+            base.Dispose(disposing);
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)

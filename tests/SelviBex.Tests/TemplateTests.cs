@@ -257,12 +257,56 @@ namespace SelviBex.Tests
                 var others = frmOthersTemplate.Instance;
                 Click(main, "tsmLogOut_Click");
                 Assert.True(uc.IsDisposed && others.IsDisposed);
+                Assert.False(Field<ToolStrip>(main, "toolStrip").Items.ContainsKey("tsbSave"));
                 Click(main, "tsmLogIn_Click");
                 Click(main, "tsmScheduleTemplate_Click");
                 Assert.Empty(Rows(Field<ucMyTemplate>(frmMyTemplate.Instance, "ucMyTemplate1")).Items);
                 // Disposed unclosed, main would leave its reminder on Application.Idle, which Mono raises on any thread.
                 Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "Application_Idle");
             }, Dialogs.SignInAs(me), Dialogs.SignInAs(next));
+        }
+
+        /// <summary>Editors share the left side: the later one is in front and the main toolbar saves it; closing it brings the first back.</summary>
+        [Fact]
+        public void SecondEditor_HidesTheFirst_AndTheMainToolbarSavesTheOneInFront()
+        {
+            string me = Dialogs.SignIn(SystemRole.Server);
+            Dialogs.Share("A", ShareLevel.None);
+            Dialogs.Share("B", ShareLevel.None);
+            SelviBexPrincipal.Logout(me);
+            Dialogs.Run(() =>
+            {
+                var main = new MDIParent();
+                main.Show();
+                Click(main, "tsmScheduleTemplate_Click");
+                var uc = Field<ucMyTemplate>(frmMyTemplate.Instance, "ucMyTemplate1");
+                foreach (string name in new[] { "A", "B" })
+                {
+                    Dialogs.Select(Rows(uc), name);
+                    Click(uc, "tsmEditContent_Click");
+                }
+                var editors = main.MdiChildren.OfType<WebSiteEditor>().ToDictionary(e => Field<TreeView>(e, "treeWebSites").Nodes[0].Text);
+                Func<string, bool> saved = name =>
+                {
+                    using (var ctx = Dialogs.Db()) return ctx.Templates.Single(t => t.UserName == me && t.Name == name).Contents.Value.Contains("New Site");
+                };
+                Action<string> addSiteAndSave = name =>
+                {
+                    var tree = Field<TreeView>(editors[name], "treeWebSites");
+                    tree.SelectedNode = tree.Nodes[0];
+                    Click(editors[name], "tsmAdd_Click");
+                    Field<ToolStrip>(main, "toolStrip").Items["tsbSave"].PerformClick();
+                };
+                Assert.False(editors["A"].Visible);
+                Assert.True(editors["B"].Visible);
+                addSiteAndSave("B");
+                Assert.Equal(new[] { false, true }, new[] { saved("A"), saved("B") });
+                editors["B"].Close();
+                Assert.True(editors["A"].Visible);
+                addSiteAndSave("A");
+                Assert.True(saved("A"));
+                Application.Idle -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), main, "Application_Idle");
+            }, Dialogs.SignInAs(me));
         }
 
         [Fact]

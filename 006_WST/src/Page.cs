@@ -136,10 +136,9 @@ namespace WST
         /// 返回介于两个字符串之间的中间字符串
         public string GetMidString(string Source, string Start, string End)
         {
-            // Start and End are inserted into the pattern unescaped, so regex metacharacters in
-            // them act as pattern syntax. The lazy match stops at the first End after Start; with
-            // no match, Value is an empty string.
-            Regex r = new Regex("(?<=(" + Start + "))[.\\s\\S]*?(?=(" + End + "))", RegexOptions.Multiline | RegexOptions.Singleline);
+            // Start and End are escaped, so they match as plain text. The lazy match stops at the
+            // first End after Start; with no match, Value is an empty string.
+            Regex r = new Regex("(?<=(" + Regex.Escape(Start) + "))[.\\s\\S]*?(?=(" + Regex.Escape(End) + "))", RegexOptions.Multiline | RegexOptions.Singleline);
             return r.Match(Source).Value;
         }
     }

@@ -17,6 +17,8 @@ namespace SelviBex.Tests
             var page = new Page();
             Assert.Equal("42", page.GetMidString("<b>id=42;</b><b>id=7;</b>", "id=", ";"));
             Assert.Equal("", page.GetMidString("no markers", "id=", ";"));
+            Assert.Equal("1", page.GetMidString("f(1)? a.b", "f(", ")?"));
+            Assert.Equal("b", page.GetMidString("a1.b;", ".", ";"));
         }
     }
 }

@@ -114,6 +114,7 @@ namespace SelviBex.Library
                              where p.Id == criteria.Value
                              select p;
                 var x = result.DefaultIfEmpty().Single();
+                LoadProperty<string>(IdProperty, criteria.Value);
                 if (x !=null )
                 {
                     LoadProperty<string>(ValueProperty, x.Value);
@@ -157,9 +158,8 @@ namespace SelviBex.Library
             
         }
 
-        protected override void AddInstanceAuthorizationRules()
+        protected static void AddObjectAuthorizationRules()
         {
-            base.AddInstanceAuthorizationRules();
             Csla.Security.AuthorizationRules.AllowCreate(typeof(BizConfig), SystemRole.Administrator.ToString());
             Csla.Security.AuthorizationRules.AllowEdit(typeof(BizConfig), SystemRole.Administrator.ToString());
             Csla.Security.AuthorizationRules.AllowDelete(typeof(BizConfig), SystemRole.Administrator.ToString());

@@ -55,13 +55,19 @@ namespace SelviBex.Library
             // the flags are switched.
             this.RaiseListChangedEvents = false;
             this.IsReadOnly = false;
-            BizRole bizRole = BizRole.NewBizRole();
-            bizRole.RoleName = roleInfo.Name;
-            bizRole.Description = roleInfo.Description;
-            bizRole.Save();
-            this.Add(roleInfo);
-            this.IsReadOnly = true;
-            this.RaiseListChangedEvents = true;
+            try
+            {
+                BizRole bizRole = BizRole.NewBizRole();
+                bizRole.RoleName = roleInfo.Name;
+                bizRole.Description = roleInfo.Description;
+                bizRole.Save();
+                this.Add(roleInfo);
+            }
+            finally
+            {
+                this.IsReadOnly = true;
+                this.RaiseListChangedEvents = true;
+            }
             return roleInfo;
         }
 
@@ -75,11 +81,17 @@ namespace SelviBex.Library
             { return; }
             this.RaiseListChangedEvents = false;
             this.IsReadOnly = false;
-            // This throws when no role has the name, and the local entry is then kept.
-            BizRole.DeleteBizRole(roleInfo.Name);
-            this.Remove(roleInfo);
-            this.IsReadOnly = true;
-            this.RaiseListChangedEvents = true;
+            try
+            {
+                // This throws when no role has the name, and the local entry is then kept.
+                BizRole.DeleteBizRole(roleInfo.Name);
+                this.Remove(roleInfo);
+            }
+            finally
+            {
+                this.IsReadOnly = true;
+                this.RaiseListChangedEvents = true;
+            }
         }
 
         #endregion

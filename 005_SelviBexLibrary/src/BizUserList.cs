@@ -71,8 +71,8 @@ namespace SelviBex.Library
 		  }
 		    RecordCount = resultX.Count;
 			IsReadOnly = false;
-			AddRange(resultX.Skip (criteria.PageSize*(criteria.PageIndex-1)).Take (criteria.PageSize)
-                .OrderByDescending(n=>n.LastActiveDate));
+			AddRange(resultX.OrderByDescending(n=>n.LastActiveDate)
+                .Skip (criteria.PageSize*(criteria.PageIndex-1)).Take (criteria.PageSize));
 			IsReadOnly = true;
 		  RaiseListChangedEvents = true;
 		}

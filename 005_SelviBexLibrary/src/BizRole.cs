@@ -62,6 +62,9 @@ namespace SelviBex.Library
 
         #region 数据访问
 
+        // The name of the row this object was fetched from or inserted as.
+        private string mRowName;
+
         /// <summary>
         /// RunLocal keeps creation on the caller's side, because only defaults are set and no
         /// database is touched.
@@ -82,6 +85,7 @@ namespace SelviBex.Library
                 // Single throws when no role, or more than one role, has this name.
                 var role = ctx.DataContext.Roles.Single(p => p.RoleName == criteria.Value);
                 LoadProperty<string>(BizRole.NameProperty, role.RoleName);
+                mRowName = role.RoleName;
                 LoadProperty<string>(BizRole.DesProperty, role.Description);
             }
         }
@@ -96,14 +100,16 @@ namespace SelviBex.Library
                 roleinfo.Description = ReadProperty<string>(DesProperty);    //而ReadProperty<TProperty>中的参数是我们自己定义的业务对象属性名称
                 ctx.DataContext.Roles.InsertOnSubmit(roleinfo);
                 ctx.DataContext.SubmitChanges();
+                mRowName = roleinfo.RoleName;
             }
         }
 
         [Transactional(TransactionalTypes.TransactionScope)]
         protected override void DataPortal_DeleteSelf()
         {
-            // Deletes by the current name, through the same path as the static DeleteBizRole.
-            DataPortal_Delete(new Csla.SingleCriteria<BizRole, string>(ReadProperty<string>(NameProperty)));
+            // Deletes by the name of the fetched or inserted row, not a name changed since, through
+            // the same path as the static DeleteBizRole.
+            DataPortal_Delete(new Csla.SingleCriteria<BizRole, string>(mRowName));
         }
 
         [Transactional(TransactionalTypes.TransactionScope)]
@@ -186,9 +192,8 @@ namespace SelviBex.Library
         {
         }
 
-        protected override void AddInstanceAuthorizationRules()
+        protected static void AddObjectAuthorizationRules()
         {
-            base.AddInstanceAuthorizationRules();
             // Only the Administrator role may create, edit or delete roles.
             Csla.Security.AuthorizationRules.AllowCreate(typeof(BizRole), SelviBex.Library.SystemRole.Administrator.ToString());
             Csla.Security.AuthorizationRules.AllowEdit(typeof(BizRole), SelviBex.Library.SystemRole.Administrator.ToString());

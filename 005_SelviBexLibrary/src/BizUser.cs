@@ -146,16 +146,15 @@ namespace SelviBex.Library
         }
 
         /// <summary>
-        /// Adds the instance authorization rules. Administrators can create, edit and delete;
+        /// Adds the object authorization rules. Administrators can create, edit and delete;
         /// the server role can edit. In the data portal any changes to a business object
         /// will be validated based on the user's roles.
         /// </summary>
-        protected override void AddInstanceAuthorizationRules()
+        protected static void AddObjectAuthorizationRules()
         {
             // These rules are per type, not per instance. Administrators get create, edit and
-            // delete; the Server role gets edit only. Neither role may create or delete, so a
-            // Server-role save of a new or deleted object is refused.
-            base.AddInstanceAuthorizationRules();
+            // delete; the Server role gets edit only, so a Server-role save of a new or deleted
+            // object is refused.
             Csla.Security.AuthorizationRules.AllowCreate(typeof(BizUser), SystemRole.Administrator.ToString());
             Csla.Security.AuthorizationRules.AllowEdit(typeof(BizUser), SystemRole.Administrator.ToString());
             Csla.Security.AuthorizationRules.AllowDelete(typeof(BizUser), SystemRole.Administrator.ToString());
@@ -192,6 +191,10 @@ namespace SelviBex.Library
 
         #region DataPortal hooks
         
+        // The name of the row this object was fetched from or inserted as; update and delete
+        // go to that row even when UserName has been changed since.
+        private string mRowName;
+
         /// <summary>
         /// RunLocal keeps creation on the client. Nothing is read from the database, and only the
         /// name is set to an empty string.
@@ -218,6 +221,7 @@ namespace SelviBex.Library
                    where p.UserName == criteria.Value
                    select p).Single();
                 LoadProperty(NameProperty, data.UserName);
+                mRowName = data.UserName;
                 LoadProperty(OwnerSidProperty, data.Sid);
                 LoadProperty(ShowSidProperty, data.ShowSid);
                 LoadProperty(LastActiveDateProperty, data.LastActiveDate);
@@ -260,6 +264,7 @@ namespace SelviBex.Library
                 // SubmitChanges runs inside the TransactionScope, so a failed insert leaves no
                 // partial row.
                 ctx.DataContext.SubmitChanges();
+                mRowName = data.UserName;
             }
         }
 
@@ -268,7 +273,7 @@ namespace SelviBex.Library
         {
             using (var ctx = ContextManager<SelviBexDataContext>.GetManager("SelviBex"))
             {
-                var data = ctx.DataContext.Users.Single(p => p.UserName == ReadProperty<string>(NameProperty));
+                var data = ctx.DataContext.Users.Single(p => p.UserName == mRowName);
                 data.Sid = ReadProperty<int>(OwnerSidProperty);
                 data.ShowSid = ReadProperty<bool>(ShowSidProperty);
                 data.Referee = ReadProperty<string>(RefereeProperty);
@@ -289,9 +294,9 @@ namespace SelviBex.Library
         [Transactional(TransactionalTypes.TransactionScope)]
         protected override void DataPortal_DeleteSelf()
         {
-            // DeleteSelf reuses the criteria delete with the current name. A name changed after
-            // fetch therefore deletes the row with the new name, not the fetched one.
-            DataPortal_Delete(new SingleCriteria<BizUser, string>(ReadProperty<string>(NameProperty)));
+            // DeleteSelf reuses the criteria delete with the name of the fetched or inserted row,
+            // not a name changed since.
+            DataPortal_Delete(new SingleCriteria<BizUser, string>(mRowName));
         }
 
         [Transactional(TransactionalTypes.TransactionScope)]

@@ -102,7 +102,7 @@ namespace SelviBex.Library
             set { SetProperty(UserNameProperty, value); }
         }
 
-        private static PropertyInfo<string> RoleNameProperty = RegisterProperty<string>(typeof(BizUserRole), new PropertyInfo<string>("UserRoleName"));
+        private static PropertyInfo<string> RoleNameProperty = RegisterProperty<string>(typeof(BizUserRole), new PropertyInfo<string>("RoleName"));
         public string RoleName
         {
             get { return GetProperty<string>(RoleNameProperty); }
@@ -216,9 +216,8 @@ namespace SelviBex.Library
            
         }
 
-        protected override void AddInstanceAuthorizationRules()
+        protected static void AddObjectAuthorizationRules()
         {
-            base.AddInstanceAuthorizationRules();
             Csla.Security.AuthorizationRules.AllowCreate(typeof(BizUserRole), SystemRole.Server.ToString());
             Csla.Security.AuthorizationRules.AllowEdit(typeof(BizUserRole), SystemRole.Server.ToString());
             Csla.Security.AuthorizationRules.AllowDelete(typeof(BizUserRole), SystemRole.Server.ToString());
@@ -703,9 +702,8 @@ namespace SelviBex.Library
            
         }
 
-        protected override void AddInstanceAuthorizationRules()
+        protected static void AddObjectAuthorizationRules()
         {
-            base.AddInstanceAuthorizationRules();
             Csla.Security.AuthorizationRules.AllowCreate(typeof(BizTemplate), SystemRole.Server.ToString());
             Csla.Security.AuthorizationRules.AllowEdit(typeof(BizTemplate), SystemRole.Server.ToString());
             Csla.Security.AuthorizationRules.AllowDelete(typeof(BizTemplate), SystemRole.Server.ToString());

@@ -59,6 +59,18 @@ namespace SelviBex.Tests
             SelviBexPrincipal.Login(admin, AppId, "S1", "PC1");
             BizUser.DeleteBizUser(name);
             Assert.False(BizUser.Exists(name));
+
+            // A renamed user saves and deletes his own row, not the row of the new name.
+            string other = SignIn();
+            SelviBexPrincipal.Login(admin, AppId, "S1", "PC1");
+            var o = BizUser.GetBizUser(other);
+            o.UserName = admin;
+            o.Comment = "c";
+            o.Save();
+            Assert.Equal(new[] { null, "c" }, new[] { UserRow(admin).Comment, UserRow(other).Comment });
+            o.Delete();
+            o.Save();
+            Assert.True(BizUser.Exists(admin) && !BizUser.Exists(other));
         }
 
         [Fact]
@@ -70,6 +82,11 @@ namespace SelviBex.Tests
             string role = "r" + Guid.NewGuid().ToString("N");
             var info = roles.AddBizRole(role, "d");
             Assert.Equal("d", BizReadOnlyRoleList.GetBizRoleList(role).Single().Description);
+            var br = BizRole.GetBizRole(roles.AddBizRole(role + "x", "").Name);
+            br.RoleName = role;
+            br.Delete();
+            br.Save();
+            Assert.True(BizRole.Exists(role) && !BizRole.Exists(role + "x"));
             roles.DeleteBizRole(info);
             Assert.False(BizRole.Exists(role));
             Assert.DoesNotContain(info, roles);

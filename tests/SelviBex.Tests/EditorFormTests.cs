@@ -107,7 +107,7 @@ namespace SelviBex.Tests
                 ed.Show(null, true);
                 var tree = Field<WebSiteTreeView>(ed, "treeWebSites");
                 TreeNode site = ed.AddLinkNode(tree.Nodes[0]), page = ed.AddLinkNode(site);
-                ed.AddLinkNode(page);
+                var child = (WebSiteLink)ed.AddLinkNode(page).Tag;
                 ed.AddLinkNode(site);
                 tree.SelectedNode = page;
                 var link = (WebSiteLink)page.Tag;
@@ -127,6 +127,7 @@ namespace SelviBex.Tests
                 Assert.True(body.Contains("return Page.Url;") && body.Contains("Your name"));
                 Assert.False(Field<ToolStripButton>(ed, "tsbSave").Enabled);
                 ed.Close();
+                Assert.Null(Field<Delegate>(child, "LinkStatusChanged"));
 
                 var ed2 = new WebSiteEditor();
                 ed2.Show(Template.CreateLocalTemplate(file), false);
@@ -138,15 +139,22 @@ namespace SelviBex.Tests
                 Click(ed2, "tsmSave_Click", EventArgs.Empty);
                 Assert.Equal(body, File.ReadAllText(file));
                 ed2.Close();
+
+                // A template shared for viewing only is not saved at close, even on Yes.
+                var ed3 = new WebSiteEditor();
+                ed3.Show(new Template { IsServer = true, ServerTemplate = BizTemplate.NewBizTemplate(true, "me", Guid.NewGuid(), "n", "d", "", "other", "other",
+                    (short)ShareLevel.RunAndView, 0, new Csla.SmartDate(), new Csla.SmartDate()) }, false);
+                ed3.AddLinkNode(Field<WebSiteTreeView>(ed3, "treeWebSites").Nodes[0]);
+                ed3.Close();
             }, f =>
             {
-                if (!(f is frmNewLTemplate)) return f.Text == "Warning" ? DialogResult.Yes : DialogResult.No;
+                if (!(f is frmNewLTemplate)) return f.Text == "Warning" || f.Text == "Note" ? DialogResult.Yes : DialogResult.No;
                 Field<TextBox>(f, "txtName").Text = "T1";
                 Field<TextBox>(f, "txtFile").Text = file;
                 f.BeginInvoke((Action)(() => { Field<Button>(f, "btnOK").PerformClick(); if (f.DialogResult != DialogResult.OK) f.DialogResult = DialogResult.Cancel; }));
                 return null;
             });
-            Assert.Equal(new[] { "Are you sure you want undo?" }, said);
+            Assert.Equal(new[] { "Are you sure you want undo?", "The template has been changed, do you want to save it?", "You can NOT save this template!" }, said);
             File.Delete(file);
         }
 
@@ -271,6 +279,23 @@ namespace SelviBex.Tests
                 Assert.True(content.Visible && content.TName == root.Text);
                 content.Close();
                 Assert.False(content.Visible || content.IsDisposed);
+
+                // A site moves with its pages, each still tied to its own node.
+                ed.AddLinkNode(root);
+                tree.SelectedNode = site;
+                Click(ed, "tsmMoveDown_Click", EventArgs.Empty);
+                TreeNode moved = root.Nodes[1];
+                Assert.Same(moved.Nodes[1], ((WebSiteLink)moved.Nodes[1].Tag).Node);
+                // A cancelled New leaves the template loaded, its status still shown.
+                Assert.False(ed.NewDBTemplate());
+                Assert.NotNull(Field<Delegate>(moved.Tag, "WebSiteNodeStatusChanged"));
+                // Stop resets every page of a site, down the tree (its pages are in the nodes).
+                TreeNode sn = new TreeNode(), pn = sn.Nodes.Add("p"), qn = pn.Nodes.Add("q");
+                sn.Tag = new WebSiteData(sn);
+                pn.Tag = new WebSiteLink(pn) { LifetimeStatus = LifetimePosition.TaskFinished };
+                qn.Tag = new WebSiteLink(qn) { LifetimeStatus = LifetimePosition.TaskFinished };
+                WebSiteUtility.StopNode(qn);
+                Assert.All(new[] { pn, qn }, n => Assert.Equal(LifetimePosition.TaskWaiting, ((WebSiteLink)n.Tag).LifetimeStatus));
             }, f => DialogResult.No);
         }
 

@@ -459,7 +459,8 @@ namespace SelviBex.WebSite
             {
                 if (MessageBox.Show("The template has been changed, do you want to save it?", "Note", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
-                    IsDirty = Save(treeWebSites, Template);
+                    // The Save button's path, with its edit-rights check.
+                    tsmSave_Click(null, null);
                 }
             }
             if (treeWebSites.Nodes.Count > 0)
@@ -490,9 +491,6 @@ namespace SelviBex.WebSite
 
 		public bool NewDBTemplate()
 		{
-			// The current template is released (with a save prompt) before any dialog opens, even
-			// if the user then cancels the new-template dialog.
-			OnPanelDisposing();
 			Form frm = null ; 
 			// A user holding both roles gets frmNewTemplate. A single role picks the server-only
 			// or local-only form. With neither role frm stays null and nothing happens.
@@ -512,6 +510,9 @@ namespace SelviBex.WebSite
 
 			if (frm != null && frm.ShowDialog() == DialogResult.OK)
 			{
+				// The current template is released (with a save prompt) only once the new one is
+				// made; a cancelled dialog leaves it loaded.
+				OnPanelDisposing();
 				treeWebSites.Nodes.Clear();
 				// Each of the three forms is expected to derive from NewTemplateBase. The cast
 				// gives null otherwise, and GetTemplate would then throw.
@@ -762,10 +763,10 @@ namespace SelviBex.WebSite
 				if (prev != null)
 				{
 					// Move is done by cloning, inserting the clone and removing the original. The
-					// Tag's Node back-reference is repointed to the clone so that status updates
-					// and rename reach the visible node.
+					// Node back-reference of the Tag, and of every child's Tag, is repointed to the
+					// clone so that status updates and rename reach the visible nodes.
 					System.Windows.Forms.TreeNode noderTemp = (System.Windows.Forms.TreeNode)tn1.Clone();
-                    (noderTemp.Tag as WebSiteBase).Node = noderTemp;
+                    SetNodes(noderTemp);
 					// Inserting at prev.Index before removing tn1 places the clone just above its
 					// previous sibling. For example, with tn1 at index 2, the clone goes to 2 and
 					// tn1 shifts to 3 and is then removed.
@@ -786,9 +787,9 @@ namespace SelviBex.WebSite
 				System.Windows.Forms.TreeNode next = tn1.NextNode;
 				if (next != null)
 				{
-					// Same clone-and-replace as Move Up; the Tag's Node must follow the clone.
+					// Same clone-and-replace as Move Up; the Tags' Nodes must follow the clone.
 					System.Windows.Forms.TreeNode noderTemp = (System.Windows.Forms.TreeNode)tn1.Clone();
-					(noderTemp.Tag as WebSiteBase).Node = noderTemp;
+					SetNodes(noderTemp);
                     // Insertion happens before removal, so the clone goes after the next sibling.
                     // For example, with tn1 at 2 and next at 3, the clone goes to 4, and removing
                     // tn1 leaves it at 3.
@@ -798,6 +799,15 @@ namespace SelviBex.WebSite
 					IsDirty = true;
 				}
 
+			}
+		}
+
+		private static void SetNodes(System.Windows.Forms.TreeNode tn)
+		{
+			(tn.Tag as WebSiteBase).Node = tn;
+			foreach (System.Windows.Forms.TreeNode child in tn.Nodes)
+			{
+				SetNodes(child);
 			}
 		}
 

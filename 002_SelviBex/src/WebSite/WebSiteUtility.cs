@@ -266,6 +266,11 @@ namespace SelviBex.WebSite
         {
             //移除 status change event
             link.LinkStatusChanged -= LinkStatusChanged;
+            // The list's Items has just read the child links back from the tree.
+            foreach (WebSiteLink child in link.LinkList)
+            {
+                RemoveEventHandler(child, LinkStatusChanged);
+            }
         }
 
         public static void CheckNodes(TreeNode tn, bool Checked)
@@ -376,9 +381,10 @@ namespace SelviBex.WebSite
         private static void ResetLink(WebSiteLink link)
         {
             link.Reset();
-            foreach (WebSiteLink child in link.LinkList)
+            // The tree holds the child links (their lists are emptied once the nodes are built).
+            foreach (TreeNode child in link.Node.Nodes)
             {
-                ResetLink(child);
+                ResetLink(child.Tag as WebSiteLink);
             }
         }
 
@@ -452,11 +458,11 @@ namespace SelviBex.WebSite
         private static void StopData(WebSiteData data)
         {
             data.Stop();
-            foreach (WebSiteLink child in data.Links)
+            foreach (TreeNode child in data.Node.Nodes)
             {
                 // Each link is reset together with all its descendant links, through ResetLink's
-                // recursion.
-                ResetLink(child);
+                // recursion over the tree.
+                ResetLink(child.Tag as WebSiteLink);
             }
         }
 

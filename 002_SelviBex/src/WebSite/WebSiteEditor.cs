@@ -101,8 +101,8 @@ namespace SelviBex.WebSite
                 if (e.Node.Tag is WebSiteList)
                 {
                     WebSiteList site = e.Node.Tag as WebSiteList;
-                    // A handler is attached on every selection of a node. Reselecting the same
-                    // node attaches it again.
+                    // The handler is detached first, so reselecting a node leaves one handler on it.
+                    site.WSPropertyChanged -= new WSPropertyChangedEventHandler(WebSite_PropertyChanged);
                     site.WSPropertyChanged += new WSPropertyChangedEventHandler(WebSite_PropertyChanged);
                     propertyGrid.SelectedObject = site;
                 }
@@ -110,6 +110,7 @@ namespace SelviBex.WebSite
                 else if (e.Node.Tag is WebSiteData)
                 {
                     WebSiteData link = e.Node.Tag as WebSiteData;
+                    link.WSPropertyChanged -= new WSPropertyChangedEventHandler(WebSite_PropertyChanged);
                     link.WSPropertyChanged += new WSPropertyChangedEventHandler(WebSite_PropertyChanged);
                     
                     this.propertyGrid.SelectedObject = link;
@@ -117,6 +118,7 @@ namespace SelviBex.WebSite
                 else if (e.Node.Tag is WebSiteLink)
                 {
                     WebSiteLink link = e.Node.Tag as WebSiteLink;
+                    link.WSPropertyChanged -= new WSPropertyChangedEventHandler(WebSite_PropertyChanged);
                     link.WSPropertyChanged += new WSPropertyChangedEventHandler(WebSite_PropertyChanged);
                     
                     this.propertyGrid.SelectedObject = link;
@@ -521,6 +523,7 @@ namespace SelviBex.WebSite
 				WebSiteUtility.DBLoadTreeNodes(treeWebSites, t, WebSiteStatusChange, LinkStatusChanged);
 				this.Text = t.Name;
 				Template = t;
+				IsDirty = false;
 
 				SetTitle();
 
@@ -630,6 +633,7 @@ namespace SelviBex.WebSite
 				{
 					SetTitle();
 				}
+				frm.Dispose();
 			}
 			else if (Template.IsServer
 					 && Csla.ApplicationContext.User.IsInRole(SelviBex.Library.SystemRole.Server.ToString()))
@@ -640,6 +644,7 @@ namespace SelviBex.WebSite
 				{
 					SetTitle();
 				}
+				frm.Dispose();
 			}
         }
 
@@ -736,6 +741,7 @@ namespace SelviBex.WebSite
 			{
 				treeWebSites.Nodes.Clear();
 				WebSiteUtility.DBLoadTreeNodes(treeWebSites, Template, WebSiteStatusChange, LinkStatusChanged);
+				IsDirty = false;
 			}
 		}
 

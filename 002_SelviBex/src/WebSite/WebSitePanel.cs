@@ -332,6 +332,9 @@ namespace SelviBex.WebSite
 
         private void tsmReload_Click(object sender, EventArgs e)
         {
+            // The loaded list is stopped and released before the tree is built again.
+            if (treeWebSites.Nodes.Count > 0)
+                WebSiteUtility.DisposeWebSiteList(treeWebSites.Nodes[0].Tag as WebSiteList, WebSiteStatusChanged, LinkStatusChanged);
             InitTemplate();
         }
 
@@ -427,6 +430,7 @@ namespace SelviBex.WebSite
                 {
                     SetTitle();
                 }
+                frm.Dispose();
             }
             else if (this.Template.IsServer && Csla.ApplicationContext.User.IsInRole(SystemRole.Server.ToString ()))
             {
@@ -436,6 +440,7 @@ namespace SelviBex.WebSite
                 {
                     SetTitle();
                 }
+                frm.Dispose();
             }
             else
             {

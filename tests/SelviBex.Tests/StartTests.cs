@@ -194,7 +194,14 @@ namespace SelviBex.Tests
             using (Serve((q, a) => Xml(a, null)))
                 new CheckInfoXMLTask { InitManager = status }.Invoke();
             Assert.StartsWith(GlobalResources.ERROR_GetInfoXML, status.Items[1].Text);
+            // An error answer, though XML with a length, leaves the file; a charset still counts as XML.
+            using (Serve((q, a) => { a.StatusCode = 500; return Xml(a, "<error/>"); }))
+                new CheckInfoXMLTask { InitManager = status }.Invoke();
+            Assert.EndsWith("(InternalServerError)", status.Items[1].Text);
             Assert.Equal("<info>old</info>", File.ReadAllText("info.xml"));
+            using (Serve((q, a) => { byte[] b = Xml(a, "<info>new</info>"); a.ContentType += "; charset=utf-8"; return b; }))
+                new CheckInfoXMLTask { InitManager = status }.Invoke();
+            Assert.Equal("<info>new</info>", File.ReadAllText("info.xml"));
             File.Delete("info.xml");
         }
 

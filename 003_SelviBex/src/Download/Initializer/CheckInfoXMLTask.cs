@@ -76,14 +76,15 @@ namespace SelviBex.Download.Initializer
 				response.Close();
 				resultObj = "NotModified";
 			} else {
-				// A length of -1 means no Content-Length was sent, and the loop below needs the
-				// size to end and to report progress.
-				if (response.ContentLength == -1) {
+				// Only a 200 answer carries the file. A length of -1 means no Content-Length was
+				// sent, and the loop below needs the size to end and to report progress.
+				if (response.StatusCode != HttpStatusCode.OK || response.ContentLength == -1) {
 					string exceptionMessage = GlobalResources.ERROR_GetInfoXML + response.StatusDescription + "(" + response.StatusCode + ")";
 					throw new ApplicationException(exceptionMessage);
 				}
-				// Any other content type is ignored without an error, and resultObj stays unset.
-				if (response.ContentType == "text/xml") {
+				// Any other content type is ignored without an error, and resultObj stays unset;
+				// a parameter such as "; charset=utf-8" does not change the type.
+				if (response.ContentType.Split(';')[0].Trim() == "text/xml") {
 					InitManager.SetMessage(GlobalResources.BeginDownload + DataFileName);
 					DateTime lastModified = response.LastModified;
 					Stream responseStream = response.GetResponseStream();
@@ -107,7 +108,9 @@ namespace SelviBex.Download.Initializer
 						}
 						fsStream.Close();
 					} catch {
-						fsStream.Close();
+						if (fsStream != null) {
+							fsStream.Close();
+						}
 						throw;
 					} finally {
 						responseStream.Close();

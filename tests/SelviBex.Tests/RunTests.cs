@@ -265,7 +265,7 @@ namespace SelviBex.Tests
                     WebSiteList list = new WebSiteList(null);
                     WebSiteData site = Site(list, "Loop");
                     site.IfRepeat = true;
-                    Link(site, "Page", s.Base + "/loop");
+                    Link(site, "Page", s.Base + "/loop").BeforeSendRequestEvent.Code = "Page.Tag += new System.Diagnostics.StackTrace().FrameCount + \",\";";
                     WebSitePanel p = Open(list, "");
                     p.Run();
                     WaitFor(() => s.Hits("/loop").Length >= 2);
@@ -275,6 +275,8 @@ namespace SelviBex.Tests
                     Thread.Sleep(2500);
                     Assert.Equal(n, s.Hits("/loop").Length);
                     Assert.Null(((WebSiteData)Node(p, 0).Tag).DataThread);
+                    // Each repeat runs the page at the same depth of the stack.
+                    Assert.Single(((WebSiteLink)Node(p, 0, 0).Tag).Tag.TrimEnd(',').Split(',').Distinct());
                 });
         }
 

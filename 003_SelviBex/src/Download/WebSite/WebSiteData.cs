@@ -152,42 +152,44 @@ namespace SelviBex.Download.WebSite
 		/// </summary>
 		private void Run()
 		{
-			//Check if checked.
-			if (!Node.Checked)
-				return;
+			// Each repeat walks the tree again in this loop, so the stack does not grow.
+			do {
+				//Check if checked.
+				if (!Node.Checked)
+					return;
 
-			//Set Trace Node's Running status Running
-			if (RunStatus != RunningStatus.Running) {
-				// Set only when it differs, since the setter posts an event for every change.
-				RunStatus = RunningStatus.Running;
-			}
+				//Set Trace Node's Running status Running
+				if (RunStatus != RunningStatus.Running) {
+					// Set only when it differs, since the setter posts an event for every change.
+					RunStatus = RunningStatus.Running;
+				}
 
-			RunNode(Node);
-			
-			// A repeat starts only after the whole tree has been walked once.
-			if (IfRepeat) {
-				RunAgain();
-			} else
-				RunStatus = RunningStatus.Finished;
+				RunNode(Node);
+				
+				// A repeat starts only after the whole tree has been walked once.
+				if (!IfRepeat) {
+					RunStatus = RunningStatus.Finished;
+					return;
+				}
+			} while (RunAgain());
 		}
 
 		/// <summary>
-		/// If repeat, allows app to run it again.
+		/// If repeat, allows app to run it again: true when Run walks the tree once more.
 		/// </summary>
-		private void RunAgain()
+		private bool RunAgain()
 		{
 			// Trial users never repeat: the flag is cleared, so the run stops without being set to
 			// Finished.
 			if (Csla.ApplicationContext.User.IsInRole(SystemRole.Trial.ToString())) {
 				//Reset repeatation.
 				IfRepeat = false;
-				return;
+				return false;
 			}
 
-			// Each repeat calls Run again on the same thread, so every repeat adds to the call
-			// stack until IfRepeat turns false or a stop status ends the walk.
+			// The repeat runs on the same thread until IfRepeat turns false or Stop aborts it.
 			Thread.Sleep(500);
-			Run();
+			return true;
 		}
 
 		private bool mIfRepeat = false;

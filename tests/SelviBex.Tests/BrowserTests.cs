@@ -191,6 +191,14 @@ namespace SelviBex.Tests
                     Browse(site.WebBrowser, () => { });
                     Assert.StartsWith("POST /form?u=alice n=alice||", Hits(s)[0]);
                     Assert.Equal("Done", site.WebBrowser.DocumentText);
+                    // A run of the page in browser mode, from a URL without a scheme, keeps its templates.
+                    string url = link.Url = link.Url.Substring("http://".Length);
+                    link.BrowserType = WebSiteLink.BrowserObjectType.WebBrowser;
+                    link.RunLinkNewThread();
+                    Dialogs.WaitFor(() => link.LifetimeStatus == LifetimePosition.TaskFinished);
+                    Assert.StartsWith("POST /form?u=alice n=alice|", Hits(s)[1]);
+                    Assert.Equal(new[] { url, "n=%3c%25Page.Site.UserName%25%3e" }, new[] { link.Url, link.PostData });
+                    Assert.Contains("End run Page", link.PageMessage);
                     site.WebBrowser.Dispose();
                 });
         }

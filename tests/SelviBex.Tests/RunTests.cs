@@ -336,15 +336,21 @@ namespace SelviBex.Tests
                     WebSiteList list = new WebSiteList(null);
                     WebSiteData site = Site(list, "Errors");
                     Link(site, "Bad code", s.Base + "/bad").BeforeSendRequestEvent.Code = "return Page.NoSuchMember;";
-                    Link(site, "No server", "127.0.0.1:1/none");
+                    Link(site, "No server", "127.0.0.1:1/none?d=%3c%25Page.Data%25%3e");
+                    Link(site, "No scheme", s.Base.Substring("http://".Length) + "/bare");
                     WebSitePanel p = Open(list, "");
-                    WebSiteLink bad = (WebSiteLink)Node(p, 0, 0).Tag, none = (WebSiteLink)Node(p, 0, 1).Tag;
+                    WebSiteLink bad = (WebSiteLink)Node(p, 0, 0).Tag, none = (WebSiteLink)Node(p, 0, 1).Tag, bare = (WebSiteLink)Node(p, 0, 2).Tag;
                     WebSiteUtility.RunTreeNode(bad);
                     WaitFor(() => bad.PageMessage != null && bad.PageMessage.Contains("End run Page"));
                     WebSiteUtility.RunTreeNode(none);
                     WaitFor(() => none.PageMessage != null && none.PageMessage.Contains("Send Request Error"));
                     Assert.Matches(@"Before Send Request Event:Compile Error:\r\nCode\(1,\d+\): CS\d+", bad.PageMessage);
                     Assert.Single(s.Hits("/bad"));
+                    // The failed page keeps its template; a URL without a scheme is fetched over http.
+                    Assert.Equal("127.0.0.1:1/none?d=%3c%25Page.Data%25%3e", none.Url);
+                    WebSiteUtility.RunTreeNode(bare);
+                    WaitFor(() => bare.LifetimeStatus == LifetimePosition.TaskFinished);
+                    Assert.Contains(s.Base + "/next", bare.Links);
                 });
         }
 

@@ -65,6 +65,9 @@ namespace SelviBex.Download.WebSite
         [XmlIgnore]
         private string RefererBK { get; set; }
 
+        // PrepareData calls still waiting for their RecoverData.
+        private int prepared;
+
         private string mAccept = null;
 
         private string mUserAgent = null;
@@ -447,6 +450,7 @@ namespace SelviBex.Download.WebSite
             }
             catch (Exception exc)
             {
+                RecoverData();
                 SetMessage(exc.Message, MessageType.Error);
                 SetMessage("Send Request Error: Please check your network and the Request data(Url,PostData).", MessageType.Error);
                 bFinish = false;
@@ -526,6 +530,8 @@ namespace SelviBex.Download.WebSite
             if (!sUrl.ToLower().StartsWith("http://") && !sUrl.ToLower().StartsWith("https://"))
             {
                 sUrl = "http://" + sUrl;
+                // The page keeps it until RecoverData, so the links of the answer resolve against it.
+                Url = sUrl;
             }
 
             SetMessage("Set Url");
@@ -599,6 +605,9 @@ namespace SelviBex.Download.WebSite
                 if (!sUrl.ToLower().StartsWith("http://") && !sUrl.ToLower().StartsWith("https://"))
                 {
                     sUrl = "http://" + sUrl;
+                    // Within a run in browser mode the page keeps it until the run's RecoverData,
+                    // so the links of the answer resolve against it.
+                    Url = sUrl;
                 }
 
                 RecoverData();
@@ -607,6 +616,7 @@ namespace SelviBex.Download.WebSite
             }
             catch (Exception)
             {
+                RecoverData();
                 return Url;
             }
         }
@@ -632,6 +642,7 @@ namespace SelviBex.Download.WebSite
             }
             catch (Exception)
             {
+                RecoverData();
                 return String.Empty;
             }
         }
@@ -694,6 +705,10 @@ namespace SelviBex.Download.WebSite
         /// </summary>
         protected void RecoverData()
         {
+            // Only the RecoverData of the outermost PrepareData puts the templates back; one
+            // without a PrepareData before it does nothing.
+            if (prepared == 0 || --prepared > 0)
+                return;
             Page.Url = UrlBK;
             Page.PostData = PostDataBK;
             Page.Referer = RefererBK;
@@ -712,10 +727,14 @@ namespace SelviBex.Download.WebSite
             Page.BinaryData = null;
             Page.Text = string.Empty;
 
-            //Save data.
-            UrlBK = Page.Url;
-            PostDataBK = Page.PostData;
-            RefererBK = Page.Referer;
+            //Save data. A PrepareData inside another (GetEncodeUrl while a page runs in browser
+            //mode) keeps the templates the outer one saved.
+            if (prepared++ == 0)
+            {
+                UrlBK = Page.Url;
+                PostDataBK = Page.PostData;
+                RefererBK = Page.Referer;
+            }
 
             //Modify Data
             Page.Url = ReplaceASPTag(Page.Url);

@@ -153,7 +153,7 @@ namespace SelviBex.Tests
         [Fact]
         public void PropertyEditors_PostDataParameters_EventCodeWithCompletion_AndGacReference()
         {
-            var link = new WebSiteLink(new TreeNode("P")) { PostData = "p.php?a=1&b=x%2By%2bz" };
+            var link = new WebSiteLink(new TreeNode("P")) { PostData = "p.php?a=1&b=x%2By%2bz&c=YQ==" };
             int changes = 0;
             link.WSPropertyChanged += () => changes++;
             List<string> rows = null, members = null, siteMembers = null;
@@ -216,8 +216,8 @@ namespace SelviBex.Tests
                 f.BeginInvoke((Action)(() => { try { Click(code, "tsmAddReference_Click", EventArgs.Empty); } finally { f.DialogResult = DialogResult.OK; } }));
                 return null;
             });
-            Assert.Equal(new[] { "Url=p.php", "a=1", "b=x y+z" }, rows);
-            Assert.Equal("p.php?a=%3c%25Page.Site.UserName%25%3e&b=x+y%2bz", link.PostData);
+            Assert.Equal(new[] { "Url=p.php", "a=1", "b=x y+z", "c=YQ==" }, rows);
+            Assert.Equal("p.php?a=%3c%25Page.Site.UserName%25%3e&b=x+y%2bz&c=YQ%3d%3d", link.PostData);
             Assert.True(members.Contains("Url") && members.Contains("Site") && members.Contains("UrlEncode") && !members.Contains("InitPage"));
             Assert.Equal(new[] { "Data", "Name", "Tag" }, siteMembers.OrderBy(s => s));
             Assert.Equal("System.String s", tip);

@@ -348,9 +348,9 @@ namespace SelviBex.Download.Editor
             foreach (string str in coll)
             { 
                 // Tách lấn 1
-                string[] item2 = str.Split(new string[] { "=" }, StringSplitOptions.RemoveEmptyEntries);
-                // Empty pieces are dropped by the split. So "a=" gives one piece and a row with an
-                // empty value, while "a=1=2" gives three pieces and adds no row.
+                string[] item2 = str.Split(new string[] { "=" }, 2, StringSplitOptions.None);
+                // The split stops at the first '='. So "a=" gives a row with an empty value, "a" a
+                // row with no value, and "a=1=2" or "v=YQ==" keep every '=' after the first.
                 if (item2.Length > 0)
                 {
                     if (item2.Length == 2)
@@ -411,7 +411,7 @@ namespace SelviBex.Download.Editor
                     // The value is decoded before it is encoded, so "a b" and "a%20b" are both
                     // written as "a+b"; a '+' typed in the table stays a plus ("a%2bb").
                     txtEncodeData.Text = txtEncodeData.Text + HttpUtility.UrlEncode(HttpUtility.UrlDecode(item.SubItems[1].Text.Replace("+", "%2B")));
-                    txtDecodeData.Text = txtEncodeData.Text + item.SubItems[1].Text;
+                    txtDecodeData.Text = HttpUtility.UrlDecode(txtEncodeData.Text.Replace("%2B", "+"));
                 }
             }
         }

@@ -49,6 +49,7 @@ namespace SelviBex.Download.Editor
                 (context.Instance as WebSiteBase).RaiseWSPropertyChange();
 
             value = rs.Source;
+            rs.Dispose();
 
             return value;
         }

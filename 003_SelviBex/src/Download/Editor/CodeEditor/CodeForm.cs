@@ -616,6 +616,7 @@ namespace SelviBex.Download.Editor.CodeEditor {
             {
                 this.Add2List(frm.SelectedAsm);
             }
+            frm.Dispose();
         }
 
         public void AddReference(DomAssemblyName dan)

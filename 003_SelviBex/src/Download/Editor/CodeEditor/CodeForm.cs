@@ -607,6 +607,7 @@ namespace SelviBex.Download.Editor.CodeEditor {
                     MessageBox.Show("Add Assembly Failed:" + ex.ToString());
                 }
             }
+            dlg.Dispose();
         }
 
         private void tsmAddReference_Click(object sender, EventArgs e)

@@ -33,12 +33,13 @@ namespace SelviBex
         private int _PageIndex = 1;
         public int PageIndex
         {
-            // The page index is read from the label text, not from _PageIndex, so the label is the
-            // real current page and the setter does not change it.
+            // The page index is read from the label text, so the label is the real current page;
+            // the setter writes it there too.
             get { return Convert.ToInt32(labindex.Text); }
             set
             {
                 _PageIndex = value;
+                labindex.Text = _PageIndex.ToString();
             }
 
         }

@@ -133,6 +133,9 @@ namespace SelviBex.Tests
                 Click(page, "lkNext_LinkClicked");
                 Assert.Equal(2, page.PageIndex);
                 Assert.NotEqual(first, Rows(uc).Items.Cast<ListViewItem>().Single().SubItems[1].Text);
+                page.PageIndex = 1; // as a new search would
+                Click(uc, "tsmRefresh_Click");
+                Assert.Equal(first, Rows(uc).Items.Cast<ListViewItem>().Single().SubItems[1].Text);
                 page.PageSize = 20;
                 Click(page, "lkFirst_LinkClicked");
 

@@ -257,8 +257,8 @@ namespace SelviBex.User
                 if (File.Exists(t.LocalPath))
                 {
                     FileInfo fi = new FileInfo(t.LocalPath);
-                    li.SubItems.Add(fi.CreationTime.ToString("yyyy-MM-dd hh:mm:ss"));
-                    li.SubItems.Add(fi.LastWriteTime.ToString("yyyy-MM-dd hh:mm:ss"));
+                    li.SubItems.Add(fi.CreationTime.ToString("yyyy-MM-dd HH:mm:ss"));
+                    li.SubItems.Add(fi.LastWriteTime.ToString("yyyy-MM-dd HH:mm:ss"));
                 }
                 else
                 {
@@ -304,8 +304,8 @@ namespace SelviBex.User
             // The stored number is shown by its ShareLevel enum name.
             li.SubItems.Add(((ShareLevel)t.ServerTemplate.ShareLevel).ToString());
             li.SubItems.Add(t.ServerTemplate.Grade.ToString());
-            li.SubItems.Add(t.ServerTemplate.CreateDate.ToString("yyyy-MM-dd hh:mm:ss"));
-            li.SubItems.Add(t.ServerTemplate.LastModifiedDate.ToString("yyyy-MM-dd hh:mm:ss"));
+            li.SubItems.Add(t.ServerTemplate.CreateDate.ToString("yyyy-MM-dd HH:mm:ss"));
+            li.SubItems.Add(t.ServerTemplate.LastModifiedDate.ToString("yyyy-MM-dd HH:mm:ss"));
 
             li.Tag = t;
             tLV.Items.Add(li);
@@ -539,7 +539,7 @@ namespace SelviBex.User
                     // A null result or an empty Guid id means the original no longer exists.
                     if (newBt != null && newBt.Id != Guid.Empty)
                     {
-                        SyncTemplate(newBt, bt);
+                        (li.Tag as WebSite.Template).ServerTemplate = SyncTemplate(newBt, bt);
                     }
                     else
                     {

@@ -851,13 +851,17 @@ namespace SelviBex
         private string GetCupId()
         {
             string strId = "";
-            ManagementClass mc;
-            mc = new ManagementClass("Win32_Processor");
-            ManagementObjectCollection moc = mc.GetInstances();
-            foreach (ManagementObject mo in moc)
+            using (ManagementClass mc = new ManagementClass("Win32_Processor"))
+            using (ManagementObjectCollection moc = mc.GetInstances())
             {
-                strId = mo.Properties["ProcessorId"].Value.ToString();
-                break;
+                foreach (ManagementObject mo in moc)
+                {
+                    using (mo)
+                    {
+                        strId = mo.Properties["ProcessorId"].Value.ToString();
+                    }
+                    break;
+                }
             }
             return strId;
         }
@@ -880,14 +884,16 @@ namespace SelviBex
                         // below leaves the user unauthenticated rather than holding the previous
                         // account.
                         SelviBexPrincipal.Logout();
+                        Exception loginError = null;
                         try
                         {
-                            // Login failures are swallowed here; the outcome is read back from
-                            // ApplicationContext.User on the next lines instead.
+                            // A login that throws is kept to be told below; the outcome is read
+                            // back from ApplicationContext.User on the next lines.
                             SelviBexPrincipal.Login(oID.UserName, "{00000000-0000-0000-0000-000000000000}", GetCupId(), Dns.GetHostName());
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            loginError = ex;
                         }
                         // id is only dereferenced when authentication failed; this relies on the
                         // principal still carrying a SelviBexIdentity with Locked and
@@ -896,8 +902,8 @@ namespace SelviBex
                         if (!ApplicationContext.User.Identity.IsAuthenticated)
                         {
                             frmInformation frmInfo = new frmInformation();
-                            // A refused login that is not a lock is reported as an outdated
-                            // client; no other refusal reason is told apart.
+                            // A refused login that is not a lock and did not throw is reported
+                            // as an outdated client.
                             if (id.Locked)
                             {
                                 frmInfo.Information = "Your account has been locked on another computer(" + id.ComputerName + ")" + Environment.NewLine
@@ -906,6 +912,10 @@ namespace SelviBex
               + "2) You did NOT exit normally on computer:" + id.ComputerName + ";" + Environment.NewLine
               + "For reason 1) I am sorry,the account can only used by yourself." + Environment.NewLine
               + "For reason 2) After 1.5 hours your account will be automatically unlock.";
+                            }
+                            else if (loginError != null)
+                            {
+                                frmInfo.Information = "Log in failed: " + loginError.Message;
                             }
                             else
                             {

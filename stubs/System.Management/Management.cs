@@ -9,7 +9,7 @@ using System.Linq;
 namespace System.Management
 {
     /// <summary>A WMI class; only Win32_Processor is known here.</summary>
-    public class ManagementClass
+    public class ManagementClass : IDisposable
     {
         // The CPUID leaf 1 EDX feature bits, by the names /proc/cpuinfo gives them.
         static readonly string[] EdxFlags = { "fpu", "vme", "de", "pse", "tsc", "msr", "pae", "mce", "cx8", "apic", null,
@@ -34,6 +34,9 @@ namespace System.Management
             return new ManagementObjectCollection(cpus.Select(c => new ManagementObject(new PropertyData("ProcessorId", ProcessorId(c)))).ToList());
         }
 
+        /// <summary>WMI's releases its COM object; nothing is held here.</summary>
+        public void Dispose() { }
+
         static string Field(Dictionary<string, string> cpu, string name)
         {
             string v;
@@ -57,12 +60,14 @@ namespace System.Management
         }
     }
 
-    public class ManagementObjectCollection : ReadOnlyCollection<ManagementObject>
+    public class ManagementObjectCollection : ReadOnlyCollection<ManagementObject>, IDisposable
     {
         internal ManagementObjectCollection(IList<ManagementObject> list) : base(list) { }
+
+        public void Dispose() { }
     }
 
-    public class ManagementObject
+    public class ManagementObject : IDisposable
     {
         internal ManagementObject(params PropertyData[] properties)
         {
@@ -70,6 +75,8 @@ namespace System.Management
         }
 
         public PropertyDataCollection Properties { get; }
+
+        public void Dispose() { }
     }
 
     /// <summary>The properties of an instance by name (WMI names ignore case).</summary>

@@ -278,8 +278,9 @@ namespace SelviBex.WebSite
                             }
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        MessageBox.Show("Can not show this record: " + ex.Message);
                     }
                 }),
                 null);

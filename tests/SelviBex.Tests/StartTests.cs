@@ -160,6 +160,25 @@ namespace SelviBex.Tests
         }
 
         [Fact]
+        public void SignIn_InvalidDefaultName_IsTold_ThenLogInAsksForAName()
+        {
+            string user = "s" + Guid.NewGuid().ToString("N");
+            string[] r = Configured("a " + user, () =>
+            {
+                string name = null;
+                var dialogs = Dialogs.Run(() =>
+                {
+                    var main = new MDIParent();
+                    main.Show();
+                    name = Name;
+                    main.Close();
+                }, Dialogs.Press(DialogResult.OK), Dialogs.Press(DialogResult.OK), Dialogs.SignInAs(Arg[0].Substring(2)));
+                Out(new[] { name }.Concat(dialogs));
+            });
+            Assert.Equal(new[] { user, "'a " + user + "' is not a valid sign-in name.", "defaultUserName in config file has an invalid value.", "Windows Live ID Sign In" }, r.Take(4));
+        }
+
+        [Fact]
         public void SignIn_AccountHeldOnAnotherComputer_ShowsLockedMessage_AndStaysSignedOut()
         {
             string[] r = Configured("s" + Guid.NewGuid().ToString("N"), () =>

@@ -30,8 +30,8 @@ namespace SelviBex.Install
       base.OnAfterInstall(savedState);
       // The "targetdir" value must be passed by the setup project as custom action data; if
       // absent, the indexer yields null and ToString throws, failing the install step.
-      var targ = Context.Parameters["targetdir"].ToString();
-      System.Diagnostics.Process.Start(System.IO.Path.Combine(targ, "SelviBex.exe"));
+      var targetDir = Context.Parameters["targetdir"].ToString();
+      System.Diagnostics.Process.Start(System.IO.Path.Combine(targetDir, "SelviBex.exe"));
     }
 
     protected override void Dispose(bool disposing)

@@ -28,7 +28,7 @@ namespace SelviBex.WebSite
         private WebSitePanel()
         {
         }
-        public WebSitePanel(Template t, MDIParent objParent, string bMsg)
+        public WebSitePanel(Template t, MDIParent objParent, string canRun)
         {
             this.Parent = objParent;
             InitializeComponent();
@@ -47,7 +47,7 @@ namespace SelviBex.WebSite
             this.Template = t;
             // A non-empty value means the template cannot run. The text is shown as the note,
             // blocks Run, and disables the run menu items.
-            mCanRun = bMsg;
+            mCanRun = canRun;
         }
 
         void ucWebSiteV1_SetValue()
@@ -57,12 +57,12 @@ namespace SelviBex.WebSite
 
         private void link_LinkStatueChanged(WebSiteLink link)
         {
-            // Any exception here is swallowed, so a link whose Node is not a TreeNode, or a node
+            // Any exception here is swallowed, so a link without a Node, or a node
             // already removed from its tree, just skips the update. It also skips the status strip
             // and progress update for that event.
             try
             {
-                TreeNode node = link.Node as TreeNode;
+                TreeNode node = link.Node;
                 // The image list is indexed directly by the LifetimePosition value, so the enum
                 // order and the image order must stay aligned.
                 node.ImageIndex = (int)link.LifetimeStatus;

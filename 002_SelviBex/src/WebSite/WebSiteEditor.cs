@@ -109,11 +109,11 @@ namespace SelviBex.WebSite
                  
                 else if (e.Node.Tag is WebSiteData)
                 {
-                    WebSiteData link = e.Node.Tag as WebSiteData;
-                    link.WSPropertyChanged -= new WSPropertyChangedEventHandler(WebSite_PropertyChanged);
-                    link.WSPropertyChanged += new WSPropertyChangedEventHandler(WebSite_PropertyChanged);
+                    WebSiteData data = e.Node.Tag as WebSiteData;
+                    data.WSPropertyChanged -= new WSPropertyChangedEventHandler(WebSite_PropertyChanged);
+                    data.WSPropertyChanged += new WSPropertyChangedEventHandler(WebSite_PropertyChanged);
                     
-                    this.propertyGrid.SelectedObject = link;
+                    this.propertyGrid.SelectedObject = data;
                 }
                 else if (e.Node.Tag is WebSiteLink)
                 {
@@ -140,16 +140,15 @@ namespace SelviBex.WebSite
         public MDIParent Parent { get; set; }
 
         /// <summary>
-        /// A null template with bCNull true starts the new-template flow instead of loading. A null
-        /// template with bCNull false leaves the editor empty.
+        /// A null template with newIfNull true starts the new-template flow instead of loading. A
+        /// null template with newIfNull false leaves the editor empty.
         /// </summary>
-        public void Show(Template t, bool bCNull)
+        public void Show(Template t, bool newIfNull)
         {
             base.Show();
             Template = t;
             if (t != null)
             {
-                string name = string.Empty;
                 string temp = string.Empty;
                 if (t.IsServer)
                 {
@@ -163,7 +162,7 @@ namespace SelviBex.WebSite
                 WebSiteUtility.DBLoadTreeNodes(treeWebSites, t, WebSiteStatusChange, LinkStatusChanged);
 				SetTitle();
             }
-            else if (bCNull)
+            else if (newIfNull)
             {
                 NewDBTemplate();
             }
@@ -191,21 +190,21 @@ namespace SelviBex.WebSite
         private void SetTitle()
         {
             lvTemplate.Items.Clear();
-            System.Windows.Forms.ListViewItem s = new System.Windows.Forms.ListViewItem();
+            System.Windows.Forms.ListViewItem lvi = new System.Windows.Forms.ListViewItem();
             // The first column shows the role name that matches where the template lives: Local for
             // local, Server otherwise.
             if (Template.IsLocal)
             {
-                s.SubItems[0].Text = SystemRole.Local.ToString();
+                lvi.SubItems[0].Text = SystemRole.Local.ToString();
             }
             else
             {
-                s.SubItems[0].Text = SystemRole.Server.ToString();
+                lvi.SubItems[0].Text = SystemRole.Server.ToString();
             }
-            s.SubItems.Add(Template.Name);
-            s.SubItems.Add(Template.Description);
+            lvi.SubItems.Add(Template.Name);
+            lvi.SubItems.Add(Template.Description);
             
-            lvTemplate.Items.Add(s);
+            lvTemplate.Items.Add(lvi);
         }
         #endregion 
         private void ClearRecordMark(System.Windows.Forms.TreeNode tn)
@@ -266,27 +265,27 @@ namespace SelviBex.WebSite
         }
         public System.Windows.Forms.TreeNode AddLinkNode(System.Windows.Forms.TreeNode tn)
         {
-            System.Windows.Forms.TreeNode noderTemp = null;
+            System.Windows.Forms.TreeNode newNode = null;
             if (tn.Tag is WebSiteList)
             {
-                noderTemp = WebSiteUtility.AddNewSiteNode(tn, WebSiteStatusChange);
+                newNode = WebSiteUtility.AddNewSiteNode(tn, WebSiteStatusChange);
             }
             else if (tn.Tag is WebSiteData)
             {
-                noderTemp = WebSiteUtility.AddNewSiteLinkNode(tn, LinkStatusChanged);
+                newNode = WebSiteUtility.AddNewSiteLinkNode(tn, LinkStatusChanged);
             }
             else if (tn.Tag is WebSiteLink)
             {
-                noderTemp = WebSiteUtility.AddNewSiteLinkNode(tn, LinkStatusChanged);
+                newNode = WebSiteUtility.AddNewSiteLinkNode(tn, LinkStatusChanged);
             }
             IsDirty = true;
-            return noderTemp;
+            return newNode;
         }
         public System.Windows.Forms.TreeNode AddSiteNode(System.Windows.Forms.TreeNode tn)
         {
-            System.Windows.Forms.TreeNode noderTemp = WebSiteUtility.AddNewSiteNode(tn, WebSiteStatusChange);
+            System.Windows.Forms.TreeNode newNode = WebSiteUtility.AddNewSiteNode(tn, WebSiteStatusChange);
             IsDirty = true;
-            return noderTemp;
+            return newNode;
         }
         /// <summary>
         /// Turns a recorded request/response pair into a new link under rNode. Any failure, such as
@@ -297,16 +296,16 @@ namespace SelviBex.WebSite
             try
             {
                 System.Windows.Forms.TreeNode tn1 = AddLinkNode(rNode);
-                WebSiteLink wstemp = tn1.Tag as WebSiteLink;
-                wstemp.ReturnType = tRequest.RequestType.ToString();
-                wstemp.Page.Url = tRequest.Url;
-                wstemp.Page.Method = tRequest.Method;
-                wstemp.Page.PostData = tRequest.PostData;
-                wstemp.Page.Referer = tRequest.Referer;
-                wstemp.Accept = tRequest.Accept;
-                wstemp.RecordRequestHeaders = tRequest.Headers;
-                wstemp.RecordPostData = tRequest.PostData;
-                wstemp.RecordResponseHeaders = tResponse.Headers;
+                WebSiteLink link = tn1.Tag as WebSiteLink;
+                link.ReturnType = tRequest.RequestType.ToString();
+                link.Page.Url = tRequest.Url;
+                link.Page.Method = tRequest.Method;
+                link.Page.PostData = tRequest.PostData;
+                link.Page.Referer = tRequest.Referer;
+                link.Accept = tRequest.Accept;
+                link.RecordRequestHeaders = tRequest.Headers;
+                link.RecordPostData = tRequest.PostData;
+                link.RecordResponseHeaders = tResponse.Headers;
                 tn1.Expand();
                 IsDirty = true;
             }
@@ -315,9 +314,9 @@ namespace SelviBex.WebSite
 
         private System.Windows.Forms.TreeNode AddNode(System.Windows.Forms.TreeNode tn, WebSiteLink link)
         {
-            System.Windows.Forms.TreeNode noderTemp = WebSiteUtility.AddSiteLinkNode(tn, link, LinkStatusChanged);
+            System.Windows.Forms.TreeNode newNode = WebSiteUtility.AddSiteLinkNode(tn, link, LinkStatusChanged);
             IsDirty = true;
-            return noderTemp;
+            return newNode;
         }
 
         private void tsmDeleteNode_Click(object sender, EventArgs e)
@@ -771,14 +770,14 @@ namespace SelviBex.WebSite
 					// Move is done by cloning, inserting the clone and removing the original. The
 					// Node back-reference of the Tag, and of every child's Tag, is repointed to the
 					// clone so that status updates and rename reach the visible nodes.
-					System.Windows.Forms.TreeNode noderTemp = (System.Windows.Forms.TreeNode)tn1.Clone();
-                    SetNodes(noderTemp);
+					System.Windows.Forms.TreeNode clone = (System.Windows.Forms.TreeNode)tn1.Clone();
+                    SetNodes(clone);
 					// Inserting at prev.Index before removing tn1 places the clone just above its
 					// previous sibling. For example, with tn1 at index 2, the clone goes to 2 and
 					// tn1 shifts to 3 and is then removed.
-					tn1.Parent.Nodes.Insert(prev.Index, noderTemp);
+					tn1.Parent.Nodes.Insert(prev.Index, clone);
 					tn1.Remove();
-					treeWebSites.SelectedNode = noderTemp;
+					treeWebSites.SelectedNode = clone;
 					IsDirty = true;
 				}
 
@@ -794,14 +793,14 @@ namespace SelviBex.WebSite
 				if (next != null)
 				{
 					// Same clone-and-replace as Move Up; the Tags' Nodes must follow the clone.
-					System.Windows.Forms.TreeNode noderTemp = (System.Windows.Forms.TreeNode)tn1.Clone();
-					SetNodes(noderTemp);
+					System.Windows.Forms.TreeNode clone = (System.Windows.Forms.TreeNode)tn1.Clone();
+					SetNodes(clone);
                     // Insertion happens before removal, so the clone goes after the next sibling.
                     // For example, with tn1 at 2 and next at 3, the clone goes to 4, and removing
                     // tn1 leaves it at 3.
-                    tn1.Parent.Nodes.Insert(next.Index + 1, noderTemp);
+                    tn1.Parent.Nodes.Insert(next.Index + 1, clone);
 					tn1.Remove();
-					treeWebSites.SelectedNode = noderTemp;
+					treeWebSites.SelectedNode = clone;
 					IsDirty = true;
 				}
 

@@ -27,10 +27,10 @@ namespace SelviBex.WebSite
         /// </summary>
         protected override void OnPanelDisposing()
         {
-            if (threadOne != null)
+            if (mRequestThread != null)
             {
-                threadOne.Abort();
-                threadOne = null;
+                mRequestThread.Abort();
+                mRequestThread = null;
             }
 
             this.Dispose();
@@ -62,9 +62,9 @@ namespace SelviBex.WebSite
         /// <summary>
         /// 请求处理线程
         /// </summary>
-        private Thread threadOne;
+        private Thread mRequestThread;
         private string mCurrentUrl = String.Empty;
-        private ListViewItem mSelIndex;
+        private ListViewItem mSelItem;
         #endregion
 
         #region 启动请求处理线程的方法
@@ -86,7 +86,7 @@ namespace SelviBex.WebSite
             while (true)
             {
                 Monitor.Enter(mRequestQueue);
-                if (mRequestQueue.Count == 0) { threadOne = null; Monitor.Exit(mRequestQueue); return; }
+                if (mRequestQueue.Count == 0) { mRequestThread = null; Monitor.Exit(mRequestQueue); return; }
                 object tData = mRequestQueue.Dequeue();
                 Monitor.Exit(mRequestQueue);
                 //判断数据类型
@@ -203,12 +203,12 @@ namespace SelviBex.WebSite
         {
             //单线程启动，如果线程为空或已经结束，则重新启动一个新线程
             lock (mRequestQueue)
-            if (threadOne == null || threadOne.IsAlive == false)
+            if (mRequestThread == null || mRequestThread.IsAlive == false)
             {
-                threadOne = new System.Threading.Thread(new ThreadStart(StartRequest));
+                mRequestThread = new System.Threading.Thread(new ThreadStart(StartRequest));
                 //低优先级处理线程
-                threadOne.Priority = System.Threading.ThreadPriority.Lowest;
-                threadOne.Start();
+                mRequestThread.Priority = System.Threading.ThreadPriority.Lowest;
+                mRequestThread.Start();
             }
         }
         #endregion
@@ -224,13 +224,13 @@ namespace SelviBex.WebSite
                         foreach (ListViewItem item in this.lstRequest.SelectedItems)
                         {
                             //判断是否再选择
-                            if (mSelIndex == item)
+                            if (mSelItem == item)
                             {
                                 return;
                             }
                             else
                             {
-                                mSelIndex = item;
+                                mSelItem = item;
                             }
                             RequestResponse tRequestRsp = item.Tag as RequestResponse;
                             if (tRequestRsp.Request != null)
@@ -451,11 +451,11 @@ namespace SelviBex.WebSite
 
             List<string> tLinks = new List<string>();
             //过滤HTML中的绝对及相对路径
-            UrlSpider tLink = new UrlSpider(new string[0]);
+            UrlSpider spider = new UrlSpider(new string[0]);
 
             // Relative links are resolved against the URL of the record currently shown;
             // mCurrentUrl must be an absolute URL or the Uri constructor throws.
-            foreach (Uri curUrlPiece in tLink.Parse(new Uri(mCurrentUrl), this.txtSource.Text))
+            foreach (Uri curUrlPiece in spider.Parse(new Uri(mCurrentUrl), this.txtSource.Text))
             {
                 tLinks.Add(curUrlPiece.AbsoluteUri);
             }
@@ -477,13 +477,13 @@ namespace SelviBex.WebSite
             {
                 // Selected items are copied first because removing items from the list while
                 // enumerating SelectedItems would change that collection mid-loop.
-                List<ListViewItem> mItems = new List<ListViewItem>();
+                List<ListViewItem> items = new List<ListViewItem>();
                 //删除数据
                 foreach (ListViewItem item in this.lstRequest.SelectedItems)
                 {
-                    mItems.Add(item);
+                    items.Add(item);
                 }
-                foreach (ListViewItem item in mItems)
+                foreach (ListViewItem item in items)
                 {
                     this.lstRequest.Items.Remove(item);
                 }
@@ -502,15 +502,15 @@ namespace SelviBex.WebSite
             }
 
             //将待拖动项目加入List中
-            List<ListViewItem> mDragItems = new List<ListViewItem>();
+            List<ListViewItem> dragItems = new List<ListViewItem>();
             foreach (ListViewItem item in this.lstRequest.SelectedItems)
             {
-                mDragItems.Add(item);
+                dragItems.Add(item);
             }
 
             // The payload is a List of ListViewItem whose Tag holds a RequestResponse; drop
             // targets must expect that type.
-            this.lstRequest.DoDragDrop(mDragItems, DragDropEffects.Copy | DragDropEffects.Move);
+            this.lstRequest.DoDragDrop(dragItems, DragDropEffects.Copy | DragDropEffects.Move);
         }
 
 

@@ -33,32 +33,32 @@ namespace SelviBex.WebSite
         public static string DBLoadTreeNodes(WebSiteTreeView taskItemTree, Template t, WebSiteStatusChangedEventHandler WebSiteStatusChange,
             LinkStatusChangedEventHandler LinkStatusChanged)
         {
-            string strTemp = string.Empty;
+            string loadMessage = string.Empty;
             try
             {
                 taskItemTree.Nodes.Clear();
                 TreeNode trRoot = taskItemTree.Nodes.Add(t.Name);
                 trRoot.ImageIndex = WebSiteUtility.WebSiteListImageStartPosition;
                 taskItemTree.ImageList = mStatusImageList;
-                WebSiteList tbs = null;
+                WebSiteList siteList = null;
                 try
                 {
                     // A template with no body starts as an empty list that carries only the
                     // template's name and description.
                     if (string.IsNullOrEmpty(t.Body))
                     {
-                        tbs = CreateWebSiteList(t, trRoot, tbs);
+                        siteList = CreateWebSiteList(t, trRoot, siteList);
                     }
                     else
                     {
-                        tbs = Template.GetWSD(t.Body);
-                        foreach (WebSiteData wsd in tbs.Items)
+                        siteList = Template.GetWSD(t.Body);
+                        foreach (WebSiteData wsd in siteList.Items)
                         {
                             // Missing data does not stop loading. Each incomplete site adds one
                             // line to the returned text, and an empty return means no problems
                             // were found.
                             if (wsd.IsMissingData())
-                                strTemp += "Site:"+wsd.Name + " Missing required data!\r\n";
+                                loadMessage += "Site:"+wsd.Name + " Missing required data!\r\n";
                         }
                     }
                 }
@@ -66,26 +66,26 @@ namespace SelviBex.WebSite
                 {
                     // This replaces any "Missing required data" lines gathered so far. The tree
                     // then falls back to an empty list named after the template.
-                    strTemp = "Load Template Body Failed!";
-                    tbs = CreateWebSiteList(t, trRoot, tbs);
+                    loadMessage = "Load Template Body Failed!";
+                    siteList = CreateWebSiteList(t, trRoot, siteList);
                 }
 
-                InitialTree(trRoot, tbs, WebSiteStatusChange, LinkStatusChanged);
+                InitialTree(trRoot, siteList, WebSiteStatusChange, LinkStatusChanged);
                 taskItemTree.ExpandAll();
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.ToString());
             }
-            return strTemp;
+            return loadMessage;
         }
 
-        private static WebSiteList CreateWebSiteList(Template t, TreeNode trRoot, WebSiteList tbs)
+        private static WebSiteList CreateWebSiteList(Template t, TreeNode trRoot, WebSiteList siteList)
         {
-                    tbs = new WebSiteList(trRoot);
-                    tbs.Name = t.Name;
-                    tbs.Description = t.Description;
-            return tbs;
+                    siteList = new WebSiteList(trRoot);
+                    siteList.Name = t.Name;
+                    siteList.Description = t.Description;
+            return siteList;
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace SelviBex.WebSite
 
         public static bool Save(WebSiteTreeView taskItemTree, string FilePath)
         {
-            bool blTemp = false;
+            bool saved = false;
 
             try
             {
@@ -119,23 +119,23 @@ namespace SelviBex.WebSite
                 }
                 // True is returned even when no root node holds a WebSiteList and nothing is
                 // written.
-                blTemp = true;
+                saved = true;
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.ToString());
-                blTemp = false;
+                saved = false;
             }
-            return blTemp;
+            return saved;
         }
 
-        private static void InitialTree(TreeNode trRoot, WebSiteList tbs, WebSiteStatusChangedEventHandler WebSiteStatusChanged, LinkStatusChangedEventHandler LinkStatusChanged)
+        private static void InitialTree(TreeNode trRoot, WebSiteList siteList, WebSiteStatusChangedEventHandler WebSiteStatusChanged, LinkStatusChangedEventHandler LinkStatusChanged)
         {
-            trRoot.Text = tbs.Name;
-            trRoot.Tag = tbs;
+            trRoot.Text = siteList.Name;
+            trRoot.Tag = siteList;
             trRoot.SelectedImageIndex = WebSiteUtility.WebSiteListImageStartPosition;
             trRoot.ImageIndex = WebSiteUtility.WebSiteListImageStartPosition;
-            foreach (WebSiteData wsd in tbs.Items)
+            foreach (WebSiteData wsd in siteList.Items)
             {
                 TreeNode trWsd = trRoot.Nodes.Add(wsd.Name);
                 trWsd.Tag = wsd;
@@ -160,8 +160,8 @@ namespace SelviBex.WebSite
             }
             // The loaded lists are emptied; from here on the list's Items reads the sites from
             // trRoot.Nodes and their Tags.
-            tbs.Items.Clear();
-            tbs.Node = trRoot;
+            siteList.Items.Clear();
+            siteList.Node = trRoot;
         }
 
         private static void AddLinks(WebSiteLink pLink, TreeNode trLink, LinkStatusChangedEventHandler LinkStatusChanged)

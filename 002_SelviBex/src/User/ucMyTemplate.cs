@@ -61,24 +61,24 @@ namespace SelviBex.User
             {
                 return;
             }
-            WebSite.Template mSelectedT = null; ;
+            WebSite.Template selected = null; ;
             foreach (ListViewItem li in lvTemplate.SelectedItems)
             {
-                mSelectedT = li.Tag as WebSite.Template;
+                selected = li.Tag as WebSite.Template;
                 break;
             }
             // Stop before any role check if the template's header cannot be edited at all.
-            if (!WebSiteUtility.CanEditHeader(mSelectedT))
+            if (!WebSiteUtility.CanEditHeader(selected))
                 return;
             // A local template needs the Local role, and a server template needs
             // Server. Either path rebuilds the list only when the dialog returns OK.
-            if (mSelectedT.IsLocal)
+            if (selected.IsLocal)
             {
                 if (Csla.ApplicationContext.User.IsInRole(SystemRole.Local.ToString()))
                 {
-                    frmNewLTemplate ftmp = new frmNewLTemplate();
-                    ftmp.SetTemplate(mSelectedT);
-                    if (ftmp.ShowDialog() == DialogResult.OK)
+                    frmNewLTemplate frm = new frmNewLTemplate();
+                    frm.SetTemplate(selected);
+                    if (frm.ShowDialog() == DialogResult.OK)
                     {
                         InitializeTemplate();
                     }
@@ -91,9 +91,9 @@ namespace SelviBex.User
             }
             if (Csla.ApplicationContext.User.IsInRole(SystemRole.Server.ToString()))
             {
-                frmNewSTemplate fnstmp = new frmNewSTemplate();
-                fnstmp.SetTemplate(mSelectedT);
-                if (fnstmp.ShowDialog() == DialogResult.OK)
+                frmNewSTemplate frm = new frmNewSTemplate();
+                frm.SetTemplate(selected);
+                if (frm.ShowDialog() == DialogResult.OK)
                 {
                     InitializeTemplate();
                 }
@@ -318,24 +318,24 @@ namespace SelviBex.User
             // neither role nothing happens.
             if (Csla.ApplicationContext.User.IsInRole(SystemRole.Local.ToString()) && Csla.ApplicationContext.User.IsInRole(SystemRole.Server.ToString()))
             {
-                frmNewTemplate ft = new frmNewTemplate();
-                if (ft.ShowDialog() == DialogResult.OK)
+                frmNewTemplate frm = new frmNewTemplate();
+                if (frm.ShowDialog() == DialogResult.OK)
                 {
                     InitializeTemplate();
                 }
             }
             else if (Csla.ApplicationContext.User.IsInRole(SystemRole.Server.ToString()))
             {
-                frmNewSTemplate fst = new frmNewSTemplate();
-                if (fst.ShowDialog() == DialogResult.OK)
+                frmNewSTemplate frm = new frmNewSTemplate();
+                if (frm.ShowDialog() == DialogResult.OK)
                 {
                     InitializeTemplate();
                 }
             }
             else if (Csla.ApplicationContext.User.IsInRole(SystemRole.Local.ToString()))
             {
-                frmNewLTemplate fl = new frmNewLTemplate();
-                if (fl.ShowDialog() == DialogResult.OK)
+                frmNewLTemplate frm = new frmNewLTemplate();
+                if (frm.ShowDialog() == DialogResult.OK)
                 {
                     InitializeTemplate();
                 }
@@ -350,7 +350,7 @@ namespace SelviBex.User
         /// Only the first selected row is handled. Any answer other than Yes cancels before
         /// anything changes.
         /// </summary>
-        public static void DelTemplate(ListView tvT, bool bDelFile)
+        public static void DelTemplate(ListView lvT, bool bDelFile)
         {
             if (bDelFile)
             {
@@ -369,7 +369,7 @@ namespace SelviBex.User
                     return;
             }
             WebSite.Template t;
-            foreach (ListViewItem li in tvT.SelectedItems)
+            foreach (ListViewItem li in lvT.SelectedItems)
             {
                 t = li.Tag as WebSite.Template;
                 if (t.IsServer)
@@ -403,7 +403,7 @@ namespace SelviBex.User
                         File.Delete(t.LocalPath);
                     }
                 }
-                tvT.Items.Remove(li);
+                lvT.Items.Remove(li);
                 break;
             }
         }
@@ -469,16 +469,16 @@ namespace SelviBex.User
                 MessageBox.Show("Link Error:" + ex.ToString());
             }
         }
-        private static WebSite.Template CreateTemplate(BizTemplate btf)
+        private static WebSite.Template CreateTemplate(BizTemplate bt)
         {
-            WebSite.Template temp = TemplateList.CreateTemplate(btf);
+            WebSite.Template t = TemplateList.CreateTemplate(bt);
             // The cached list is keyed by id and user name, so a template already present is not
             // added twice.
-            if (!TemplateList.ServerTemplates.Contains(btf.Id, btf.UserName))
+            if (!TemplateList.ServerTemplates.Contains(bt.Id, bt.UserName))
             {
-                TemplateList.ServerTemplates.Add(temp);
+                TemplateList.ServerTemplates.Add(t);
             }
-            return temp;
+            return t;
         }
 
         /// <summary>
@@ -496,21 +496,20 @@ namespace SelviBex.User
             // date is set to the local clock time of the sync.
             btLinked.Contents = btOrignal.Contents;
             ClearPrivacy(btLinked);
-            DateTime dt = DateTime.Now;
-            btLinked.LastModifiedDate = new Csla.SmartDate(dt);
+            btLinked.LastModifiedDate = new Csla.SmartDate(DateTime.Now);
             btLinked = btLinked.Save();
             return btLinked;
         }
 
-        private static void ClearPrivacy(BizTemplate btf)
+        private static void ClearPrivacy(BizTemplate bt)
         {
             // Null or empty contents are left as they are. Otherwise the contents are parsed,
             // cleared of private data and written back.
-            if (!String.IsNullOrEmpty(btf.Contents))
+            if (!String.IsNullOrEmpty(bt.Contents))
             {
-                Download.WebSite.WebSiteList wsl = WebSite.Template.GetWSD(btf.Contents);
+                Download.WebSite.WebSiteList wsl = WebSite.Template.GetWSD(bt.Contents);
                 wsl.ClearPrivacy();
-                btf.Contents = WebSite.Template.GetContent(wsl);
+                bt.Contents = WebSite.Template.GetContent(wsl);
             }
         }
 
@@ -650,20 +649,20 @@ namespace SelviBex.User
                     return;
                 }
                 DateTime dt = DateTime.Now;
-                WebSite.Template temp = new WebSite.Template();
-                temp.IsServer = true;
+                WebSite.Template copy = new WebSite.Template();
+                copy.IsServer = true;
                 // The copy gets a fresh Guid, so copying the same local template twice makes two
                 // separate server templates.
-                temp.ServerTemplate = BizTemplate.NewBizTemplate(oldT.UserName, Guid.NewGuid(), false);
-                temp.Name = oldT.Name;
-                temp.Body = oldT.Body;
-                temp.ServerTemplate.CreateDate = new Csla.SmartDate(dt);
-                temp.ServerTemplate.LastModifiedDate = new Csla.SmartDate(dt);
+                copy.ServerTemplate = BizTemplate.NewBizTemplate(oldT.UserName, Guid.NewGuid(), false);
+                copy.Name = oldT.Name;
+                copy.Body = oldT.Body;
+                copy.ServerTemplate.CreateDate = new Csla.SmartDate(dt);
+                copy.ServerTemplate.LastModifiedDate = new Csla.SmartDate(dt);
                 // A null description is stored as an empty string.
-                temp.Description = oldT.Description == null ? string.Empty : oldT.Description;
-                temp.ShareLevel = oldT.ShareLevel;
-                temp.Owner = oldT.Owner;
-                temp.SaveTemplate();
+                copy.Description = oldT.Description == null ? string.Empty : oldT.Description;
+                copy.ShareLevel = oldT.ShareLevel;
+                copy.Owner = oldT.Owner;
+                copy.SaveTemplate();
                 break;
             }
             // The list is rebuilt even when nothing was selected or the copy stopped early.

@@ -74,14 +74,14 @@ namespace SelviBex.WebSite
             {
                 mSettings = value;
                 mLoading = true;
-                bool b = value != null;
-                txtUserName.Text = b ? value.UserName : string.Empty;
-                txtPassword.Text = b ? value.Password : string.Empty;
-                txtPrivacyData.Text = b ? value.PrivacyData : string.Empty;
-                lblUserName.Text = b && !String.IsNullOrEmpty(value.UserNameHint) ? value.UserNameHint : "User Name";
-                lblPassword.Text = b && !String.IsNullOrEmpty(value.PasswordHint) ? value.PasswordHint : "Password";
-                lblPrivacyData.Text = b && !String.IsNullOrEmpty(value.PrivacyDataHint) ? value.PrivacyDataHint : "Privacy Data";
-                txtUserName.Enabled = txtPassword.Enabled = txtPrivacyData.Enabled = b;
+                bool hasSettings = value != null;
+                txtUserName.Text = hasSettings ? value.UserName : string.Empty;
+                txtPassword.Text = hasSettings ? value.Password : string.Empty;
+                txtPrivacyData.Text = hasSettings ? value.PrivacyData : string.Empty;
+                lblUserName.Text = hasSettings && !String.IsNullOrEmpty(value.UserNameHint) ? value.UserNameHint : "User Name";
+                lblPassword.Text = hasSettings && !String.IsNullOrEmpty(value.PasswordHint) ? value.PasswordHint : "Password";
+                lblPrivacyData.Text = hasSettings && !String.IsNullOrEmpty(value.PrivacyDataHint) ? value.PrivacyDataHint : "Privacy Data";
+                txtUserName.Enabled = txtPassword.Enabled = txtPrivacyData.Enabled = hasSettings;
                 mLoading = false;
             }
         }

@@ -28,9 +28,9 @@ namespace SelviBex.WebSite
         private WebSitePanel()
         {
         }
-        public WebSitePanel(Template t, MDIParent objParent, string canRun)
+        public WebSitePanel(Template t, MDIParent parent, string canRun)
         {
-            this.Parent = objParent;
+            this.Parent = parent;
             InitializeComponent();
 
             CoreData.PropertyChanged 

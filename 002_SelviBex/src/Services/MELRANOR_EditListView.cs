@@ -28,7 +28,7 @@ namespace SelviBex.Services
 		/// The script tags a page's Url, PostData and Referer may hold; the runner replaces each
 		/// with the site's or page's value before the request is sent.
 		/// </summary>
-		public static readonly string[] RString = new string[] {
+		public static readonly string[] ScriptTags = new string[] {
 			"<%Page.Site.UserName%>", "<%Page.Site.Password%>", "<%Page.Site.PrivacyData%>",
 			"<%Page.Site.Data%>", "<%Page.Site.Tag%>",
 			"<%Page.PrePage.Data%>", "<%Page.PrePage.Tag%>", "<%Page.PrePage.VerificationCode%>",

@@ -299,7 +299,7 @@ namespace SelviBex.Download.Editor
         {
             txtEncodeData.WordWrap = true;
 
-            lstPostData.BoundListToColumn(1, ConstClass.RString);
+            lstPostData.BoundListToColumn(1, ConstClass.ScriptTags);
         }
 
         private void OK_Click(object sender, EventArgs e)

@@ -52,8 +52,7 @@ namespace SelviBex
                 _Count = value;
                 // Page count rounds up, so for example a count of 45 with a page size of 20 gives
                 // 3 pages, and a count of 0 gives 0 pages.
-                double iCount = (double)_Count / (double)_PageSize;
-                PageCount = (int)Math.Ceiling(iCount);
+                PageCount = (int)Math.Ceiling((double)_Count / _PageSize);
             }
         }
         private int _GoIndex;

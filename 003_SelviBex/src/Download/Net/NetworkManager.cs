@@ -19,7 +19,7 @@ namespace SelviBex.Download.Net
 		{
 			GlobalSettings.Default.SettingChanging +=
 				new SettingChangingEventHandler(Default_SettingChanging);
-			SetProxy((ProxySelector)GlobalSettings.Default.ProxySelector);
+			SetProxy(GlobalSettings.Default.ProxySelector);
 		}
 
 		static void Default_SettingChanging(object sender, SettingChangingEventArgs e)
@@ -28,7 +28,6 @@ namespace SelviBex.Download.Net
 			// event arguments, not from the settings object.
 			if (e.SettingName == "ProxySelector")
 			{
-				GlobalSettings settings = GlobalSettings.Default;
 				SetProxy((ProxySelector)e.NewValue);
 			}
 		}
@@ -52,12 +51,12 @@ namespace SelviBex.Download.Net
 					// Credentials are kept as "user:password"; anything that does not split into
 					// exactly two parts, such as a password with a colon, leaves the proxy without
 					// credentials.
-					string[] strArray = GlobalSettings.Default.ProxyCredentials.Split(new char[] { ':' });
-					if (strArray.Length == 2)
+					string[] userAndPassword = GlobalSettings.Default.ProxyCredentials.Split(new char[] { ':' });
+					if (userAndPassword.Length == 2)
 					{
 						credential = new NetworkCredential();
-						credential.UserName = strArray[0];
-						credential.Password = strArray[1];
+						credential.UserName = userAndPassword[0];
+						credential.Password = userAndPassword[1];
 					}
 					defaultWebProxy.Credentials = credential;
 					WebRequest.DefaultWebProxy = defaultWebProxy;

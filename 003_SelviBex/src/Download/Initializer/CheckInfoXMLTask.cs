@@ -27,11 +27,9 @@ namespace SelviBex.Download.Initializer
 				if (!NetworkInterface.GetIsNetworkAvailable()) {
 					return;
 				}
-				DateTime dateTime = LastModifiedDate();
-				ConditionalGet(dateTime);
+				ConditionalGet(LastModifiedDate());
 			} catch (Exception ex) {
-				Exception exception = ex;
-				InitManager.SetException(exception);
+				InitManager.SetException(ex);
 			} finally {
 				if (response != null) {
 					response.Close();
@@ -57,17 +55,15 @@ namespace SelviBex.Download.Initializer
 
 		private void ConditionalGet(DateTime LocalDate)
 		{
-			string text = GlobalSettings.Default.PathBase + DataFileName;
-			request = (HttpWebRequest)WebRequest.Create(text);
+			request = (HttpWebRequest)WebRequest.Create(GlobalSettings.Default.PathBase + DataFileName);
 			// The server answers 304 when its copy is no newer than LocalDate, so no body is sent.
 			request.IfModifiedSince = LocalDate;
 			request.Method = "GET";
 			try {
 				response = (HttpWebResponse)request.GetResponse();
 			} catch (WebException ex) {
-				WebException ex2 = ex;
-				if (ex2.Response != null) {
-					response = (HttpWebResponse)ex2.Response;
+				if (ex.Response != null) {
+					response = (HttpWebResponse)ex.Response;
 				} else {
 					throw;
 				}
@@ -92,19 +88,19 @@ namespace SelviBex.Download.Initializer
 						// Downloads to a temporary file so a failed transfer never replaces the
 						// existing info.xml.
 						fsStream = new FileStream("./info.xml.temp", FileMode.Create, FileAccess.Write, FileShare.None);
-						long num = response.ContentLength;
-						byte[] array = new byte[1024];
+						long length = response.ContentLength;
+						byte[] buffer = new byte[1024];
 						fsStream.SetLength(response.ContentLength);
 						int count = 0;
-						while (fsStream.Position < num) {
-							count = responseStream.Read(array, 0, 1024);
+						while (fsStream.Position < length) {
+							count = responseStream.Read(buffer, 0, 1024);
 							if (count == 0) {
 								throw new EndOfStreamException();
 							}
-							fsStream.Write(array, 0, count);
+							fsStream.Write(buffer, 0, count);
 							// Percent done, for example 512 of 2048 bytes gives 25.
-							int num2 = (int)(fsStream.Position * 100 / num);
-							InitManager.SetMessage(GlobalResources.Downloading + num2.ToString() + "%");
+							int percent = (int)(fsStream.Position * 100 / length);
+							InitManager.SetMessage(GlobalResources.Downloading + percent.ToString() + "%");
 						}
 						fsStream.Close();
 					} catch {

@@ -36,7 +36,7 @@ namespace SelviBex.Download.WebSite
 
         #region private member
         AutoResetEvent autoevent = new AutoResetEvent(false);
-        private LifetimePosition tpLifetime;
+        private LifetimePosition mLifetimeStatus;
         private WebSiteData mWebSite;
 
         [Browsable(false)]
@@ -72,7 +72,7 @@ namespace SelviBex.Download.WebSite
 
         private string mUserAgent = null;
         private string mReturnType = null;
-        string mResponseMessage = null;
+        string mPageMessage = null;
 
         List<WebSiteLink> linksField = new List<WebSiteLink>();
         Event beforeSendField = new Event();
@@ -104,13 +104,13 @@ namespace SelviBex.Download.WebSite
         {
             get
             {
-                return tpLifetime;
+                return mLifetimeStatus;
             }
             set
             {
-                if (tpLifetime != value)
+                if (mLifetimeStatus != value)
                 {
-                    tpLifetime = value;
+                    mLifetimeStatus = value;
                     OnStatusChanged(this);
                 }
             }
@@ -514,9 +514,9 @@ namespace SelviBex.Download.WebSite
             Page.PlainText = UserUtil.ParseHtml2Str(Page.Text);
             SetMessage("Get Urls.");
             //Get Url Links
-            UrlSpider UrlSpider = new UrlSpider();
+            UrlSpider urlSpider = new UrlSpider();
             Page.Links = new List<string>();
-            foreach (Uri u in UrlSpider.Parse(new Uri(Page.Url), Page.Text))
+            foreach (Uri u in urlSpider.Parse(new Uri(Page.Url), Page.Text))
             {
                 Page.Links.Add(u.AbsoluteUri);
             }
@@ -563,9 +563,7 @@ namespace SelviBex.Download.WebSite
             RunResponseHeaders = WebSite.HttpBrowser.ResponseHeaders.ToString();
             if (!String.IsNullOrEmpty(WebSite.HttpBrowser.ResponseHeaders["Content-Type"]))
             {
-                string sContentType = WebSite.HttpBrowser.ResponseHeaders["Content-Type"];
-                HttpContentType ct = Response.GetFileType(sContentType);
-                switch (ct)
+                switch (Response.GetFileType(WebSite.HttpBrowser.ResponseHeaders["Content-Type"]))
                 {
                     case HttpContentType.Text:
                         TextType();
@@ -666,9 +664,9 @@ namespace SelviBex.Download.WebSite
 
             //Get Url Links
             SetMessage("Get Urls.");
-            var UrlSpider = new UrlSpider();
+            var urlSpider = new UrlSpider();
             Page.Links = new List<string>();
-            foreach (var u in UrlSpider.Parse(new Uri(Page.Url), Page.Text))
+            foreach (var u in urlSpider.Parse(new Uri(Page.Url), Page.Text))
                 Page.Links.Add(u.AbsoluteUri);
 
             ContentType = HttpContentType.Text;
@@ -796,9 +794,9 @@ namespace SelviBex.Download.WebSite
         {
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(WebSiteLink));
             StringReader reader = new StringReader(xml);
-            WebSiteLink site = xmlSerializer.Deserialize(reader) as WebSiteLink;
+            WebSiteLink link = xmlSerializer.Deserialize(reader) as WebSiteLink;
             reader.Close();
-            return site;
+            return link;
         }
 
 
@@ -1115,11 +1113,11 @@ namespace SelviBex.Download.WebSite
         {
             get
             {
-                return mResponseMessage;
+                return mPageMessage;
             }
             set
             {
-                mResponseMessage = value;
+                mPageMessage = value;
             }
         }
 

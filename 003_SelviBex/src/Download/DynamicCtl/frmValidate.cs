@@ -33,7 +33,7 @@ namespace SelviBex.Download.DynamicCtl
         /// <summary>
         /// Set when the dialog closes, so the waiting page goes on.
         /// </summary>
-        public AutoResetEvent T { get; set; }
+        public AutoResetEvent Done { get; set; }
 
         public Image Img
         {
@@ -58,8 +58,8 @@ namespace SelviBex.Download.DynamicCtl
             if (DialogResult == DialogResult.OK && GetCode != null)
                 GetCode(txtCode.Text);
             // Closing without a code also lets the page go on, with no code.
-            if (T != null)
-                T.Set();
+            if (Done != null)
+                Done.Set();
         }
     }
 }

@@ -15,7 +15,7 @@ namespace SelviBex.Download.DynamicCtl
         private class VCode
         {
             public Image Img;
-            public AutoResetEvent T;
+            public AutoResetEvent Done;
             public GetCodeEventHandler GetCode;
             public string Name;
             public override string ToString() { return Name; }
@@ -56,11 +56,11 @@ namespace SelviBex.Download.DynamicCtl
         }
 
         /// <summary>
-        /// Queues a code image; getCode receives the typed code and t is set once it is answered.
+        /// Queues a code image; getCode receives the typed code and done is set once it is answered.
         /// </summary>
-        public void AddVCode(Image img, AutoResetEvent t, GetCodeEventHandler getCode, string name)
+        public void AddVCode(Image img, AutoResetEvent done, GetCodeEventHandler getCode, string name)
         {
-            lstCodes.Items.Add(new VCode { Img = img, T = t, GetCode = getCode, Name = name });
+            lstCodes.Items.Add(new VCode { Img = img, Done = done, GetCode = getCode, Name = name });
             ShowFirst();
         }
 
@@ -81,7 +81,7 @@ namespace SelviBex.Download.DynamicCtl
             lstCodes.Items.RemoveAt(0);
             if (code.GetCode != null)
                 code.GetCode(txtCode.Text);
-            code.T.Set();
+            code.Done.Set();
             txtCode.Clear();
             ShowFirst();
         }

@@ -340,7 +340,7 @@ namespace SelviBex.Download.WebSite
                             WebSiteData.async.Post(new SendOrPostCallback(o =>
                             {
                                 frmValidate dlg = new frmValidate();
-                                dlg.T = autoevent;
+                                dlg.Done = autoevent;
                                 dlg.Img = Image;
                                 dlg.GetCode = GetCode;
                                 dlg.Title = Name;

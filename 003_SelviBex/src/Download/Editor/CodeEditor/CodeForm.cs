@@ -193,8 +193,7 @@ namespace SelviBex.Download.Editor.CodeEditor {
                 textBoxTooltip.Size = new Size(textBoxTooltip.Text.Length * 6, textBoxTooltip.Height);
                 if (textBoxTooltip.Width > 300) {
                     textBoxTooltip.Width = 300;
-                    int lines = 0;
-                    lines = textBoxTooltip.Text.Length / 50;
+                    int lines = textBoxTooltip.Text.Length / 50;
                     textBoxTooltip.Height = lines * 15;
                 }
                 textBoxTooltip.Show();
@@ -280,8 +279,7 @@ namespace SelviBex.Download.Editor.CodeEditor {
 			Hashtable namespaces = new Hashtable();
 
 			Assembly asm = Assembly.LoadFile(filename);
-			Type[] types = asm.GetTypes();
-			foreach (Type type in types) {
+			foreach (Type type in asm.GetTypes()) {
 				GetTypeTree(namespaces, type, tv);
 			}
 		}
@@ -310,15 +308,15 @@ namespace SelviBex.Download.Editor.CodeEditor {
 				if (nameSpaceNode == null) {
 					string[] names = ns.Split('.');
 					TreeNode tn = tv.Nodes.Add(names[0]);
-					string str = names[0];
-					if (!namespaces.ContainsKey(str)) {
-						namespaces.Add(str, tn);
+					string prefix = names[0];
+					if (!namespaces.ContainsKey(prefix)) {
+						namespaces.Add(prefix, tn);
 					}
 					for(int i = 1; i < names.Length; i++) {
 						tn = tn.Nodes.Add(names[i]);
-						str = str + "." + names[i];
-						if (!namespaces.ContainsKey(str)) {
-							namespaces.Add(str, tn);
+						prefix = prefix + "." + names[i];
+						if (!namespaces.ContainsKey(prefix)) {
+							namespaces.Add(prefix, tn);
 						}
 					}
 				}
@@ -326,15 +324,15 @@ namespace SelviBex.Download.Editor.CodeEditor {
 					string[] names = ns.Split('.');
 					TreeNode tn = null;
 					if (!namespaces.ContainsKey(ns)) {
-						string str1 = names[0];
+						string prefix = names[0];
 						for(int i = 1; i < names.Length; i++) {
-							str1 = str1 + "." + names[i];
-							if (!namespaces.ContainsKey(str1)) {
+							prefix = prefix + "." + names[i];
+							if (!namespaces.ContainsKey(prefix)) {
 								if (tn == null)
 									tn = nameSpaceNode.Nodes.Add(names[i]);
 								else
 									tn = tn.Nodes.Add(names[i]);
-								namespaces.Add(str1, tn);
+								namespaces.Add(prefix, tn);
 							}
 						}
 					}
@@ -370,15 +368,15 @@ namespace SelviBex.Download.Editor.CodeEditor {
 						if (nameSpaceNode == null) {
 							string[] names = type.Namespace.Split('.');
 							TreeNode tn1 = tv.Nodes.Add(names[0]);
-							string str = names[0];
-							if (!namespaces.ContainsKey(str)) {
-								namespaces.Add(str, tn1);
+							string prefix = names[0];
+							if (!namespaces.ContainsKey(prefix)) {
+								namespaces.Add(prefix, tn1);
 							}
 							for(int i = 1; i < names.Length; i++) {
 								tn1 = tn1.Nodes.Add(names[i]);
-								str = str + "." + names[i];
-								if (!namespaces.ContainsKey(str)) {
-									namespaces.Add(str, tn1);
+								prefix = prefix + "." + names[i];
+								if (!namespaces.ContainsKey(prefix)) {
+									namespaces.Add(prefix, tn1);
 								}
 							}
 							tn = tn1.Nodes.Add(type.Name);
@@ -419,20 +417,20 @@ namespace SelviBex.Download.Editor.CodeEditor {
 		/// as the parameter tooltip.
 		/// </summary>
 		private void addMembers(TreeNode treeNode, Type type) {
-			MemberInfo[] minfo = type.GetMembers();
-			for(int j = 0; j < minfo.Length; j++) {
-				if (minfo[j].ReflectedType.IsPublic && minfo[j].MemberType != MemberTypes.Method) {
-					TreeNode tn = treeNode.Nodes.Add(minfo[j].Name);
-					tn.Tag = minfo[j].MemberType;
+			MemberInfo[] members = type.GetMembers();
+			for(int j = 0; j < members.Length; j++) {
+				if (members[j].ReflectedType.IsPublic && members[j].MemberType != MemberTypes.Method) {
+					TreeNode tn = treeNode.Nodes.Add(members[j].Name);
+					tn.Tag = members[j].MemberType;
 				}
 			}
-			MethodInfo[] method = type.GetMethods();
-			for(int j = 0; j < method.Length; j++) {
-				TreeNode tn = treeNode.Nodes.Add(method[j].Name);
+			MethodInfo[] methods = type.GetMethods();
+			for(int j = 0; j < methods.Length; j++) {
+				TreeNode tn = treeNode.Nodes.Add(methods[j].Name);
 				String methodparams = "";
-				ParameterInfo[] param = method[j].GetParameters();
-				for(int k = 0; k < param.Length; k++) {
-					methodparams += param[k].ParameterType.ToString() + @" " + param[k].Name + ", ";
+				ParameterInfo[] parameters = methods[j].GetParameters();
+				for(int k = 0; k < parameters.Length; k++) {
+					methodparams += parameters[k].ParameterType.ToString() + @" " + parameters[k].Name + ", ";
 				}
 				// Removes the trailing ", ". A method with no parameters keeps an empty string
 				// tag, and that still marks it as a method in the list.
@@ -454,8 +452,7 @@ namespace SelviBex.Download.Editor.CodeEditor {
 			if (foundNode)
 				return;
 			string param = "";
-			int pos = 0;
-			pos = path.IndexOf(".");
+			int pos = path.IndexOf(".");
 			if (pos != -1) {
 				param = path.Substring(0, pos);
 				if (currentPath != "") {
@@ -529,8 +526,7 @@ namespace SelviBex.Download.Editor.CodeEditor {
                             signId = 2;
                             if (lst[i].Tag is MemberTypes)
                             {
-                                MemberTypes mt = (MemberTypes)lst[i].Tag;
-                                switch (mt)
+                                switch ((MemberTypes)lst[i].Tag)
                                 {
                                     case MemberTypes.Custom:
                                         signId = 1;

@@ -14,17 +14,17 @@ namespace SelviBex.Download.Editor.CodeEditor
 	public class CodeEditor
 	{
 		/// <summary>
-		/// Adds a node per property of type. With recursive, a property whose type (or, given obj,
-		/// whose value's type) comes from the same assembly gets its own properties below it, one
-		/// level deep.
+		/// Adds a node per property of type. With recursive, a property whose type (or, given
+		/// instance, whose value's type) comes from the same assembly gets its own properties below
+		/// it, one level deep.
 		/// </summary>
-		public static void SetPropertyNode(TreeNode tn, Type type, object obj, bool recursive)
+		public static void SetPropertyNode(TreeNode tn, Type type, object instance, bool recursive)
 		{
 			foreach (PropertyInfo pi in type.GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(Visible))
 			{
 				TreeNode node = tn.Nodes.Add(pi.Name);
 				node.Tag = MemberTypes.Property;
-				Type t = MemberType(pi, obj);
+				Type t = MemberType(pi, instance);
 				if (recursive && t.Assembly == type.Assembly)
 					SetPropertyNode(node, t, null, false);
 			}
@@ -53,10 +53,10 @@ namespace SelviBex.Download.Editor.CodeEditor
 			}
 		}
 
-		static Type MemberType(PropertyInfo pi, object obj)
+		static Type MemberType(PropertyInfo pi, object instance)
 		{
-			object v = obj == null || pi.GetIndexParameters().Length > 0 ? null : pi.GetValue(obj, null);
-			return v != null ? v.GetType() : pi.PropertyType;
+			object value = instance == null || pi.GetIndexParameters().Length > 0 ? null : pi.GetValue(instance, null);
+			return value != null ? value.GetType() : pi.PropertyType;
 		}
 
 		static bool Visible(MemberInfo mi)

@@ -39,17 +39,17 @@ namespace SelviBex.Download.Editor
                 return base.EditValue(provider, value);
 
             //Trả về đối tượng cần edit
-            SourceCodeViewer rs = new SourceCodeViewer();
-            rs.Source = value as string;
-            rs.ShowDialog();
+            SourceCodeViewer viewer = new SourceCodeViewer();
+            viewer.Source = value as string;
+            viewer.ShowDialog();
 
             // Lets a WebSiteBase owner raise its own change notification once the viewer has
             // closed.
             if (context.Instance is WebSiteBase)
                 (context.Instance as WebSiteBase).RaiseWSPropertyChange();
 
-            value = rs.Source;
-            rs.Dispose();
+            value = viewer.Source;
+            viewer.Dispose();
 
             return value;
         }

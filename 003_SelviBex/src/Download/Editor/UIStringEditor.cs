@@ -52,12 +52,12 @@ namespace SelviBex.Download.Editor
 				return base.EditValue(context, provider, value);
 
 			bool readOnly = context.PropertyDescriptor != null && context.PropertyDescriptor.IsReadOnly;
-			SourceCodeViewer rs = new SourceCodeViewer();
-			rs.Source = value is byte[] ? Encoding.Default.GetString((byte[])value) : value as string;
-			rs.ReadOnly = readOnly;
-			if (rs.ShowDialog() != DialogResult.OK || readOnly)
+			SourceCodeViewer viewer = new SourceCodeViewer();
+			viewer.Source = value is byte[] ? Encoding.Default.GetString((byte[])value) : value as string;
+			viewer.ReadOnly = readOnly;
+			if (viewer.ShowDialog() != DialogResult.OK || readOnly)
 				return value;
-			return Changed(context, value, rs.Source);
+			return Changed(context, value, viewer.Source);
 		}
 
 		/// <summary>

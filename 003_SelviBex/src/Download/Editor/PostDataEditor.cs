@@ -282,7 +282,7 @@ namespace SelviBex.Download.Editor
             this.Name = "PostDataEditor";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Text Editor";
-            this.Load += new System.EventHandler(this.TextViewer_Load);
+            this.Load += new System.EventHandler(this.PostDataEditor_Load);
             this.tabControl.ResumeLayout(false);
             this.tabRawData.ResumeLayout(false);
             this.groupBox1.ResumeLayout(false);
@@ -295,7 +295,7 @@ namespace SelviBex.Download.Editor
 		}
         #endregion
 
-        private void TextViewer_Load(object sender, EventArgs e)
+        private void PostDataEditor_Load(object sender, EventArgs e)
         {
             txtEncodeData.WordWrap = true;
 
@@ -343,33 +343,33 @@ namespace SelviBex.Download.Editor
                 lstPostData.Items.Add(item);
             }
             
-            string[] coll = url.Split(new string[] { "&" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] pairs = url.Split(new string[] { "&" }, StringSplitOptions.RemoveEmptyEntries);
 
-            foreach (string str in coll)
+            foreach (string pair in pairs)
             { 
                 // Tách lấn 1
-                string[] item2 = str.Split(new string[] { "=" }, 2, StringSplitOptions.None);
+                string[] nameValue = pair.Split(new string[] { "=" }, 2, StringSplitOptions.None);
                 // The split stops at the first '='. So "a=" gives a row with an empty value, "a" a
                 // row with no value, and "a=1=2" or "v=YQ==" keep every '=' after the first.
-                if (item2.Length > 0)
+                if (nameValue.Length > 0)
                 {
-                    if (item2.Length == 2)
+                    if (nameValue.Length == 2)
                     {
-                        ListViewItem itemG = new ListViewItem(item2[0]);
+                        ListViewItem row = new ListViewItem(nameValue[0]);
                         // SetRawData once wrote a space as %2B. Turning %2B
                         // into '+' first makes UrlDecode give the space back. A literal '+' is
                         // encoded as lowercase %2b, which this case-sensitive replace leaves
                         // alone.
-                        itemG.SubItems.Add(HttpUtility.UrlDecode(item2[1].Replace("%2B", "+")));
-                        itemG.Tag = "";
-                        lstPostData.Items.Add(itemG);
+                        row.SubItems.Add(HttpUtility.UrlDecode(nameValue[1].Replace("%2B", "+")));
+                        row.Tag = "";
+                        lstPostData.Items.Add(row);
                     }
-                    else if (item2.Length == 1)
+                    else if (nameValue.Length == 1)
                     {
-                        ListViewItem itemG = new ListViewItem(item2[0]);
-                        itemG.SubItems.Add(string.Empty);
-                        itemG.Tag = "";
-                        lstPostData.Items.Add(itemG);
+                        ListViewItem row = new ListViewItem(nameValue[0]);
+                        row.SubItems.Add(string.Empty);
+                        row.Tag = "";
+                        lstPostData.Items.Add(row);
                     }
                 }
             }

@@ -49,11 +49,10 @@ namespace SelviBex.Library
         private int mCount;
 
         /// <summary>
-        /// This hides the inherited Count. It holds the total row count reported by
-        /// GetShareTemplatePages, not the number of loaded items, and stays 0 after a fetch by user
-        /// name. Reading Count through a base or interface reference gives the item count instead.
+        /// The total row count reported by GetShareTemplatePages, not the number of loaded items;
+        /// it stays 0 after a fetch by user name. Count gives the number of loaded items.
         /// </summary>
-        public int Count
+        public int RecordCount
         {
             get { return mCount; }
             set { mCount = value; }
@@ -87,7 +86,7 @@ namespace SelviBex.Library
                 
                 // Single throws unless exactly one row comes back, and Value throws if the
                 // returned count is null.
-                this.Count = ctx.DataContext.GetShareTemplatePages(Csla.ApplicationContext.User.Identity.Name, criteria.PageSize).Single().RowCount.Value;
+                this.RecordCount = ctx.DataContext.GetShareTemplatePages(Csla.ApplicationContext.User.Identity.Name, criteria.PageSize).Single().RowCount.Value;
             }
             RaiseListChangedEvents = true;
         }

@@ -142,7 +142,7 @@ namespace SelviBex.Tests
             var page = BizTemplateList.GetBizTemplateList(1, 2);
             Assert.Equal(new[] { shared[1].Id, shared[0].Id }, page.Select(x => x.Id));
             using (var ctx = Db())
-                Assert.Equal(ctx.Templates.Count(x => x.UserName != user && x.ShareLevel != 0), page.Count);
+                Assert.Equal(ctx.Templates.Count(x => x.UserName != user && x.ShareLevel != 0), page.RecordCount);
 
             BizTemplate.CloneNewLinkTemplate(page[1]).Save();
             var mine = BizTemplateList.GetBizTemplateList(user);

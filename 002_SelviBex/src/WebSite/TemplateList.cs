@@ -104,7 +104,7 @@ namespace SelviBex.WebSite
             BizTemplateList list = BizTemplateList.GetBizTemplateList(pageIndex, pageSize);
             if (list != null)
             {
-                count = list.Count;
+                count = list.RecordCount;
                 foreach (BizTemplate bt in list)
                     dic.Add(CreateTemplate(bt));
             }

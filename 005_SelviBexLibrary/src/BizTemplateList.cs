@@ -74,13 +74,13 @@ namespace SelviBex.Library
             {
                 // The procedure takes page size before page index, the reverse of the PageCriteria
                 // constructor.
-                var temps = ctx.DataContext.GetShareTemplate(Csla.ApplicationContext.User.Identity.Name, criteria.PageSize, criteria.PageIndex);
-                foreach (var temp in temps)
+                var templates = ctx.DataContext.GetShareTemplate(Csla.ApplicationContext.User.Identity.Name, criteria.PageSize, criteria.PageIndex);
+                foreach (var template in templates)
                 {
                     this.Add(
-                        BizTemplate.NewBizTemplate(false, temp.UserName, temp.TemplateId,
-                    temp.Name, temp.Description, temp.Contents.Value, temp.UserName, temp.ShowSid ? temp.Sid.ToString() : temp.UserName,
-                    temp.ShareLevel, temp.Grade, temp.CreateDate, temp.LastModifiedDate)
+                        BizTemplate.NewBizTemplate(false, template.UserName, template.TemplateId,
+                    template.Name, template.Description, template.Contents.Value, template.UserName, template.ShowSid ? template.Sid.ToString() : template.UserName,
+                    template.ShareLevel, template.Grade, template.CreateDate, template.LastModifiedDate)
                 );    
                 }
                 
@@ -99,22 +99,22 @@ namespace SelviBex.Library
                 // The first NewBizTemplate argument marks links: false for own templates, true for
                 // linked ones. Links show the owner's name, or the owner's Sid when the owner
                 // allows it.
-                var temps = ctx.DataContext.GetMyTemplate(null, userName);
-                foreach (var temp in temps)
+                var templates = ctx.DataContext.GetMyTemplate(null, userName);
+                foreach (var template in templates)
                 {
                     this.Add(
-                    BizTemplate.NewBizTemplate(false, temp.UserName, temp.TemplateId,
-                    temp.Name, temp.Description, temp.Contents.Value, temp.UserName, temp.ShowSid ? temp.Sid.ToString() : temp.UserName,
-                    temp.ShareLevel, temp.Grade, temp.CreateDate, temp.LastModifiedDate));
+                    BizTemplate.NewBizTemplate(false, template.UserName, template.TemplateId,
+                    template.Name, template.Description, template.Contents.Value, template.UserName, template.ShowSid ? template.Sid.ToString() : template.UserName,
+                    template.ShareLevel, template.Grade, template.CreateDate, template.LastModifiedDate));
                 }
 
                 var links = ctx.DataContext.GetMyLinkTemplate(null, userName);
-                foreach (var temp in links)
+                foreach (var link in links)
                 {
                     this.Add(
-                    BizTemplate.NewBizTemplate(true, temp.UserName, temp.TemplateId,
-                    temp.Name, temp.Description, temp.Contents.Value, temp.OwnerName, temp.OwnerShowSid ? temp.OwnerSid.ToString() : temp.OwnerName,
-                    temp.ShareLevel, temp.Grade, temp.CreateDate, temp.LastModifiedDate));
+                    BizTemplate.NewBizTemplate(true, link.UserName, link.TemplateId,
+                    link.Name, link.Description, link.Contents.Value, link.OwnerName, link.OwnerShowSid ? link.OwnerSid.ToString() : link.OwnerName,
+                    link.ShareLevel, link.Grade, link.CreateDate, link.LastModifiedDate));
                 }
             }
             RaiseListChangedEvents = true;

@@ -159,10 +159,10 @@ namespace SelviBex.Library
                 get { return mRoleName; }
             }
 
-            internal Criteria(string userName, string friendName)
+            internal Criteria(string userName, string roleName)
             {
                 mUserName = userName;
-                mRoleName = friendName;
+                mRoleName = roleName;
             }
         }
 
@@ -182,12 +182,12 @@ namespace SelviBex.Library
         { 
             using (var ctx = ContextManager<SelviBexDataContext>.GetManager("SelviBex"))
             {
-                UsersInRole i = new UsersInRole();
+                UsersInRole userInRole = new UsersInRole();
 
-				i.UserName = ReadProperty(UserNameProperty);
-				i.RoleName = ReadProperty(RoleNameProperty);
+				userInRole.UserName = ReadProperty(UserNameProperty);
+				userInRole.RoleName = ReadProperty(RoleNameProperty);
 
-                ctx.DataContext.UsersInRoles.InsertOnSubmit(i);
+                ctx.DataContext.UsersInRoles.InsertOnSubmit(userInRole);
                 ctx.DataContext.SubmitChanges();
             }
         }
@@ -201,9 +201,9 @@ namespace SelviBex.Library
         {
             using (var ctx = ContextManager<SelviBexDataContext>.GetManager("SelviBex"))
             {
-                var c = ctx.DataContext.UsersInRoles.First(p => p.UserName == criteria.UserName && p.RoleName == criteria.RoleName);
+                var userInRole = ctx.DataContext.UsersInRoles.First(p => p.UserName == criteria.UserName && p.RoleName == criteria.RoleName);
 
-                ctx.DataContext.UsersInRoles.DeleteOnSubmit(c);
+                ctx.DataContext.UsersInRoles.DeleteOnSubmit(userInRole);
                 ctx.DataContext.SubmitChanges();
             }
         }
@@ -586,33 +586,33 @@ namespace SelviBex.Library
             {
                 if (ReadProperty(IsLinkProperty))
                 {
-                    LinkTemplate i = new LinkTemplate();
+                    LinkTemplate link = new LinkTemplate();
 
-                    i.TemplateId = ReadProperty(IdProperty);
-                    i.Contents = new XElement("T", ReadProperty(ContentsProperty));
-                    i.UserName = ReadProperty(UserNameProperty);
-                    i.OwnerName = ReadProperty(OwnerProperty);
-                    i.CreateDate = ReadProperty(CreateDateProperty);
-                    i.LastModifiedDate = ReadProperty(LastModifiedDateProperty);
+                    link.TemplateId = ReadProperty(IdProperty);
+                    link.Contents = new XElement("T", ReadProperty(ContentsProperty));
+                    link.UserName = ReadProperty(UserNameProperty);
+                    link.OwnerName = ReadProperty(OwnerProperty);
+                    link.CreateDate = ReadProperty(CreateDateProperty);
+                    link.LastModifiedDate = ReadProperty(LastModifiedDateProperty);
 
-                    ctx.DataContext.LinkTemplates.InsertOnSubmit(i);
+                    ctx.DataContext.LinkTemplates.InsertOnSubmit(link);
                     ctx.DataContext.SubmitChanges();
                 }
                 else
                 {
-                    Template i = new Template();
+                    Template template = new Template();
 
-                    i.TemplateId = ReadProperty(IdProperty);
-                    i.Name = ReadProperty(NameProperty);
-                    i.Description = ReadProperty(DesProperty);
-                    i.Contents = new XElement("T", ReadProperty(ContentsProperty));
-                    i.UserName = ReadProperty(UserNameProperty);
-                    i.ShareLevel = ReadProperty(ShareLevelProperty);
-                    i.Grade = ReadProperty(GradeProperty);
-                    i.CreateDate = ReadProperty(CreateDateProperty);
-                    i.LastModifiedDate = ReadProperty(LastModifiedDateProperty);
+                    template.TemplateId = ReadProperty(IdProperty);
+                    template.Name = ReadProperty(NameProperty);
+                    template.Description = ReadProperty(DesProperty);
+                    template.Contents = new XElement("T", ReadProperty(ContentsProperty));
+                    template.UserName = ReadProperty(UserNameProperty);
+                    template.ShareLevel = ReadProperty(ShareLevelProperty);
+                    template.Grade = ReadProperty(GradeProperty);
+                    template.CreateDate = ReadProperty(CreateDateProperty);
+                    template.LastModifiedDate = ReadProperty(LastModifiedDateProperty);
 
-                    ctx.DataContext.Templates.InsertOnSubmit(i);
+                    ctx.DataContext.Templates.InsertOnSubmit(template);
                     ctx.DataContext.SubmitChanges();
                 }
             }
@@ -629,24 +629,24 @@ namespace SelviBex.Library
             {
                 if (ReadProperty(IsLinkProperty))
                 {
-                    var i = ctx.DataContext.LinkTemplates.Single(p => p.TemplateId == ReadProperty(IdProperty) && p.UserName == ReadProperty(UserNameProperty));
+                    var link = ctx.DataContext.LinkTemplates.Single(p => p.TemplateId == ReadProperty(IdProperty) && p.UserName == ReadProperty(UserNameProperty));
 
-                    i.Contents = new XElement("T", ReadProperty(ContentsProperty));
-                    i.OwnerName = ReadProperty(OwnerProperty);
-                    i.CreateDate = ReadProperty(CreateDateProperty);
-                    i.LastModifiedDate = ReadProperty(LastModifiedDateProperty);
+                    link.Contents = new XElement("T", ReadProperty(ContentsProperty));
+                    link.OwnerName = ReadProperty(OwnerProperty);
+                    link.CreateDate = ReadProperty(CreateDateProperty);
+                    link.LastModifiedDate = ReadProperty(LastModifiedDateProperty);
                 }
                 else
                 {
-                    var i = ctx.DataContext.Templates.Single(p => p.TemplateId == ReadProperty(IdProperty) && p.UserName == ReadProperty(UserNameProperty));
+                    var template = ctx.DataContext.Templates.Single(p => p.TemplateId == ReadProperty(IdProperty) && p.UserName == ReadProperty(UserNameProperty));
 
-                    i.Name = ReadProperty(NameProperty);
-                    i.Description = ReadProperty(DesProperty);
-                    i.Contents = new XElement("T", ReadProperty(ContentsProperty));
-                    i.ShareLevel = ReadProperty(ShareLevelProperty);
-                    i.Grade = ReadProperty(GradeProperty);
-                    i.CreateDate = ReadProperty(CreateDateProperty);
-                    i.LastModifiedDate = ReadProperty(LastModifiedDateProperty);
+                    template.Name = ReadProperty(NameProperty);
+                    template.Description = ReadProperty(DesProperty);
+                    template.Contents = new XElement("T", ReadProperty(ContentsProperty));
+                    template.ShareLevel = ReadProperty(ShareLevelProperty);
+                    template.Grade = ReadProperty(GradeProperty);
+                    template.CreateDate = ReadProperty(CreateDateProperty);
+                    template.LastModifiedDate = ReadProperty(LastModifiedDateProperty);
                 }
                 ctx.DataContext.SubmitChanges();
             }

@@ -113,11 +113,11 @@ namespace SelviBex.Library
                 var result = from p in ctx.DataContext.Configs
                              where p.Id == criteria.Value
                              select p;
-                var x = result.DefaultIfEmpty().Single();
+                var config = result.DefaultIfEmpty().Single();
                 LoadProperty<string>(IdProperty, criteria.Value);
-                if (x !=null )
+                if (config !=null )
                 {
-                    LoadProperty<string>(ValueProperty, x.Value);
+                    LoadProperty<string>(ValueProperty, config.Value);
                 }
                 else
                 {
@@ -145,9 +145,7 @@ namespace SelviBex.Library
         {
             using (var ctx = ContextManager<SelviBexDataContext>.GetManager("SelviBex"))
             {
-                SelviBex.DalLinq.Config vConfig = null;
-                var xConfig = ctx.DataContext.Configs.Where(c => c.Id == criteria.Value).First();
-                vConfig = xConfig;
+                SelviBex.DalLinq.Config vConfig = ctx.DataContext.Configs.Where(c => c.Id == criteria.Value).First();
                 ctx.DataContext.Configs.DeleteOnSubmit(vConfig);
                 ctx.DataContext.SubmitChanges();
             }

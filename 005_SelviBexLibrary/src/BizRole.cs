@@ -95,12 +95,12 @@ namespace SelviBex.Library
         {
             using (var ctx = Csla.Data.ContextManager<DalLinq.SelviBexDataContext>.GetManager("SelviBex"))
             {
-                DalLinq.Role roleinfo = new DalLinq.Role();
-                roleinfo.RoleName = ReadProperty<string>(NameProperty);                          //这里的field是数据库中数据表的field名称
-                roleinfo.Description = ReadProperty<string>(DesProperty);    //而ReadProperty<TProperty>中的参数是我们自己定义的业务对象属性名称
-                ctx.DataContext.Roles.InsertOnSubmit(roleinfo);
+                DalLinq.Role role = new DalLinq.Role();
+                role.RoleName = ReadProperty<string>(NameProperty);                          //这里的field是数据库中数据表的field名称
+                role.Description = ReadProperty<string>(DesProperty);    //而ReadProperty<TProperty>中的参数是我们自己定义的业务对象属性名称
+                ctx.DataContext.Roles.InsertOnSubmit(role);
                 ctx.DataContext.SubmitChanges();
-                mRowName = roleinfo.RoleName;
+                mRowName = role.RoleName;
             }
         }
 

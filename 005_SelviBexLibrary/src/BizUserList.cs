@@ -55,13 +55,13 @@ namespace SelviBex.Library
         private void DataPortal_Fetch(PageCriteria criteria)
         {
 		  RaiseListChangedEvents = false;
-		  var resultX = new List<UserInfo>(); 
+		  var users = new List<UserInfo>(); 
 		  using (var ctx = ContextManager<SelviBexDataContext>.GetManager("SelviBex"))
         {
              var result = ctx.DataContext.GetUserInfo();
              foreach (var item in result)
              {
-                 resultX.Add(new UserInfo(item.UserName, item.Sid, item.ShowSid,
+                 users.Add(new UserInfo(item.UserName, item.Sid, item.ShowSid,
                      item.CreateDate, item.ExpiredDate,
                      item.LastActiveDate, item.Referee, item.IsRead, item.SysMsg, 
                      item.UserMsg, item.Comment, item.RoleName,item.RefRate,
@@ -69,9 +69,9 @@ namespace SelviBex.Library
                      ));
              }
 		  }
-		    RecordCount = resultX.Count;
+		    RecordCount = users.Count;
 			IsReadOnly = false;
-			AddRange(resultX.OrderByDescending(n=>n.LastActiveDate)
+			AddRange(users.OrderByDescending(n=>n.LastActiveDate)
                 .Skip (criteria.PageSize*(criteria.PageIndex-1)).Take (criteria.PageSize));
 			IsReadOnly = true;
 		  RaiseListChangedEvents = true;

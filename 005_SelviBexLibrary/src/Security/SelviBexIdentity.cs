@@ -103,14 +103,14 @@ namespace SelviBex.Library.Security
             (string username, string pwd)
         {
            return  DataPortal.Fetch<SelviBexIdentity>
-               (new ICriteria(username, pwd));
+               (new Criteria(username, pwd));
 
         }
         internal static SelviBexIdentity GetIdentity(string username, string pwd, 
             string systemid, string computername)
         {
             return DataPortal.Fetch<SelviBexIdentity>
-                (new ICriteria(username, pwd,systemid,computername));
+                (new Criteria(username, pwd,systemid,computername));
         }
 
         #endregion
@@ -120,7 +120,7 @@ namespace SelviBex.Library.Security
         private SelviBexIdentity() { /* require use of factory methods */ }
 
         [Serializable]
-        private class ICriteria
+        private class Criteria
         {
             private string _username ;
             private string _pwd ;
@@ -147,7 +147,7 @@ namespace SelviBex.Library.Security
                 get { return _cName; }
             }
 
-            public ICriteria(string username, string pwd,
+            public Criteria(string username, string pwd,
                 string systemid,string computername)
             {
                 _username = username;
@@ -156,7 +156,7 @@ namespace SelviBex.Library.Security
                 _cName = computername;
             }
 
-            public ICriteria(string username, string pwd)
+            public Criteria(string username, string pwd)
             {
                 _username = username;
                 _pwd = pwd;
@@ -165,7 +165,7 @@ namespace SelviBex.Library.Security
             }
         }
 
-        private void DataPortal_Fetch(ICriteria criteria)
+        private void DataPortal_Fetch(Criteria criteria)
         {
             Locked = false; 
 
@@ -198,9 +198,7 @@ namespace SelviBex.Library.Security
 
                 if (udata.Count() > 0)
                 {
-                    var user = udata.Single();
-
-                    Fetch(user);
+                    Fetch(udata.Single());
                     return;
                 }
                 else

@@ -188,7 +188,7 @@ namespace SelviBex.Editor {
 			}
 		}
 
-		public ICSharpCode.TextEditor.TextArea ActiveTextAreaControlTextAreaKeyUp {
+		public ICSharpCode.TextEditor.TextArea ActiveTextArea {
 			get {
 				return edit.ActiveTextAreaControl.TextArea;
 			}

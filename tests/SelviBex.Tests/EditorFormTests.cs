@@ -209,7 +209,7 @@ namespace SelviBex.Tests
                     return list.Items.Cast<object>().Select(o => o.ToString()).ToList();
                 };
                 // The editor takes the keys inside its dialog (Mono's ShowDialog disables every open form).
-                Assert.True(editor.ActiveTextAreaControlTextAreaKeyUp.Focus());
+                Assert.True(editor.ActiveTextArea.Focus());
                 members = type("Page", '.');
                 siteMembers = type("Page.Site", '.');
                 type("Page.UrlEncode", '(');

@@ -25,7 +25,7 @@ namespace SelviBex.Tests {
 
 				// Once the text area is made, both folds show collapsed and the text stays coloured.
 				ed.CreateControl();
-				TextArea area = ed.ActiveTextAreaControlTextAreaKeyUp;
+				TextArea area = ed.ActiveTextArea;
 				Assert.Equal("[SourceFile]:...[/SourceFile]\n[Response]:...\n[Info]: short", area.Text);
 				Assert.Equal(text, ed.EditText);
 				area.Select(1, 3);

@@ -42,29 +42,28 @@ namespace SelviBex.Editor {
 
 			try {
 				// get all lines
-				string msg = document.TextContent;
 				// Splitting on '\n' only keeps the line indices in step with document lines; any
 				// '\r' stays at the end of each string.
-				string[] lines = msg.Split('\n');
+				string[] lines = document.TextContent.Split('\n');
 
 				for(int i = 0; i < lines.Length; ++i) {
-					string str = lines[i];
+					string lineText = lines[i];
 
-					if(str == string.Empty) {
+					if(lineText == string.Empty) {
 						continue;
 					}
 
 					if(curFS == null) {
 						// Opens a section that stays open until a "[/SourceFile]" line;
 						// single-line folds are skipped while a section is open.
-						if(str.StartsWith("[SourceFile]:")) {
-							curFS = new EMsgFoldStart(i, str.IndexOf("]:") + 2);
-						} else if(str.StartsWith("[") && str.IndexOf("]:") > 0 && str.Length > 250) {
-							FoldMarker newMarker = new FoldMarker(document, i, str.IndexOf("]:") + 2, i, str.Length, FoldType.Region, "...");
+						if(lineText.StartsWith("[SourceFile]:")) {
+							curFS = new EMsgFoldStart(i, lineText.IndexOf("]:") + 2);
+						} else if(lineText.StartsWith("[") && lineText.IndexOf("]:") > 0 && lineText.Length > 250) {
+							FoldMarker newMarker = new FoldMarker(document, i, lineText.IndexOf("]:") + 2, i, lineText.Length, FoldType.Region, "...");
 							newMarker.IsFolded = true;
 							list.Add(newMarker);
 						}
-					} else if(str.StartsWith("[/SourceFile]")) {
+					} else if(lineText.StartsWith("[/SourceFile]")) {
 						// Ends at column 0 of the closing line, so the closing tag stays visible.
 						FoldMarker newMarker = new FoldMarker(document, curFS.Line, curFS.Column, i, 0, FoldType.Region, "...");
 						newMarker.IsFolded = true;

@@ -736,11 +736,11 @@ namespace SelviBex
             }
         }
 
-        private void ShowTemplateEditor(Template t, bool bCNull)
+        private void ShowTemplateEditor(Template t, bool newIfNull)
         {
             WebSiteEditor webEditor = NewWebSiteEditor();
 
-            webEditor.Show(t,bCNull);
+            webEditor.Show(t,newIfNull);
         }
         #endregion
 

@@ -26,17 +26,16 @@ namespace SelviBex.Command
         {
             //从程序集中通过反射的方式查询出所有继承自CommandBase的命令服务
             //并注册到commandlist集合中。
-            LoadCommandFromFile();
+            LoadCommandFromAssembly();
         }
 
         /// <summary>
         /// 通过加载当前程序集中的类，装载命令模块
         /// </summary>
-        private static void LoadCommandFromFile()
+        private static void LoadCommandFromAssembly()
         {
             //装载当前程序集中继承自CommandBase的所有命令
-            Type[] types = System.Reflection.Assembly.GetExecutingAssembly().GetTypes();
-            foreach (Type type in types)
+            foreach (Type type in System.Reflection.Assembly.GetExecutingAssembly().GetTypes())
             {
                 // Every subclass must be concrete with a parameterless constructor, or
                 // CreateInstance throws and the type initializer fails.

@@ -487,7 +487,7 @@ namespace SelviBex.User
         /// </summary>
         private static BizTemplate SyncTemplate(BizTemplate btOrignal, BizTemplate btLinked)
         {
-            if (btOrignal.ShareLevel == 0)
+            if (btOrignal.ShareLevel == (short)ShareLevel.None)
             {
                 MessageBox.Show("Sync failed,because the original template is not shared any longer!");
                 return btLinked;

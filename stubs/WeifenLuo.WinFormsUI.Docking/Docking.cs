@@ -182,6 +182,13 @@ namespace WeifenLuo.WinFormsUI.Docking
             base.Dispose(disposing);
         }
 
+        /// <summary>Under Mono a maximized MDI child hides without VisibleChanged; a tab has no maximized state to keep.</summary>
+        protected override void SetVisibleCore(bool value)
+        {
+            if (!value && WindowState == FormWindowState.Maximized) WindowState = FormWindowState.Normal;
+            base.SetVisibleCore(value);
+        }
+
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             base.OnFormClosing(e);

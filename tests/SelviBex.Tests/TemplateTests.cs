@@ -269,7 +269,7 @@ namespace SelviBex.Tests
             }, Dialogs.SignInAs(me), Dialogs.SignInAs(next));
         }
 
-        /// <summary>Editors share the left side: the later one is in front and the main toolbar saves it; closing it brings the first back.</summary>
+        /// <summary>Editors share the left side, maximized or not: the later one is in front and the main toolbar saves it; closing it brings the first back.</summary>
         [Fact]
         public void SecondEditor_HidesTheFirst_AndTheMainToolbarSavesTheOneInFront()
         {
@@ -287,6 +287,7 @@ namespace SelviBex.Tests
                 {
                     Dialogs.Select(Rows(uc), name);
                     Click(uc, "tsmEditContent_Click");
+                    main.ActiveMdiChild.WindowState = FormWindowState.Maximized;
                 }
                 var editors = main.MdiChildren.OfType<WebSiteEditor>().ToDictionary(e => Field<TreeView>(e, "treeWebSites").Nodes[0].Text);
                 Func<string, bool> saved = name =>
